@@ -1,0 +1,125 @@
+using System;
+
+namespace DRADETEC.Net {
+	/// <summary>
+	/// SMTP認証を行うクラスです
+	/// </summary>
+	public class AuthPlain : ISmtpLogon
+	{
+		#region メンバ変数
+
+		private string mUserID;
+		private string mPassword;
+		private int mStep;
+
+		private bool mLogon;
+
+		#endregion
+		
+		// ----- 初期化処理 -----
+
+		#region AuthPlain(コンストラクタ)
+		/// <summary>
+		/// AuthPlainクラスの新しいインスタンスを初期化します
+		/// </summary>
+		/// <param name="UserID">SMTP認証のユーザーID<see cref="String"/></param>
+		/// <param name="Password">SMTP認証ユーザーIDのパスワード<see cref="String"/></param>
+		public AuthPlain(string UserID, string Password)
+		{
+			this.mUserID   = UserID;
+			this.mPassword = Password;
+			this.mStep     = 0;
+
+			this.mLogon    = false;
+		}
+		#endregion
+		
+		#region Greeting(応答開始)
+		string ISmtpLogon.Greeting(string guid)
+		{
+			return "EHLO " + System.Net.Dns.GetHostName();
+		}
+		#endregion
+
+		#region Connection(接続後の応答を得る。返信内容がない場合、接続終了)
+		/// <summary>
+		/// 接続後の応答を得ます
+		/// </summary>
+		/// <param name="stat_mess">サーバからの応答</param>
+		/// <param name="sendMessage">応答に対して返信するコマンド (返信がない場合はnull)</param>
+		/// <param name="errmess">エラーメッセージ</param>
+		/// <returns>他に返信がある場合true</returns>
+		/// <remarks>
+		/// サーバからのSTATUSCODEが200番台が返ってくるとは限りません。
+		/// その場合上位(SMTPクラス)が、判断して切断を行ってください。
+		/// </remarks>
+		bool ISmtpLogon.Connection(string stat_mess, out string sendMessage, out string errmess)
+		{
+			// Steps: 0 sends AUTH PLAIN, 1 sends the credentials after 334, 2 waits for 235, 3 is
+			// the end state.
+			switch(this.mStep) {
+				case 0 :
+					sendMessage	= "AUTH PLAIN";
+					errmess = null;
+					this.mStep = 1;
+					return true;
+				case 1 :
+					if(stat_mess.StartsWith("334")) {
+						// PLAIN message is authzid NUL authcid NUL password; the user ID fills
+						// both names, e.g. "u\0u\0p" before base64.
+						sendMessage	= System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(this.mUserID + "\0" + this.mUserID + "\0" + this.mPassword));
+						errmess = null;
+						this.mStep = 2;
+						return true;
+					}
+					else {
+						sendMessage	= null;
+						errmess = null;
+						this.mStep = 3;
+						return false;
+					}
+				case 2 :
+					if(stat_mess.StartsWith("235")) {
+						sendMessage	= null;
+						errmess = null;
+						this.mStep = 3;
+						// Logon turns true only on 235; any other reply ends the exchange with
+						// logon still false.
+						this.mLogon = true;
+					}
+					else {
+						sendMessage	= null;
+						errmess = null;
+						this.mStep = 3;
+					}
+					break;
+				default :
+					sendMessage = null;
+					errmess = null;
+					break;
+			}
+			return false;
+		}
+		#endregion
+
+		#region 認証所得
+		/// <summary>
+		/// <see cref="ISmtpLogon.Logon"/>
+		/// SMTP認証確認を所得します
+		/// </summary>
+		bool ISmtpLogon.Logon {
+			get {
+				return this.mLogon;
+			}
+		}
+		#endregion
+		
+		#region Initialize(初期化)
+		void ISmtpLogon.Initialize()
+		{
+			this.mStep = 0;
+			this.mLogon = false;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+
+
+
+
+namespace DRADETEC.Net {
+	public class LogonException : Exception {
+		internal LogonException() {
+		}
+	}
+}

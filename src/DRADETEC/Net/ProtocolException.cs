@@ -1,0 +1,12 @@
+using System;
+
+
+
+
+
+namespace DRADETEC.Net {
+	internal class ProtocolException : Exception {
+		internal ProtocolException() {
+		}
+	}
+}

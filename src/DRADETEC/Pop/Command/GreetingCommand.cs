@@ -1,0 +1,32 @@
+namespace DRADETEC.Pop.Command {
+    using Core;
+    using DRADETEC.Net;
+
+    internal class GreetingCommand : PopCommandBase, ap {
+        private string greeting;
+
+        public string Greeting {
+            get {
+                return this.greeting;
+            }
+        }
+
+        public GreetingCommand()
+            : base(false, false) {
+        }
+
+        /// <summary>
+        /// Sends nothing and only reads the server's first line. Both a null greeting and a
+        /// protocol error set ii.
+        /// </summary>
+        protected override void Run() {
+            try {
+                this.greeting = this.jc(null, "\r\n");
+            } catch (ProtocolException) {
+                this.ii = true;
+                return;
+            }
+            this.ii = this.greeting == null;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using DRADETEC.Net;
+
+namespace DRADETEC.Pop.Command {
+    /// <summary>
+    /// POP3の空コマンドを使用しています
+    /// </summary>
+    class PopNoopCommand : PopCommandBase {
+        public PopNoopCommand() : base(true, false) {
+        }
+
+        protected override void Execute() {
+            // A null reply marks the command aborted.
+            string response = this.jc("NOOP ", "\r\n");
+
+            this.aborted = this.aborted || (response == null);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace DRADETEC.Pop.Command {
+    class PopResetCommand : PopCommandBase {
+        public PopResetCommand() : base(false, false) {
+        }
+
+        protected override void Execute() {
+            string response = this.jc("RSET ", "\r\n");
+
+            // Throws NullReferenceException if no reply arrives, because response is not checked
+            // for null.
+            this.aborted = this.aborted || !response.StartsWith("+OK");
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DRADETEC.Pop.Command {
+	internal class TopCommand : MultilineCommand {
+		public TopCommand(int mail_number, int key, bool recv) : base(mail_number, key, recv) {
+		}
+
+		protected override void Execute() {
+			// "TOP n 0" asks for the headers and no body lines.
+			this.jc("TOP " + this.messageNumber.ToString() + " 0", null);
+			this.aborted = !this.aborted ? !this.ReadMultilineResponse() : true;
+		}
+	}
+}

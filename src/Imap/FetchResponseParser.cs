@@ -1,0 +1,99 @@
+using System;
+using System.Text.RegularExpressions;
+using DRADETEC.Net;	
+using DRADETEC.Writer;
+
+namespace Imap {
+    /// <summary>
+    /// FETCH 応答を解析します。
+    /// </summary>
+    internal class FetchResponseParser {
+        /// <summary>
+        /// メール情報を取得する。
+        /// </summary>
+        /// <param name="s">FETCH 応答の文字列。</param>
+        /// <returns>メール情報の配列。</returns>
+        public static FetchItem[] ParseFetchResponses(string s) {
+            System.Collections.Generic.List<FetchItem> ld1 = new System.Collections.Generic.List<FetchItem>();
+            Match m = FetchPattern.Match(s);
+            while (m.Success) {
+                FetchItem d1 = new FetchItem();
+                // The pattern only matches digits, so a parse can fail only on overflow beyond int
+                // range.
+                d1.Number = int.Parse(m.Groups["num"].Value);
+
+                string ls2 = m.Groups["para"].Value;
+                Match m1 = ItemPattern.Match(ls2);
+                while (m1.Success) {
+                    string lg3 = m1.Groups["tag"].Value.ToUpper();
+                    string v3 = m1.Groups["values"].Value;
+                    // Advances before the switch, so no case can skip the move to the next item.
+                    m1 = m1.NextMatch();
+
+                    switch (lg3) {
+                        case "UID":
+                            d1.Uid = v3;
+                            break;
+                        case "RFC822.SIZE":
+                            // Throws when the size is not numeric.
+                            d1.Size = int.Parse(v3);
+                            break;
+                        case "FLAGS":
+                            Match m2 = FlagPattern.Match(v3);
+                            if (m2.Success) {
+                                d1.Flags = m2.Groups["flag"].Value.Split(' ');
+                            } else {
+                                // A FLAGS value without parentheses is kept whole as a single
+                                // flag.
+                                d1.Flags = new string[] { v3 };
+                            }
+                            break;
+                    }
+                }
+                m = m.NextMatch();
+
+                // Items with no UID or size keep null or 0.
+                ld1.Add(d1);
+            }
+            return ld1.ToArray();
+        }
+
+        /// <summary>
+        /// Allows only one level of nested parentheses inside FETCH (...). Deeper nesting, such as
+        /// BODYSTRUCTURE, leaves that response unmatched, and it is skipped.
+        /// </summary>
+        private static System.Text.RegularExpressions.Regex FetchPattern = new System.Text.RegularExpressions.Regex(@"\* (?<num>[\d]+) FETCH \((?<para>([^\(\)]|\([^\)]*\))*)\)"
+            , System.Text.RegularExpressions.RegexOptions.Multiline);
+        /// <summary>
+        /// Pairs a tag with a value. For example, "UID 5 FLAGS (\Seen)" yields UID=5 and
+        /// FLAGS=(\Seen).
+        /// </summary>
+        private static System.Text.RegularExpressions.Regex ItemPattern = new System.Text.RegularExpressions.Regex(@"(?<tag>[^ ]+) (?<values>([^\(\) ]|\([^\)]*\))+)");
+        /// <summary>
+        /// Greedy: takes the text from the first '(' to the last ')'.
+        /// </summary>
+        private static System.Text.RegularExpressions.Regex FlagPattern = new System.Text.RegularExpressions.Regex(@"\((?<flag>.*)\)");
+
+        /// <summary>
+        /// メールデータの情報を表します。
+        /// </summary>
+        public class FetchItem {
+            /// <summary>
+            /// メッセージ番号。
+            /// </summary>
+            public int Number;
+            /// <summary>
+            /// ユニークＩＤ
+            /// </summary>
+            public string Uid;
+            /// <summary>
+            /// メールのサイズ
+            /// </summary>
+            public int Size;
+            /// <summary>
+            /// フラグ。
+            /// </summary>
+            public string[] Flags;
+        }
+    }
+}

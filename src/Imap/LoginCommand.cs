@@ -1,0 +1,57 @@
+using System.Net.Sockets;
+
+
+using System.Net.NetworkInformation;
+
+using System.Windows.Forms;
+
+using System.Security.Cryptography.X509Certificates;
+
+using System.Net.Security;
+
+
+namespace Imap
+{
+    /// <summary>
+    /// ログインコマンド
+    /// </summary>
+    internal class LoginCommand : ImapCommand, Core.ap
+    {
+
+        /// <summary>
+        /// サーバーの結果
+        /// </summary>
+        private string response;
+
+        /// <summary>
+        /// サーバーからの回答
+        /// </summary>
+        public string LoginResponse
+        {
+            get
+            {
+                return response;
+            }
+        }
+
+
+
+        public LoginCommand() : base(false, false)
+        {
+        }
+
+        protected override void Execute()
+        {
+            try
+            {
+                response = jp(null, null);
+            }
+            catch (DRADETEC.Net.ProtocolException)
+            {
+                aborted = true;
+                return;
+            }
+            aborted = Equals(response, null);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Imap {
+    using DRADETEC.Net;
+
+    internal class MailboxCommand : ImapCommand
+    {
+        private Mailbox mailbox;
+
+        /// <summary>
+        /// The mailbox is stored as given; null is not checked here.
+        /// </summary>
+        public MailboxCommand(Mailbox mailbox) : base(false, true)
+        {
+            this.mailbox = mailbox;
+        }
+    }
+}

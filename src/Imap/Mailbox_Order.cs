@@ -1,0 +1,89 @@
+using System;
+
+using System.Collections.Generic;
+
+
+
+
+using System.Text.RegularExpressions;
+
+namespace Imap
+{
+    internal class CapabilityCommand : ImapCommand
+    {
+        private List<string> capabilities = null;
+
+        public CapabilityCommand() : base(false, true)
+        {
+        }
+
+        protected override void Execute()
+        {
+            string ret_cap = jp("CAPABILITY");
+
+            aborted = aborted || Equals(ret_cap, null);
+            System.Text.RegularExpressions.Regex re = new Regex(@"\* CAPABILITY (?<value>.*)");
+            string[] ret_cap_spl = ret_cap.Replace("\r\n", "\n").Split('\n');
+
+            System.Text.RegularExpressions.Match reMatch = re.Match(ret_cap_spl[0]);
+
+            if (reMatch.Success)
+            {
+                //*CAPABILITY~値を保存
+                capabilities = new List<string>();
+                capabilities.AddRange(reMatch.Groups["value"].Value.Split(' '));
+            }
+            else
+            {
+                capabilities = null;
+            }
+        }
+
+        public h.au CheckStartTls(ImapCommand command)
+        {
+            string commandName = null;
+
+            if (command is ListCommand)
+            {
+                commandName = "STARTTLS";
+            }
+
+            if (commandName == null) return h.au.NotApplicable;
+
+            foreach (string capability in this.capabilities)
+            {
+                if (capability.StartsWith(commandName)) return h.au.Supported;
+            }
+
+            return h.au.NotSupported;
+        }
+    }
+
+    internal class ListCommand : ImapCommand
+    {
+
+        private List<string> items;
+        public List<string> Items
+        {
+            get
+            {
+                return items;
+            }
+            private set
+            {
+                items = value;
+            }
+        }
+
+        public ListCommand() : base(false, true)
+        {
+        }
+
+        protected override void Execute()
+        {
+            string res = jp("");
+
+            aborted = aborted || Equals(res, null);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Imap;
+
+namespace ImapSupport {
+	//pipelining管理クラス
+	internal class ImapCommandFactory {
+		private SessionState state;
+		public bool SuppressResponse;
+		public ImapCommandFactory() {
+			state = new SessionState();
+		}
+		public ImapCommand CreateCommand(DRADETEC.Net.Mailbox a) {
+			FetchMessageCommand ans = new FetchMessageCommand(state, a);
+			// When SuppressResponse is set, each new fetch command starts with Complete cleared;
+			// all commands share one session state.
+			if (SuppressResponse) ans.Complete = false;
+			return ans;
+		}
+		}
+}
