@@ -79,10 +79,10 @@ namespace ポップアップクライアント
 		/// </summary>
 		public static bool AppStartUp()
 		{
-			// The trailing backslash is part of both paths, so callers join file names directly
+			// The trailing separator is part of both paths, so callers join file names directly
 			// without a separator.
-			basSet.EXEC_PATH = Application.StartupPath + "\\";
-			basSet.SETTING_PATH = basSet.EXEC_PATH + "wdata\\";
+			basSet.EXEC_PATH = Application.StartupPath + System.IO.Path.DirectorySeparatorChar;
+			basSet.SETTING_PATH = basSet.EXEC_PATH + "wdata" + System.IO.Path.DirectorySeparatorChar;
 			bool result;
 			bool flag;
 			if (!CommonHelpers.DirectoryExists(CommonHelpers.SetRootDir()))

@@ -28,7 +28,7 @@ namespace ポップアップクライアント
 
 		public frmFileSel()
 		{
-
+			InitializeComponent();
 			FormClosed += frmFileSel_FormClosed;
 			Load += new EventHandler(this.frmFileSel_Load);
 			Resize += new EventHandler(frmFileSel_Resize);
@@ -642,7 +642,7 @@ namespace ポップアップクライアント
 
 		private void frmFileSel_Load(object eventSender, EventArgs eventArgs)
 		{
-            this.APP_PATH = Application.StartupPath + @"\";
+            this.APP_PATH = Application.StartupPath + Path.DirectorySeparatorChar;
 			this.Text = basProc.FILE_SELECT.Title;
 
 			this.WindowSet();
@@ -704,7 +704,7 @@ namespace ポップアップクライアント
 						basProc.FILE_SELECT.FileNames = new string[1];
 						// lblFolder holds the path chosen in the tree, and each name is joined to
 						// it.
-						basProc.FILE_SELECT.FileNames[0] = this.lblFolder.Text + @"\" + s;
+						basProc.FILE_SELECT.FileNames[0] = this.lblFolder.Text + Path.DirectorySeparatorChar + s;
 					}
 					else
 					{
@@ -724,7 +724,7 @@ namespace ポップアップクライアント
 								basProc.FILE_SELECT.FileNames = (string[])Utils.CopyArray(basProc.FILE_SELECT.FileNames, 
 				    											new string[checked(count + 1)]);
 
-								basProc.FILE_SELECT.FileNames[count] = this.lblFolder.Text + @"\"
+								basProc.FILE_SELECT.FileNames[count] = this.lblFolder.Text + Path.DirectorySeparatorChar
 								                                         + Strings.Mid(s, offset, checked(quotePos - offset));
 								count = checked(count + 1);
 								// Looks for the next opening quote after the closing one, and

@@ -50,7 +50,7 @@ namespace ポップアップクライアント
             // chkCapture keeps its designer default.
             if ((basSet.wNOTICE.tMailAttchFile ?? "") != ("" ?? ""))
             {
-                string[] tmp = basSet.wNOTICE.tMailAttchFile.Split('/');
+                string[] tmp = CommonHelpers.SplitAttachList(basSet.wNOTICE.tMailAttchFile);
                 for (int i = 0, loopTo = tmp.Length - 1; i <= loopTo; i++)
                     lstAttachedFile.Items.Add(tmp[i]);
                 chkCompress.Checked = Conversions.ToBoolean(basSet.wNOTICE.tMailAttchComp != 0 ? true : false);

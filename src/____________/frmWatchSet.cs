@@ -1040,10 +1040,10 @@ namespace ポップアップクライアント
 
 			switch ((basSet.WATCH_TYPE)cboWatchType.SelectedIndex)
 			{
-				case basSet.WATCH_TYPE.WATCH_DIR_UPD:
+				case basSet.WATCH_TYPE.WATCH_NOT_UPDATE1:
 					panelTime1.Visible = true;
 					break;
-				case basSet.WATCH_TYPE.WATCH_DIR_UPD_TIME:
+				case basSet.WATCH_TYPE.WATCH_NOT_UPDATE2:
 					panelTime2.Visible = true;
 					// Switching to the time-window type resets both pickers to 00:00. When an
 					// entry is loaded, Grid1_SelectionChanged then overwrites them with the stored
@@ -1207,10 +1207,10 @@ namespace ポップアップクライアント
 
 				switch ((basSet.WATCH_TYPE)cboWatchType.SelectedIndex)
 				{
-					case basSet.WATCH_TYPE.WATCH_DIR_UPD:
+					case basSet.WATCH_TYPE.WATCH_NOT_UPDATE1:
 						wWatchUpdMinute = Convert.ToInt32(udMinute.Value);
 						break;
-					case basSet.WATCH_TYPE.WATCH_DIR_UPD_TIME:
+					case basSet.WATCH_TYPE.WATCH_NOT_UPDATE2:
 						wWatchUpdTime1 = dtTime1.Text;
 						wWatchUpdTime2 = dtTime2.Text;
 						break;
@@ -1317,10 +1317,10 @@ namespace ポップアップクライアント
 
 					switch (basSet.WATCH_SET[wIDX].WatchType)
 					{
-						case basSet.WATCH_TYPE.WATCH_DIR_UPD:
+						case basSet.WATCH_TYPE.WATCH_NOT_UPDATE1:
 							Text1 = Text1 + "更新間隔：" + Conversions.ToString(basSet.WATCH_SET[wIDX].WatchUpdMinute) + "分" + "\r\n";
 							break;
-						case basSet.WATCH_TYPE.WATCH_DIR_UPD_TIME:
+						case basSet.WATCH_TYPE.WATCH_NOT_UPDATE2:
 							Text1 = Text1 + "時刻範囲：" + basSet.WATCH_SET[wIDX].WatchUpdTime1 + "～" + basSet.WATCH_SET[wIDX].WatchUpdTime2 + "\r\n";
 							break;
 					}
@@ -1379,12 +1379,12 @@ namespace ポップアップクライアント
 
 			switch (basSet.WATCH_SET[wIDX].WatchType)
 			{
-				case basSet.WATCH_TYPE.WATCH_DIR_UPD:
+				case basSet.WATCH_TYPE.WATCH_NOT_UPDATE1:
 					// The stored interval goes straight into udMinute, which accepts only 1 to
 					// 999. A NumericUpDown throws if given a value outside its range.
 					udMinute.Value = basSet.WATCH_SET[wIDX].WatchUpdMinute;
 					break;
-				case basSet.WATCH_TYPE.WATCH_DIR_UPD_TIME:
+				case basSet.WATCH_TYPE.WATCH_NOT_UPDATE2:
 					dtTime1.Text = basSet.WATCH_SET[wIDX].WatchUpdTime1;
 					dtTime2.Text = basSet.WATCH_SET[wIDX].WatchUpdTime2;
 					break;
@@ -1396,7 +1396,7 @@ namespace ポップアップクライアント
 			if (Operators.CompareString(basSet.WATCH_SET[wIDX].WatchAttchFile, "", false) != 0)
 			{
 				// Reverses the "/" join done in btnSet_Click: one list item per part.
-				string[] wSplit1 = basSet.WATCH_SET[wIDX].WatchAttchFile.Split('/');
+				string[] wSplit1 = CommonHelpers.SplitAttachList(basSet.WATCH_SET[wIDX].WatchAttchFile);
 				int i;
 				var loopTo = wSplit1.Length - 1;
 				for (i = 0; i <= loopTo; i++)
