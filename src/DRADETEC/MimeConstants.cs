@@ -42,6 +42,13 @@ namespace DRADETEC {
 		/// </summary>
 		private static string mailAddressPattern;
 
+		/// <summary>
+		/// メールアドレスの正規表現 (先頭の ^ を含みます)
+		/// </summary>
+		internal static string MailAddressPattern {
+			get { return mailAddressPattern; }
+		}
+
 		static MimeConstants() {
 			DefaultEncodingName = "iso-2022-jp";
 			DefaultEncoding = Encoding.GetEncoding(DefaultEncodingName);

@@ -184,6 +184,12 @@ namespace ポップアップクライアント
 			return MSGBOX_WORK.Result;
 		}
 
+		/// <summary>True for an address that the mail library accepts.</summary>
+		public static bool IsValidMailAddress(string address)
+		{
+			return DRADETEC.Writer.MailAddressCollection.IsAddressPattern(address);
+		}
+
 		/// <summary>True when the text holds a full-width character.</summary>
 		public static bool IsZenkaku(ref string s)
 		{

@@ -40,11 +40,13 @@ namespace ポップアップクライアント
             mnuFile = new ToolStripMenuItem();
             mnuExit = new ToolStripMenuItem();
             mnuSet = new ToolStripMenuItem();
+            mnuInitSet = new ToolStripMenuItem();
             mnuWatchSet = new ToolStripMenuItem();
             mnuNoticeSet = new ToolStripMenuItem();
             mnuHelp = new ToolStripMenuItem();
             mnuVer = new ToolStripMenuItem();
             ToolStrip1 = new ToolStripEx();
+            tsInitSet = new ToolStripButton();
             tsWatchSet = new ToolStripButton();
             tsNoticeSet = new ToolStripButton();
             lvWatch = new ListView();
@@ -68,9 +70,11 @@ namespace ポップアップクライアント
             mnuFile.Text = "ファイル(&F)";
             mnuExit.Name = "mnuExit";
             mnuExit.Text = "終了(&X)";
-            mnuSet.DropDownItems.AddRange(new ToolStripItem[] { mnuWatchSet, mnuNoticeSet });
+            mnuSet.DropDownItems.AddRange(new ToolStripItem[] { mnuInitSet, mnuWatchSet, mnuNoticeSet });
             mnuSet.Name = "mnuSet";
             mnuSet.Text = "設定(&S)";
+            mnuInitSet.Name = "mnuInitSet";
+            mnuInitSet.Text = "基本設定(&B)...";
             mnuWatchSet.Name = "mnuWatchSet";
             mnuWatchSet.Text = "監視設定(&W)...";
             mnuNoticeSet.Name = "mnuNoticeSet";
@@ -84,11 +88,14 @@ namespace ポップアップクライアント
             // ToolStrip1
             // 
             ToolStrip1.GripStyle = ToolStripGripStyle.Hidden;
-            ToolStrip1.Items.AddRange(new ToolStripItem[] { tsWatchSet, tsNoticeSet });
+            ToolStrip1.Items.AddRange(new ToolStripItem[] { tsInitSet, tsWatchSet, tsNoticeSet });
             ToolStrip1.Location = new System.Drawing.Point(0, 24);
             ToolStrip1.Name = "ToolStrip1";
             ToolStrip1.Size = new System.Drawing.Size(584, 25);
             ToolStrip1.TabIndex = 1;
+            tsInitSet.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            tsInitSet.Name = "tsInitSet";
+            tsInitSet.Text = "基本設定";
             tsWatchSet.DisplayStyle = ToolStripItemDisplayStyle.Text;
             tsWatchSet.Name = "tsWatchSet";
             tsWatchSet.Text = "監視設定";
@@ -215,6 +222,32 @@ namespace ポップアップクライアント
         [AccessedThroughProperty("mnuSet")]
         private ToolStripMenuItem _mnuSet;
 
+        internal virtual ToolStripMenuItem mnuInitSet
+        {
+            get
+            {
+                return _mnuInitSet;
+            }
+
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_mnuInitSet != null)
+                {
+                    _mnuInitSet.Click -= new System.EventHandler(mnuInitSet_Click);
+                }
+
+                _mnuInitSet = value;
+                if (_mnuInitSet != null)
+                {
+                    _mnuInitSet.Click += new System.EventHandler(mnuInitSet_Click);
+                }
+            }
+        }
+
+        [AccessedThroughProperty("mnuInitSet")]
+        private ToolStripMenuItem _mnuInitSet;
+
         internal virtual ToolStripMenuItem mnuWatchSet
         {
             get
@@ -326,6 +359,32 @@ namespace ポップアップクライアント
 
         [AccessedThroughProperty("ToolStrip1")]
         private ToolStripEx _ToolStrip1;
+
+        internal virtual ToolStripButton tsInitSet
+        {
+            get
+            {
+                return _tsInitSet;
+            }
+
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_tsInitSet != null)
+                {
+                    _tsInitSet.Click -= new System.EventHandler(mnuInitSet_Click);
+                }
+
+                _tsInitSet = value;
+                if (_tsInitSet != null)
+                {
+                    _tsInitSet.Click += new System.EventHandler(mnuInitSet_Click);
+                }
+            }
+        }
+
+        [AccessedThroughProperty("tsInitSet")]
+        private ToolStripButton _tsInitSet;
 
         internal virtual ToolStripButton tsWatchSet
         {

@@ -43,6 +43,15 @@ namespace ポップアップクライアント
 		}
 
 		/// <summary>
+		/// frmInitSet saves the basic settings, the recipients and (through メール設定) the mail
+		/// settings itself, and returns OK when saved.
+		/// </summary>
+		private void mnuInitSet_Click(object sender, EventArgs e)
+		{
+			Dialog_Show(new frmInitSet());
+		}
+
+		/// <summary>
 		/// frmWatchSet edits WATCH_SET in place and always returns Cancel, so the saved rules are
 		/// read again after it closes.
 		/// </summary>

@@ -65,8 +65,9 @@ namespace DRADETEC.Net {
 				Match m = re.Match(stat_mess);
 				
 				// No AUTH line means the server offers no SMTP authentication, so nothing is sent
-				// and no method is chosen.
+				// and NullAuth goes on unauthenticated.
 				if (!m.Success) {
+					this.mAuth = new NullAuth();
 					sendMessage = null;
 					errmess = null;
 					return false;

@@ -166,6 +166,107 @@ namespace DRADETEC.Net {
         }
 
         /// <summary>
+        /// 接続し、EHLO と (TLS / TryTLS では STARTTLS の後に) SMTP認証を行います。
+        /// 接続済みなら一度切断します。
+        /// </summary>
+        /// <returns>認証まで成功した場合true。応答は MessageLog / MessageReceive で分かります。</returns>
+        public bool Connect() {
+            lock (this.syncRoot) {
+                this.Close();
+                this.connection = new DRADETEC.Smtp.SmtpConnection(this.hostName, this.port, this.timeOut, this.messageLog);
+                this.connection.SentMessage += new MessageSendHandler(this.HandleMessageSent);
+                this.connection.ReceivedMessage += new MessageReceiveHandler(this.HandleMessageReceived);
+                try {
+                    SmtpSessionOptions options = new SmtpSessionOptions();
+                    if (this.authenticationProtocol == AuthenticationProtocols.SSL) {
+                        options.Greeting = this.connection.ConnectSecure(new RemoteCertificateValidationCallback(this.ValidateServerCertificate));
+                    } else {
+                        options.Greeting = this.connection.Connect();
+                    }
+                    bool tls = this.authenticationProtocol == AuthenticationProtocols.TLS || this.authenticationProtocol == AuthenticationProtocols.TryTLS;
+                    options.SkipLogon = tls;
+                    this.logon.Initialize();
+                    EhloCommand ehlo = new EhloCommand(this.logon, options);
+                    this.connection.ExecuteCommand(ehlo);
+                    if (tls && !ehlo.aeu && (options.StartTls || this.authenticationProtocol == AuthenticationProtocols.TLS)) {
+                        StartTlsCommand starttls = new StartTlsCommand();
+                        this.connection.ExecuteCommand(starttls);
+                        if (starttls.aeu) {
+                            this.Close();
+                            return false;
+                        }
+                        this.connection.StartTls(new RemoteCertificateValidationCallback(this.ValidateServerCertificate));
+                    }
+                    if (tls && !ehlo.aeu) {
+                        // EHLO again, then the logon
+                        options.SkipLogon = false;
+                        this.logon.Initialize();
+                        ehlo = new EhloCommand(this.logon, options);
+                        this.connection.ExecuteCommand(ehlo);
+                    }
+                    if (ehlo.aeu) {
+                        this.Close();
+                        return false;
+                    }
+                    this.maxMailSize = options.MaxMailSize;
+                    this.extendedMode = options.Extended;
+                    this.connected = true;
+                    return true;
+                } catch (System.Security.Authentication.AuthenticationException) {
+                    // The TLS handshake failed: no QUIT can be sent on this stream.
+                    this.connection.Disconnect();
+                    this.connection = null;
+                    return false;
+                } catch {
+                    this.connection.Disconnect();
+                    this.connection = null;
+                    throw;
+                }
+            }
+        }
+
+        /// <summary>
+        /// メールを送信します。
+        /// </summary>
+        /// <exception cref="Rcpt_to_ResponseException">送信先が拒否された場合</exception>
+        /// <exception cref="CommandResponseException">MAIL FROM / DATA がエラーを示した場合</exception>
+        public void SendMail(DRADETEC.Writer.IMailWriter mail) {
+            lock (this.syncRoot) {
+                if (this.connection == null) {
+                    throw new System.InvalidOperationException("接続されていません。");
+                }
+                System.IO.Stream data = mail.GetData();
+                MailFromCommand from = new MailFromCommand(mail.FromAddress, this.extendedMode && this.maxMailSize > 0 ? (int)data.Length : 0);
+                this.connection.ExecuteCommand(from);
+                if (from.aeu) {
+                    this.Reset();
+                    throw new CommandResponseException(from.ErrorResponse);
+                }
+                foreach (string address in mail.ToAddressList) {
+                    RcptToCommand rcpt = new RcptToCommand(address);
+                    this.connection.ExecuteCommand(rcpt);
+                    if (rcpt.aeu) {
+                        this.Reset();
+                        throw new Rcpt_to_ResponseException(rcpt.ErrorResponse, address);
+                    }
+                }
+                DataCommand dataCommand = new DataCommand(data);
+                this.connection.ExecuteCommand(dataCommand);
+                if (dataCommand.aeu) {
+                    this.Reset();
+                    throw new CommandResponseException(dataCommand.ErrorResponse);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 失敗した送信を RSET で取り消します。
+        /// </summary>
+        private void Reset() {
+            this.connection.ExecuteCommand(new RsetCommand());
+        }
+
+        /// <summary>
         /// 接続を切断します。
         /// </summary>
         public void Close() {
@@ -198,8 +299,8 @@ namespace DRADETEC.Net {
             CertificateValidationArgs args = new CertificateValidationArgs(certificate, chain, errors);
             this.OnCertificateValidation(args);
 
-            // With errors, the certificate is accepted unless a handler set Cancel; with no
-            // handler it is accepted.
+            // With errors, the certificate is refused unless a handler set Cancel to false; with
+            // no handler it is refused.
             return !args.Cancel;
         }
     }

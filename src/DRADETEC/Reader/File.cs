@@ -104,7 +104,7 @@ namespace DRADETEC.Reader
             {
                 if (this.decodeFileData == null)
                 {
-                    this.decodeFileData = new MemoryStream(this.decoder.GetOriginalData(this.originalFileData));
+                    this.decodeFileData = new MemoryStream(this.decoder.Decode(this.originalFileData));
                     this.originalFileData = null;
                 }
                 return this.decodeFileData;

@@ -10,20 +10,20 @@ namespace DRADETEC.Transfer
         string IContentTransferEncoding.EncodingName =>
             "7bit";
 
-        byte[] IContentTransferEncoding.GetOriginalData(byte[] PartBodyData) => 
+        byte[] IContentTransferEncoding.Decode(byte[] PartBodyData) => 
             PartBodyData;
 
         /// <summary>
         /// Bytes above 0x7F do not survive ASCII decoding, so only 7-bit data gives back the same
         /// text.
         /// </summary>
-        string IContentTransferEncoding.GetOriginalString(byte[] PartBodyData) => 
+        string IContentTransferEncoding.Encode(byte[] PartBodyData) => 
             Encoding.ASCII.GetString(PartBodyData);
 
-        string IContentTransferEncoding.GetTransferString(byte[] OriginalData) => 
+        string IContentTransferEncoding.EncodeText(byte[] OriginalData) => 
             Encoding.ASCII.GetString(OriginalData);
 
-        byte[] IContentTransferEncoding.GetTransferData(byte[] OriginalData) => 
+        byte[] IContentTransferEncoding.EncodeBytes(byte[] OriginalData) => 
             OriginalData;
     }
 }

@@ -10,22 +10,22 @@ namespace DRADETEC.Transfer
         string IContentTransferEncoding.EncodingName =>
             "8bit";
 
-        byte[] IContentTransferEncoding.GetOriginalData(byte[] PartBodyData) => 
+        byte[] IContentTransferEncoding.Decode(byte[] PartBodyData) => 
             PartBodyData;
 
-        string IContentTransferEncoding.GetOriginalString(byte[] PartBodyData)
+        string IContentTransferEncoding.Encode(byte[] PartBodyData)
         {
             // 8bit data has no ASCII string form, so this always throws instead of returning
             // altered text.
             throw new Exception("8Bitでのエンコードは処理できません。");
         }
 
-        string IContentTransferEncoding.GetTransferString(byte[] OriginalData)
+        string IContentTransferEncoding.EncodeText(byte[] OriginalData)
         {
             throw new Exception("8Bitでのエンコードは処理できません。");
         }
 
-        byte[] IContentTransferEncoding.GetTransferData(byte[] OriginalData) => 
+        byte[] IContentTransferEncoding.EncodeBytes(byte[] OriginalData) => 
             OriginalData;
     }
 }

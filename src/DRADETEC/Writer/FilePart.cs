@@ -52,7 +52,7 @@ namespace DRADETEC.Writer {
             // The writer is flushed but not disposed, because disposing a StreamWriter closes the
             // MemoryStream. WriteLine adds Environment.NewLine after the Base64 text.
             StreamWriter writer = new StreamWriter(stream, Encoding.GetEncoding(MailWriter.CharsetName));
-            string str = this.encoding.gz(this.fileData.Data());
+            string str = this.encoding.EncodeText(this.fileData.Data());
             writer.WriteLine(str);
             writer.Flush();
             // The stream is rewound so callers read from the start.
@@ -71,7 +71,7 @@ namespace DRADETEC.Writer {
                 // In this branch Content-Type carries no name, and the filename parameter comes
                 // from ajg.
                 this.headers.Add("Content-Type", this.mimeType + ";" + MimeConstants.ContinuationSeparator);
-                this.headers.Add("Content-Transfer-Encoding", this.encoding.agf);
+                this.headers.Add("Content-Transfer-Encoding", this.encoding.EncodingName);
                 this.headers.Add("Content-Disposition", "attachment;" + MimeConstants.ContinuationSeparator + this.ajg());
             }
             else
@@ -80,7 +80,7 @@ namespace DRADETEC.Writer {
                 // folds across lines. The same string feeds both name and filename.
                 string str = string.Join(MimeConstants.ContinuationSeparator, HeaderString.HeaderEncode(this.fileData.FileName, 0x37));
                 this.headers.Add("Content-Type", this.mimeType + ";" + MimeConstants.ContinuationSeparator + "name=\"" + str + "\"");
-                this.headers.Add("Content-Transfer-Encoding", this.encoding.agf);
+                this.headers.Add("Content-Transfer-Encoding", this.encoding.EncodingName);
                 this.headers.Add("Content-Disposition", "attachment;" + MimeConstants.ContinuationSeparator + "filename=\"" + str + "\"");
             }
         }

@@ -192,9 +192,9 @@ namespace DRADETEC.Writer
 		{
 			DateTime time = DateTime.Now;
 			String ret = time.ToString("r");
-			// Format "r" always labels the time GMT even for local time, so this relabels it +0900
-			// without converting the value.
-			ret = ret.Replace("GMT","+0900");
+			// Format "r" always labels the time GMT even for local time, so this relabels it with
+			// the local offset, e.g. +0900.
+			ret = ret.Replace("GMT",time.ToString("zzz").Replace(":",""));
 			return ret;
 		}
 

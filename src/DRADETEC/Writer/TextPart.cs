@@ -73,7 +73,7 @@ namespace DRADETEC.Writer
             BinaryWriter writer = new BinaryWriter(s);
             // The text is converted to bytes in the part's charset first, and only then
             // transfer-encoded; a null MainText makes GetBytes throw.
-            writer.Write(this.pt.GetTransferData(encoding1.GetBytes(this.mainText)));
+            writer.Write(this.pt.EncodeBytes(encoding1.GetBytes(this.mainText)));
             writer.Flush();
             s.Position = 0L;
             return s;

@@ -85,7 +85,7 @@ namespace DRADETEC.Reader.Header {
                 // Percent escapes are undone by quoted-printable decoding with '%' as the escape
                 // character, so "%41" becomes the byte 0x41.
                 IContentTransferEncoding decoder = new QuotedPrintableEncoding('%');
-                byte[] buffer = decoder.kr(bytes);
+                byte[] buffer = decoder.Decode(bytes);
                 stream.Write(buffer, 0, buffer.Length);
                 // The last non-empty charset wins and applies to all bytes. The bytes are joined
                 // before decoding, so a character split across pieces stays whole.

@@ -28,6 +28,40 @@ namespace DRADETEC.Smtp.Command
         }
 
         /// <summary>
+        /// Sends EHLO (HELO when EHLO is refused), reads the SIZE and STARTTLS extensions into the
+        /// options and, unless the logon waits for STARTTLS, runs the logon exchange.
+        /// </summary>
+        protected override void Execute()
+        {
+            if (!SendCommand(logon.Greeting(options.Greeting), null))
+            {
+                aeu = true;
+                return;
+            }
+            options.Extended = responseMessages.Code == 250;
+            if (!options.Extended && !Expect("HELO " + System.Net.Dns.GetHostName(), 250))
+            {
+                return;
+            }
+            string reply = responseMessages.Message;
+            Match size = sizeExtensionRegex.Match(reply);
+            options.MaxMailSize = size.Success ? int.Parse(size.Groups["SIZE"].Value) : 0;
+            options.StartTls = starttlsExtensionRegex.IsMatch(reply);
+            if (options.SkipLogon)
+            {
+                return;
+            }
+            if (!Connection(reply) || !logon.Logon)
+            {
+                if (errorResponse == null)
+                {
+                    errorResponse = new CommandResponseData(responseMessages, string.Empty, "SMTP認証に失敗しました。\r\n" + responseMessages.Message);
+                }
+                aeu = true;
+            }
+        }
+
+        /// <summary>
         /// This loops for as long as the logon object produces data to send. It returns true once
         /// there is nothing left, and false on a null server message or a missing reply.
         /// </summary>

@@ -116,9 +116,10 @@ namespace DRADETEC.Writer.Header
 		{
 			if(0 < source.Length)
 			{
-				// Builds an RFC 2047 B-encoded word from the charset's web name; an empty source
-				// gives an empty string, not "=??B??=".
-				return "=?" + encoding.WebName + "?B?" + wordEncoder.ToString(encoding.GetBytes(source)) + "?=";
+				// Builds an RFC 2047 B-encoded word from the charset's name; an empty source gives
+				// an empty string, not "=??B??=". Mono names iso-2022-jp "csISO2022JP" in WebName.
+				string charset = encoding.CodePage == MimeConstants.DefaultEncoding.CodePage ? MimeConstants.DefaultEncodingName : encoding.WebName;
+				return "=?" + charset + "?B?" + wordEncoder.Encode(encoding.GetBytes(source)) + "?=";
 			}
 			return String.Empty;
 		}
