@@ -93,11 +93,9 @@ namespace ポップアップクライアント
 
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            object result = e.Result;
-            // A null Result, as when DoWork throws, gives a default struct, so the result becomes
-            // IN_PROCESS (value 0) and the time DateTime.MinValue. ResultGet never resets
-            // IN_PROCESS, so no new check can start after that.
-            bw_result_def bw = result == null ? new bw_result_def() : (bw_result_def)result;
+            // When DoWork threw (Ping.Send throws for an empty or unresolvable host), reading
+            // e.Result would throw too: the ping counts as failed, at the time it ended.
+            bw_result_def bw = e.Error == null ? (bw_result_def)e.Result : new bw_result_def { bw_send_result = PING_RESULT.PING_ERROR, bw_send_date = DateTime.Now };
             SEND_RESULT = bw.bw_send_result;                //送信結果の取得
             SEND_DATE = bw.bw_send_date;
             Console.WriteLine("SEND_Complete={0} {1}", g_IP, SEND_RESULT);

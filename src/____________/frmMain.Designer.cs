@@ -43,12 +43,17 @@ namespace ポップアップクライアント
             mnuInitSet = new ToolStripMenuItem();
             mnuWatchSet = new ToolStripMenuItem();
             mnuNoticeSet = new ToolStripMenuItem();
+            mnuWatch = new ToolStripMenuItem();
+            mnuReset = new ToolStripMenuItem();
             mnuHelp = new ToolStripMenuItem();
             mnuVer = new ToolStripMenuItem();
             ToolStrip1 = new ToolStripEx();
             tsInitSet = new ToolStripButton();
             tsWatchSet = new ToolStripButton();
             tsNoticeSet = new ToolStripButton();
+            tsReset = new ToolStripButton();
+            tmrWatch = new Timer(components);
+            tmrSound = new Timer(components);
             lvWatch = new ListView();
             colState = new ColumnHeader();
             colType = new ColumnHeader();
@@ -60,7 +65,7 @@ namespace ポップアップクライアント
             // 
             // MenuStrip1
             // 
-            MenuStrip1.Items.AddRange(new ToolStripItem[] { mnuFile, mnuSet, mnuHelp });
+            MenuStrip1.Items.AddRange(new ToolStripItem[] { mnuFile, mnuSet, mnuWatch, mnuHelp });
             MenuStrip1.Location = new System.Drawing.Point(0, 0);
             MenuStrip1.Name = "MenuStrip1";
             MenuStrip1.Size = new System.Drawing.Size(584, 24);
@@ -79,6 +84,11 @@ namespace ポップアップクライアント
             mnuWatchSet.Text = "監視設定(&W)...";
             mnuNoticeSet.Name = "mnuNoticeSet";
             mnuNoticeSet.Text = "通知設定(&N)...";
+            mnuWatch.DropDownItems.AddRange(new ToolStripItem[] { mnuReset });
+            mnuWatch.Name = "mnuWatch";
+            mnuWatch.Text = "監視(&M)";
+            mnuReset.Name = "mnuReset";
+            mnuReset.Text = "エラー解除(&R)";
             mnuHelp.DropDownItems.AddRange(new ToolStripItem[] { mnuVer });
             mnuHelp.Name = "mnuHelp";
             mnuHelp.Text = "ヘルプ(&H)";
@@ -88,7 +98,7 @@ namespace ポップアップクライアント
             // ToolStrip1
             // 
             ToolStrip1.GripStyle = ToolStripGripStyle.Hidden;
-            ToolStrip1.Items.AddRange(new ToolStripItem[] { tsInitSet, tsWatchSet, tsNoticeSet });
+            ToolStrip1.Items.AddRange(new ToolStripItem[] { tsInitSet, tsWatchSet, tsNoticeSet, tsReset });
             ToolStrip1.Location = new System.Drawing.Point(0, 24);
             ToolStrip1.Name = "ToolStrip1";
             ToolStrip1.Size = new System.Drawing.Size(584, 25);
@@ -102,6 +112,13 @@ namespace ポップアップクライアント
             tsNoticeSet.DisplayStyle = ToolStripItemDisplayStyle.Text;
             tsNoticeSet.Name = "tsNoticeSet";
             tsNoticeSet.Text = "通知設定";
+            tsReset.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            tsReset.Name = "tsReset";
+            tsReset.Text = "エラー解除";
+            // 
+            // tmrWatch, tmrSound (one tick a second while the alarm sounds)
+            // 
+            tmrSound.Interval = 1000;
             // 
             // lvWatch
             // 
@@ -162,6 +179,23 @@ namespace ポップアップクライアント
         [AccessedThroughProperty("MenuStrip1")]
         private NoActivateMenuStrip _MenuStrip1;
 
+        internal virtual ToolStripMenuItem mnuWatch
+        {
+            get
+            {
+                return _mnuWatch;
+            }
+
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                _mnuWatch = value;
+            }
+        }
+
+        [AccessedThroughProperty("mnuWatch")]
+        private ToolStripMenuItem _mnuWatch;
+
         internal virtual ToolStripMenuItem mnuFile
         {
             get
@@ -178,6 +212,58 @@ namespace ポップアップクライアント
 
         [AccessedThroughProperty("mnuFile")]
         private ToolStripMenuItem _mnuFile;
+
+        internal virtual Timer tmrSound
+        {
+            get
+            {
+                return _tmrSound;
+            }
+
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_tmrSound != null)
+                {
+                    _tmrSound.Tick -= new System.EventHandler(tmrSound_Tick);
+                }
+
+                _tmrSound = value;
+                if (_tmrSound != null)
+                {
+                    _tmrSound.Tick += new System.EventHandler(tmrSound_Tick);
+                }
+            }
+        }
+
+        [AccessedThroughProperty("tmrSound")]
+        private Timer _tmrSound;
+
+        internal virtual Timer tmrWatch
+        {
+            get
+            {
+                return _tmrWatch;
+            }
+
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_tmrWatch != null)
+                {
+                    _tmrWatch.Tick -= new System.EventHandler(tmrWatch_Tick);
+                }
+
+                _tmrWatch = value;
+                if (_tmrWatch != null)
+                {
+                    _tmrWatch.Tick += new System.EventHandler(tmrWatch_Tick);
+                }
+            }
+        }
+
+        [AccessedThroughProperty("tmrWatch")]
+        private Timer _tmrWatch;
 
         internal virtual ToolStripMenuItem mnuExit
         {
@@ -273,6 +359,32 @@ namespace ポップアップクライアント
 
         [AccessedThroughProperty("mnuWatchSet")]
         private ToolStripMenuItem _mnuWatchSet;
+
+        internal virtual ToolStripMenuItem mnuReset
+        {
+            get
+            {
+                return _mnuReset;
+            }
+
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_mnuReset != null)
+                {
+                    _mnuReset.Click -= new System.EventHandler(mnuReset_Click);
+                }
+
+                _mnuReset = value;
+                if (_mnuReset != null)
+                {
+                    _mnuReset.Click += new System.EventHandler(mnuReset_Click);
+                }
+            }
+        }
+
+        [AccessedThroughProperty("mnuReset")]
+        private ToolStripMenuItem _mnuReset;
 
         internal virtual ToolStripMenuItem mnuNoticeSet
         {
@@ -411,6 +523,32 @@ namespace ポップアップクライアント
 
         [AccessedThroughProperty("tsWatchSet")]
         private ToolStripButton _tsWatchSet;
+
+        internal virtual ToolStripButton tsReset
+        {
+            get
+            {
+                return _tsReset;
+            }
+
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            set
+            {
+                if (_tsReset != null)
+                {
+                    _tsReset.Click -= new System.EventHandler(mnuReset_Click);
+                }
+
+                _tsReset = value;
+                if (_tsReset != null)
+                {
+                    _tsReset.Click += new System.EventHandler(mnuReset_Click);
+                }
+            }
+        }
+
+        [AccessedThroughProperty("tsReset")]
+        private ToolStripButton _tsReset;
 
         internal virtual ToolStripButton tsNoticeSet
         {

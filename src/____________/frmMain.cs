@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Media;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 
@@ -15,6 +18,92 @@ namespace ポップアップクライアント
 			basSet.EV_WindowPosSet(0, ref wForm);
 			// Unregistered, the caption carries the marker; frmVer resets it on registration.
 			Text = basLicense.wLICENSE.licOk == 0 ? "監視プログラム [未登録]" : "監視プログラム";
+			basWatch.Watch_Init();
+			WatchList_Show();
+			// The first check comes START_FIRST_SECOND after the start, the next ones every
+			// cInterval seconds.
+			tmrWatch.Interval = basSet.START_FIRST_SECOND * 1000;
+			tmrWatch.Start();
+		}
+
+		/// <summary>
+		/// One round of monitoring, skipped while a settings dialog is open: the checks, then for
+		/// the errors that start now the popup, the sound, the alert mail and capture; then the
+		/// timed mail.
+		/// </summary>
+		private void tmrWatch_Tick(object sender, EventArgs e)
+		{
+			tmrWatch.Interval = basSet.wAPP_SET.cInterval * 1000;
+			if (basSet.SET_SHOW_SW != 0)
+			{
+				return;
+			}
+			DateTime now = DateTime.Now;
+			List<int> started = basWatch.Watch_Check(now);
+			WatchList_Show();
+			if (started.Count > 0)
+			{
+				if (basSet.wNOTICE.pPopupSw == 1)
+				{
+					Popup_Show();
+				}
+				if (basSet.wNOTICE.pWavSw != 0)
+				{
+					Sound_Start();
+				}
+				foreach (int i in started)
+				{
+					basWatch.Error_Notice(i, now);
+				}
+				WatchList_Show();
+			}
+			basWatch.TimedMail_Check(now);
+		}
+
+		/// <summary>Brings the monitor window to the front, restored.</summary>
+		private void Popup_Show()
+		{
+			if (WindowState == FormWindowState.Minimized)
+			{
+				WindowState = FormWindowState.Normal;
+			}
+			Show();
+			TopMost = true;
+			TopMost = false;
+			Activate();
+		}
+
+		private int soundLeft;
+
+		/// <summary>
+		/// The alarm: pWavCnt sounds (pWavSw 1) or pWavSec seconds (pWavSw 2), one a second;
+		/// WAV_OUT_SW is 1 while it sounds.
+		/// </summary>
+		private void Sound_Start()
+		{
+			soundLeft = basSet.wNOTICE.pWavSw == 1 ? basSet.wNOTICE.pWavCnt : basSet.wNOTICE.pWavSec;
+			basSet.WAV_OUT_SW = 1;
+			tmrSound_Tick(this, EventArgs.Empty);
+			tmrSound.Start();
+		}
+
+		private void tmrSound_Tick(object sender, EventArgs e)
+		{
+			if (soundLeft <= 0)
+			{
+				tmrSound.Stop();
+				basSet.WAV_OUT_SW = 0;
+				return;
+			}
+			soundLeft--;
+			My.MyProject.Computer.Audio.PlaySystemSound(SystemSounds.Exclamation);
+		}
+
+		/// <summary>エラー解除: clears every error and stops the alarm.</summary>
+		private void mnuReset_Click(object sender, EventArgs e)
+		{
+			basWatch.Error_Reset();
+			soundLeft = 0;
 			WatchList_Show();
 		}
 
@@ -48,7 +137,17 @@ namespace ポップアップクライアント
 		/// </summary>
 		private void mnuInitSet_Click(object sender, EventArgs e)
 		{
-			Dialog_Show(new frmInitSet());
+			if (Dialog_Show(new frmInitSet()) == DialogResult.OK)
+			{
+				foreach (clsPing_Async ping in basSet.WATCH_PING)
+				{
+					if (ping != null)
+					{
+						ping.RetryCount = basSet.wAPP_SET.cPingRetry;
+						ping.TimeOut = basSet.wAPP_SET.cPingTimeout;
+					}
+				}
+			}
 		}
 
 		/// <summary>
@@ -59,6 +158,7 @@ namespace ポップアップクライアント
 		{
 			Dialog_Show(new frmWatchSet());
 			basSet.WatchSet_Read();
+			basWatch.Watch_Init();
 			WatchList_Show();
 		}
 
@@ -77,7 +177,7 @@ namespace ポップアップクライアント
 			Close();
 		}
 
-		/// <summary>One line per enabled rule, in rule order.</summary>
+		/// <summary>One line per enabled rule, in rule order, with its state; errors in red.</summary>
 		private void WatchList_Show()
 		{
 			lvWatch.BeginUpdate();
@@ -87,7 +187,8 @@ namespace ポップアップクライアント
 				basSet.WatchSetType rule = basSet.WATCH_SET[i];
 				if (rule.WatchType != basSet.WATCH_TYPE.WATCH_NONE && rule.WatchValid != 0)
 				{
-					ListViewItem item = new ListViewItem("－");
+					ListViewItem item = new ListViewItem(basWatch.State_Text(i));
+					item.ForeColor = basWatch.WATCH_STATE[i].State == 2 ? Color.Red : SystemColors.WindowText;
 					item.SubItems.Add(basSet.WATCH_TYPE_STR[(int)rule.WatchType]);
 					item.SubItems.Add(rule.WatchFile);
 					item.SubItems.Add(rule.WatchMsg);
