@@ -329,10 +329,10 @@ namespace Core
 
 					switch (MessageObj.Kind)
 					{
-						case MessageQueue.QueuedMessage.MessageKind.SEND:
+						case MessageQueue.QueuedMessage.MessageKind.Sent:
 							OnMessageSend(MessageObj.Args);
 							break;
-						case MessageQueue.QueuedMessage.MessageKind.RECEIVE:
+						case MessageQueue.QueuedMessage.MessageKind.Received:
 							OnMessageReceive(MessageObj.Args);
 							break;
 					}
@@ -445,10 +445,10 @@ namespace Core
 
 					switch (MessageObj.Kind)
 					{
-						case MessageQueue.QueuedMessage.MessageKind.SEND:
+						case MessageQueue.QueuedMessage.MessageKind.Sent:
 							OnMessageSend(MessageObj.Args);
 							break;
-						case MessageQueue.QueuedMessage.MessageKind.RECEIVE:
+						case MessageQueue.QueuedMessage.MessageKind.Received:
 							OnMessageReceive(MessageObj.Args);
 							break;
 						default:
@@ -471,7 +471,7 @@ namespace Core
 			// Only IsConnected commands are relayed by the response thread; the others are drained
 			// by the caller in Response.
 			if (Protocol.IsConnected)
-				m_SendReceiveQueue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.SEND, e));
+				m_SendReceiveQueue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.Sent, e));
 			Monitor.PulseAll(m_SendReceiveQueueObject);
 			Monitor.Exit(m_SendReceiveQueueObject);
 
@@ -488,7 +488,7 @@ namespace Core
 			m_MessageLog.AddMessage(e);
 
 			if (Protocol.IsConnected)
-				m_SendReceiveQueue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.RECEIVE, e));
+				m_SendReceiveQueue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.Received, e));
 			Monitor.PulseAll(m_SendReceiveQueueObject);
 			Monitor.Exit(m_SendReceiveQueueObject);
 

@@ -50,11 +50,11 @@ namespace Core {
 		protected abstract void Execute();
 
 		/// <summary>
-		/// イベントを呼び出し受信したMessageArgsデータを保存します。
+		/// イベントを呼び出し送信したMessageArgsデータを保存します。
 		/// </summary>
 		/// <param name="e"></param>
 		protected void RaiseMessage(DRADETEC.Net.MessageArgs e) {
-			Queue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.Received, e));
+			Queue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.Sent, e));
 			if (messageSent != null) messageSent(this, e);
 		}
 

@@ -49,6 +49,21 @@ namespace DRADETEC {
 			get { return mailAddressPattern; }
 		}
 
+		/// <summary>
+		/// Splits "Name: value" at the first separator: the name trimmed, the value without its
+		/// leading spaces. Without a separator the whole text is the name.
+		/// </summary>
+		internal static void ia(ref string source, char separator, out string name, out string value) {
+			int index = source.IndexOf(separator);
+			if (index < 0) {
+				name = source.Trim();
+				value = string.Empty;
+				return;
+			}
+			name = source.Substring(0, index).Trim();
+			value = source.Substring(index + 1).TrimStart();
+		}
+
 		static MimeConstants() {
 			DefaultEncodingName = "iso-2022-jp";
 			DefaultEncoding = Encoding.GetEncoding(DefaultEncodingName);

@@ -144,6 +144,84 @@ namespace DRADETEC.Net {
             }
         }
 
+        /// <summary>
+        /// ヘッダを読み込みます (TOP n 0)。読み込み済みならそのまま true です。
+        /// </summary>
+        public bool ReadHeader() {
+            if(this.header != null) {
+                return true;
+            }
+            if(!this.client.Connected) {
+                return false;
+            }
+            DRADETEC.Pop.Command.TopCommand command = new DRADETEC.Pop.Command.TopCommand(this.mailNumber, this.length, false);
+            HeaderCapture capture = new HeaderCapture();
+            capture.Command = command;
+            capture.Owner = this;
+            command.Loaded += new EventHandler(capture.CaptureHeader);
+            command.Starting += new Core.ConnectionBase.ConnectionEventHandler(this.SkipIfHeaderLoaded);
+            this.client.ActiveConnection.SendCommandWithCallback(command, this.UpdateReceivedLength);
+            return this.header != null;
+        }
+
+        /// <summary>
+        /// メール全体を読み込みます (RETR n)。読み込み済みならそのまま true です。
+        /// </summary>
+        public bool ReadBody() {
+            if(this.data != null) {
+                return true;
+            }
+            if(!this.client.Connected) {
+                return false;
+            }
+            DRADETEC.Pop.Command.RetrCommand command = new DRADETEC.Pop.Command.RetrCommand(this.mailNumber, this.length, false);
+            BodyCapture capture = new BodyCapture();
+            capture.Command = command;
+            capture.Owner = this;
+            command.Loaded += new EventHandler(capture.CaptureBody);
+            command.Starting += new Core.ConnectionBase.ConnectionEventHandler(this.SkipIfBodyLoaded);
+            this.client.ActiveConnection.SendCommandWithCallback(command, this.UpdateReceivedLength);
+            return this.data != null;
+        }
+
+        /// <summary>
+        /// ヘッダを非同期に読み込みます。進み具合は HeaderDataReceive、終わりは HeaderLoaded で分かります。
+        /// </summary>
+        public void ReadHeaderAnsync() {
+            if(this.header != null) {
+                this.OnHeaderLoaded(new DataLoadedArgs(false));
+                return;
+            }
+            if(!this.client.Connected) {
+                this.OnHeaderLoaded(new DataLoadedArgs(true));
+                return;
+            }
+            DRADETEC.Pop.Command.TopCommand command = new DRADETEC.Pop.Command.TopCommand(this.mailNumber, this.length, true);
+            command.DataReceive += new DRADETEC.Net.DataReceiveHandler(this.OnTopReceive);
+            command.Loaded += new EventHandler(this.OnTopLoaded);
+            command.Starting += new Core.ConnectionBase.ConnectionEventHandler(this.SkipIfHeaderLoaded);
+            this.client.ActiveConnection.SendCommand(command);
+        }
+
+        /// <summary>
+        /// メール全体を非同期に読み込みます。進み具合は BodyDataReceive、終わりは BodyLoaded で分かります。
+        /// </summary>
+        public void ReadBodyAnsync() {
+            if(this.data != null) {
+                this.OnBodyLoaded(new DataLoadedArgs(false));
+                return;
+            }
+            if(!this.client.Connected) {
+                this.OnBodyLoaded(new DataLoadedArgs(true));
+                return;
+            }
+            DRADETEC.Pop.Command.RetrCommand command = new DRADETEC.Pop.Command.RetrCommand(this.mailNumber, this.length, true);
+            command.DataReceive += new DRADETEC.Net.DataReceiveHandler(this.OnRetrReceive);
+            command.Loaded += new EventHandler(this.OnRetrLoaded);
+            command.Starting += new Core.ConnectionBase.ConnectionEventHandler(this.SkipIfDataLoaded);
+            this.client.ActiveConnection.SendCommand(command);
+        }
+
         public bool Delete() {
             if(!this.client.Connected) {
                 return false;

@@ -2,6 +2,7 @@ using System;
 using DRADETEC.Net;
 using DRADETEC.Pop.Command;
 using Core;
+using h;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
@@ -250,7 +251,7 @@ namespace DRADETEC.Net
 			m_Connected = false;
 
 			//ＰＯＰプロトコル通信オブジェクトを作成する。
-			m_PopProtocol = new CommandConnection<PopCommandBase>(m_HostName, m_Port, m_MessageLog, new PopDefaultCommand());
+			m_PopProtocol = new CommandConnection<PopCommandBase>(m_HostName, m_Port, m_MessageLog, new GreetingCommand());
 			m_PopProtocol.ThreadName = "ＰＯＰプロトコル通信スレッド";
 			m_PopProtocol.TimeoutSeconds = m_TimeOutInterval;
 			m_PopProtocol.KeepAliveSeconds = m_KeepAliveInterval;
@@ -285,7 +286,7 @@ namespace DRADETEC.Net
 			try
 			{
 				//CAPAコマンドオブジェクトを作成する。
-				CAPA Capability = new CAPA();
+				CapabilityCommand Capability = new CapabilityCommand();
 
 				//サーバから取得する。
 				m_PopProtocol.SendCommand(Capability);
@@ -297,7 +298,7 @@ namespace DRADETEC.Net
 				// support.
 				if (m_AuthenticationProtocol == AuthenticationProtocols.TLS
 					|| (m_AuthenticationProtocol == AuthenticationProtocols.TryTLS
-					&& Capability.STLS(Stls) == OKERREnum.OK))
+					&& Capability.CheckSupport(Stls) == au.Supported))
 				{
 					//サーバに送る。
 					m_PopProtocol.SendCommand(Stls);
@@ -340,14 +341,23 @@ namespace DRADETEC.Net
 			lock (m_CriticalSectionObject)
 			{
 				string Greeting;
-
+				if (m_Connected)
+					return true;
+				// A connection left by an earlier failure is dropped, so Connect can be tried
+				// again.
+				if (m_PopProtocol != null)
+				{
+					m_PopProtocol.Disconnect();
+					m_PopProtocol = null;
+				}
 				//ネゴシエーションを行う。
 				if (!Negotiate(out Greeting))
 				{
-					// Negotiate can return false before creating m_PopProtocol (already
-					// connected), in which case this line throws.
-					m_PopProtocol.Disconnect();
-
+					if (m_PopProtocol != null)
+					{
+						m_PopProtocol.Disconnect();
+						m_PopProtocol = null;
+					}
 					return false;
 				}
 
@@ -355,8 +365,8 @@ namespace DRADETEC.Net
 				m_PopLogon.Initialize();
 
 				PopLogonCommand apop = new PopLogonCommand(m_PopLogon, Greeting);
-				DATA Data = new DATA();
-				LIST _List = new LIST();
+				UidlCommand Data = new UidlCommand();
+				ListCommand _List = new ListCommand();
 
 				// Logon must come before LIST; stops at the first aborted command.
 				PopCommandBase[] CommandList = new PopCommandBase[2] { apop, _List };
@@ -378,7 +388,7 @@ namespace DRADETEC.Net
 				// Splitting on '\r' yields the status line, one entry per message, the terminator
 				// and a trailing piece, so more than 3 parts means at least one message. For
 				// example, "+OK\r\n1 120\r\n.\r\n" splits into 4 parts.
-				if (3 < _List.Information.Split('\r').Length)
+				if (3 < _List.Listing.Split('\r').Length)
 				{
 					m_PopProtocol.SendCommand(Data);
 					if (Data.IsAborted)
@@ -390,10 +400,10 @@ namespace DRADETEC.Net
 						return false;
 					}
 
-					EntryMailList(Data.Message, _List.Information);
+					EntryMailList(Data.Message, _List.Listing);
 				}
 				else
-					EntryMailList("\r\r", _List.Information);
+					EntryMailList("\r\r", _List.Listing);
 
 				return true;
 			}
@@ -527,7 +537,7 @@ namespace DRADETEC.Net
 				OnCertificateValidation(e);
 
 				// Handlers decide by setting Cancel; when no handler is attached, Cancel stays at
-				// its default, so the certificate is accepted.
+				// its default (true), so the certificate is refused.
 				return !e.Cancel;
 			}
 		}

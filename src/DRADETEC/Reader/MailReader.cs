@@ -251,11 +251,12 @@ namespace DRADETEC.Reader {
 			while(sr.Peek()!=-1) {
 				string line = sr.ReadLine();
 				// Blank lines are skipped; a line starting with a tab or space continues the
-				// previous header and is dropped if no header came before it.
+				// previous header and is dropped if no header came before it. Its leading tab
+				// becomes a space: a tab joins the records of a repeated header (Received).
 				if (line.Length==0) continue;
 				if (line[0]=='\t' || line[0]==' ') {
 					//次の行なら
-					if (oldhstr!=null) oldhstr.AddString(line);
+					if (oldhstr!=null) oldhstr.Add(line[0]=='\t' ? " " + line.Substring(1) : line);
 				}else{
 					if (oldhstr!=null) _Header.AddHeader(oldhstr);
 					oldhstr = new HeaderString(line);

@@ -8,5 +8,26 @@ namespace DRADETEC.Pop.Command {
 
 		public PopCommandBase(bool isConnected, bool option) : base(isConnected, option) {
 		}
+
+		/// <summary>
+		/// コマンドの処理 (<see cref="Run"/>) を実行します。
+		/// </summary>
+		protected override void Execute() {
+			this.Run();
+		}
+
+		/// <summary>
+		/// コマンドの処理です。
+		/// </summary>
+		protected virtual void Run() {
+		}
+
+		/// <summary>
+		/// 中断したかどうか (aborted) です。
+		/// </summary>
+		protected bool ii {
+			get { return this.aborted; }
+			set { this.aborted = value; }
+		}
 	}
 }

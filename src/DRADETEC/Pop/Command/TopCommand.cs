@@ -7,6 +7,7 @@ namespace DRADETEC.Pop.Command {
 			// "TOP n 0" asks for the headers and no body lines.
 			this.jc("TOP " + this.messageNumber.ToString() + " 0", null);
 			this.aborted = !this.aborted ? !this.ReadMultilineResponse() : true;
+			this.OnLoaded(System.EventArgs.Empty);
 		}
 	}
 }

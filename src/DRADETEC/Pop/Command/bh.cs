@@ -8,6 +8,7 @@ namespace DRADETEC.Pop.Command {
 		protected override void Execute() {
 			this.jc("RETR " + this.messageNumber.ToString(), null);
 			this.aborted = !this.aborted ? !this.ReadMultilineResponse() : true;
+			this.OnLoaded(EventArgs.Empty);
 		}
 	}
 
@@ -24,7 +25,10 @@ namespace DRADETEC.Pop.Command {
 			}
 		}
 
-		private void OnLoaded(EventArgs e) {
+		/// <summary>
+		/// Raised after the command has set aborted, so a failed read is reported too.
+		/// </summary>
+		protected void OnLoaded(EventArgs e) {
 			if(this.Loaded != null) {
 				this.Loaded(this, e);
 			}
@@ -76,6 +80,10 @@ namespace DRADETEC.Pop.Command {
 				catch {
 					return false;
 				}
+				// The server closed the connection.
+				if(length <= 0) {
+					return false;
+				}
 
 
 				for(int i = 0; i < length; i++) {
@@ -86,9 +94,9 @@ namespace DRADETEC.Pop.Command {
 					this.byteCount++;
 
 					if(data[i] == '\n') {
-						// Decodes the whole 10 KB buffer, not just the bytes received; only the
-						// first three characters are checked.
-						string status = System.Text.Encoding.GetEncoding(50220).GetString(buffer2);
+						// Only the status line's bytes are decoded; only the first three
+						// characters are checked.
+						string status = System.Text.Encoding.GetEncoding(50220).GetString(buffer2, 0, this.byteCount).TrimEnd('\r', '\n');
 
 						this.iq(new DRADETEC.Net.MessageArgs(status, DRADETEC.Net.MessageTypes.Receive));
 
@@ -154,7 +162,9 @@ namespace DRADETEC.Pop.Command {
 				this.OnDataReceive(new DRADETEC.Net.DataReceiveArgs(byteCount));
 				try {
 					int length = this.afn.Read(data, 0, data.Length);
-
+					if(length <= 0) {
+						return false;
+					}
 					buffer1 = new byte[length];
 					Array.Copy(data, buffer1, length);
 				}
@@ -168,8 +178,6 @@ namespace DRADETEC.Pop.Command {
 			for(int i = 0; i < byteCount; i++) {
 				this.data[i] = Buffera[i];
 			}
-
-			this.OnLoaded(EventArgs.Empty);
 
 			return true;
 		}

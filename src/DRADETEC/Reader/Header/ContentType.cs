@@ -54,7 +54,7 @@ namespace DRADETEC.Reader.Header {
         /// </remarks>
         private static Regex parameterPattern = new Regex(ParameterExpression, RegexOptions.Compiled);
 
-        private string charset = MimeConstants.hv; //文字コード
+        private string charset = MimeConstants.DefaultEncodingName; //文字コード
         private string boundary; //bounadaly部分
         private string name; //名前
 

@@ -50,7 +50,7 @@ namespace DRADETEC.Reader.Header {
                 string[] textsIso2022jp = new string[this.parts.Count];
                 for (int i = 0; i < textsIso2022jp.Length; i++)
                 {
-                    textsIso2022jp[i] = ((ContentParameter) this.parts[i]).xt;
+                    textsIso2022jp[i] = ((ContentParameter) this.parts[i]).value;
                 }
                 character = DecodeExtended(textsIso2022jp, ref str, ref str3);
             }
@@ -58,7 +58,7 @@ namespace DRADETEC.Reader.Header {
             {
                 foreach (ContentParameter part in this.parts)
                 {
-                    character = character + HeaderString.HeaderDecode(part.xt);
+                    character = character + HeaderString.HeaderDecode(part.value);
                 }
             }
             return character;

@@ -10,6 +10,35 @@ namespace DRADETEC.Reader.Header {
         public ContentParameters() {
             this.parameters = new ArrayList();
         }
+
+        /// <summary>
+        /// Adds one piece (name*0, name*1, ...) of a parameter to the field of that name.
+        /// </summary>
+        public void xq(string name, ContentParameter parameter) {
+            HeaderField field = this.Field(name);
+            if (field == null) {
+                field = new HeaderField(name);
+                this.parameters.Add(field);
+            }
+            field.AddPart(parameter);
+        }
+
+        /// <summary>
+        /// The decoded value of the parameter, or defaultValue when it is missing.
+        /// </summary>
+        public string xq(string name, string defaultValue) {
+            HeaderField field = this.Field(name);
+            return field == null ? defaultValue : field.Decode();
+        }
+
+        private HeaderField Field(string name) {
+            foreach (HeaderField field in this.parameters) {
+                if (field.FieldName == name.ToLower()) {
+                    return field;
+                }
+            }
+            return null;
+        }
     }
 
     /// <summary>

@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Text;
+using DRADETEC.Net;
+
+namespace Core {
+	internal abstract partial class ConnectionBase {
+		/// <summary>
+		/// 1行送信するごとに発生します。
+		/// </summary>
+		public event MessageSendHandler SendMessage {
+			add { messageSent += value; }
+			remove { messageSent -= value; }
+		}
+
+		/// <summary>
+		/// 受信するごとに発生します。
+		/// </summary>
+		public event MessageReceiveHandler ReceiveMessage {
+			add { messageReceived += value; }
+			remove { messageReceived -= value; }
+		}
+
+		/// <summary>
+		/// 実行する前に発生します。Cancel を true にすると実行されません。
+		/// </summary>
+		public event ConnectionEventHandler Starting {
+			add { connectionEvent += value; }
+			remove { connectionEvent -= value; }
+		}
+
+		/// <summary>
+		/// 実行が終わったとき (取り止めたときも) に発生します。
+		/// </summary>
+		public event EventHandler ThreadFinish;
+
+		/// <summary>
+		/// 2番目のコンストラクタ引数です (読まれません)。
+		/// </summary>
+		protected bool afj {
+			set { parallel = value; }
+		}
+
+		/// <summary>
+		/// 通信中のストリームです。
+		/// </summary>
+		protected Stream afn {
+			get { return stream; }
+		}
+
+		/// <summary>
+		/// 実行時のタイムアウト (秒) です。
+		/// </summary>
+		protected int TimeoutSeconds {
+			get { return counter; }
+		}
+
+		/// <summary>
+		/// 終わったか、実行を取り止めるコマンドであればtrueです (Starting の処理を呼びます)。
+		/// </summary>
+		public bool IsCompleted {
+			get {
+				CancelArgs e = new CancelArgs();
+				if (connectionEvent != null) connectionEvent(this, e);
+				return e.Cancel || selected;
+			}
+		}
+
+		/// <summary>
+		/// 送信スレッドからコマンドを実行します。例外は LastException と中断 (IsAborted) になり、
+		/// 最後に IsSelected が true になります。
+		/// </summary>
+		internal void ThreadAction(Stream stream, int timeoutSeconds) {
+			this.stream = stream;
+			this.counter = timeoutSeconds;
+			try {
+				CancelArgs e = new CancelArgs();
+				if (connectionEvent != null) connectionEvent(this, e);
+				if (!e.Cancel) {
+					Execute();
+				}
+			} catch (Exception ex) {
+				LastException = ex is ProtocolException ? new IOException(ex.Message, ex) : ex;
+				aborted = true;
+			} finally {
+				if (ThreadFinish != null) ThreadFinish(this, EventArgs.Empty);
+				selected = true;
+			}
+		}
+
+		/// <summary>
+		/// 受信したメッセージを記録し、イベントを呼び出します。
+		/// </summary>
+		protected void iq(MessageArgs e) {
+			Queue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.Received, e));
+			if (messageReceived != null) messageReceived(this, e);
+		}
+
+		/// <summary>
+		/// <see cref="jc"/> です。
+		/// </summary>
+		protected string SendAndReceive(string command, string terminator) {
+			return jc(command, terminator);
+		}
+
+		/// <summary>
+		/// コマンドを送り (null なら送らない)、応答が terminator で終わるまで読みます。
+		/// terminator が null なら読まずに null を返します。"-ERR" の行で終わった応答は
+		/// IsRejected に、切断や通信エラーは null と IsAborted になります。
+		/// </summary>
+		protected string jc(string command, string terminator) {
+			try {
+				if (command != null) {
+					byte[] data = Encoding.UTF8.GetBytes(command + "\r\n");
+					stream.Write(data, 0, data.Length);
+					stream.Flush();
+					RaiseMessage(new MessageArgs(command.StartsWith("PASS ") ? "PASS ********" : command, MessageTypes.Send));
+				}
+				if (terminator == null) {
+					return null;
+				}
+				byte[] end = Encoding.ASCII.GetBytes(terminator);
+				MemoryStream received = new MemoryStream();
+				bool firstLine = true;
+				while (true) {
+					int b = stream.ReadByte();
+					if (b < 0) {
+						aborted = true;
+						return null;
+					}
+					received.WriteByte((byte)b);
+					if (b != '\n') {
+						continue;
+					}
+					byte[] buffer = received.GetBuffer();
+					int length = (int)received.Length;
+					// A "-ERR" reply is one line, whatever the terminator of the command.
+					if (firstLine && length >= 4 && Encoding.ASCII.GetString(buffer, 0, 4) == "-ERR") {
+						break;
+					}
+					firstLine = false;
+					if (length >= end.Length && Encoding.ASCII.GetString(buffer, length - end.Length, end.Length) == terminator) {
+						break;
+					}
+				}
+				string text = Encoding.UTF8.GetString(received.ToArray());
+				rejected = text.StartsWith("-ERR");
+				iq(new MessageArgs(text.TrimEnd('\r', '\n'), MessageTypes.Receive));
+				return text;
+			} catch (IOException) {
+				aborted = true;
+				return null;
+			} catch (ObjectDisposedException) {
+				aborted = true;
+				return null;
+			}
+		}
+	}
+}
