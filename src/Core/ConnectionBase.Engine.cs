@@ -89,6 +89,14 @@ namespace Core {
 		}
 
 		/// <summary>
+		/// 中断・拒否を設定します (まとめて実行するコマンドが子の結果を引き継ぐときなど)。
+		/// </summary>
+		internal void SetResult(bool aborted, bool rejected) {
+			this.aborted = aborted;
+			this.rejected = rejected;
+		}
+
+		/// <summary>
 		/// 受信したメッセージを記録し、イベントを呼び出します。
 		/// </summary>
 		protected void iq(MessageArgs e) {

@@ -16,5 +16,12 @@ namespace Imap
         {
             this.mailbox = mailbox;
         }
+
+        /// <summary>DELETE "name"</summary>
+        protected override void Execute()
+        {
+            string response = this.jp("DELETE " + Quote(this.mailbox.EncodeName));
+            this.aborted = this.aborted || response == null;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using DRADETEC.Writer;
 using DRADETEC.Net;
 
@@ -22,6 +23,39 @@ namespace Imap
 
 			// Starts as true; nothing shown here changes it.
 			Complete = true;
+		}
+
+		/// <summary>
+		/// SELECT "name": reads EXISTS, RECENT and UIDVALIDITY into the mailbox and records it as
+		/// selected. With Complete cleared, a mailbox already selected is not selected again.
+		/// </summary>
+		protected override void Execute()
+		{
+			if (!Complete && m_ImapLogon.Text == m_Mailbox.EncodeName)
+			{
+				return;
+			}
+			string response = jp("SELECT " + Quote(m_Mailbox.EncodeName));
+			aborted = aborted || response == null;
+			if (aborted || IsRejected)
+			{
+				m_ImapLogon.Text = null;
+				m_ImapLogon.Number = null;
+				return;
+			}
+			Match exists = Regex.Match(response, @"^\* (\d+) EXISTS", RegexOptions.Multiline);
+			Match recent = Regex.Match(response, @"^\* (\d+) RECENT", RegexOptions.Multiline);
+			Match validity = Regex.Match(response, @"\[UIDVALIDITY (\d+)\]");
+			// The counts are set, never read here: their getters SELECT again.
+			int existsCount = exists.Success ? int.Parse(exists.Groups[1].Value) : 0;
+			m_Mailbox.ExistsCount = existsCount;
+			m_Mailbox.RecentCount = recent.Success ? int.Parse(recent.Groups[1].Value) : 0;
+			if (validity.Success)
+			{
+				m_Mailbox.UIDValidity = long.Parse(validity.Groups[1].Value);
+			}
+			m_ImapLogon.Text = m_Mailbox.EncodeName;
+			m_ImapLogon.Number = existsCount;
 		}
 
 		private void m_ImapProtocol_MessageSend(object sender, DRADETEC.Net.MessageArgs e)

@@ -59,6 +59,20 @@ namespace Imap {
         }
 
         /// <summary>
+        /// Applies the untagged EXISTS and RECENT counts of a reply to the mailbox.
+        /// </summary>
+        public static void RefreshMailBoxString(string resp, Mailbox mb) {
+            Match exists = Regex.Match(resp, @"^\* (\d+) EXISTS", RegexOptions.Multiline);
+            if (exists.Success) {
+                mb.ExistsCount = int.Parse(exists.Groups[1].Value);
+            }
+            Match recent = Regex.Match(resp, @"^\* (\d+) RECENT", RegexOptions.Multiline);
+            if (recent.Success) {
+                mb.RecentCount = int.Parse(recent.Groups[1].Value);
+            }
+        }
+
+        /// <summary>
         /// Allows only one level of nested parentheses inside FETCH (...). Deeper nesting, such as
         /// BODYSTRUCTURE, leaves that response unmatched, and it is skipped.
         /// </summary>

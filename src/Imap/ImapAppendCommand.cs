@@ -16,6 +16,31 @@ namespace Imap {
         }
 
         /// <summary>
+        /// Flags kept for APPEND: the non-empty ones.
+        /// </summary>
+        private static bool gz(string flag) {
+            return !string.IsNullOrEmpty(flag);
+        }
+
+        /// <summary>
+        /// APPEND "name" (flags) {size}; after the server's "+ " the mail is sent as the literal.
+        /// </summary>
+        protected override void Execute() {
+            long size = this.stream.Length - this.stream.Position;
+            this.lineFilter = IsContinuationLine;
+            string response = this.jp("APPEND " + Quote(this.mailbox.EncodeName)
+                + (this.lines.Length > 0 ? " (" + string.Join(" ", this.lines) + ")" : string.Empty) + " {" + size + "}");
+            this.aborted = this.aborted || response == null;
+            if (this.aborted || this.IsRejected) {
+                return;
+            }
+            this.lineFilter = null;
+            this.multiline = true;
+            response = this.jp(this.stream);
+            this.aborted = this.aborted || response == null;
+        }
+
+        /// <summary>
         /// A line beginning "+ " is an IMAP continuation request.
         /// </summary>
         private static bool IsContinuationLine(string line) {

@@ -9,7 +9,12 @@ namespace Imap {
 
         public ImapRawCommand(string command) : base(false, true) {
             this.command = command;
+        }
 
+        /// <summary>CREATE "name" (the encoded name given at construction)</summary>
+        protected override void Execute() {
+            string response = this.jp("CREATE " + Quote(this.command));
+            this.aborted = this.aborted || response == null;
         }
     }
 }

@@ -8,5 +8,11 @@ namespace Imap {
         public ImapSelectCommand(DRADETEC.Net.Mailbox mailbox) : base(false, true) {
             this.mailbox = mailbox;
         }
+
+        /// <summary>SUBSCRIBE "name"</summary>
+        protected override void Execute() {
+            string response = this.jp("SUBSCRIBE " + Quote(this.mailbox.EncodeName));
+            this.aborted = this.aborted || response == null;
+        }
     }
 }

@@ -36,6 +36,17 @@ namespace Imap
 
 
 
+        /// <summary>
+        /// サーバーの接続時の応答 (<see cref="LoginResponse"/>)
+        /// </summary>
+        public string Greeting
+        {
+            get
+            {
+                return response;
+            }
+        }
+
         public LoginCommand() : base(false, false)
         {
         }

@@ -12,5 +12,12 @@ namespace Imap {
         {
             this.mailbox = mailbox;
         }
+
+        /// <summary>UNSUBSCRIBE "name"</summary>
+        protected override void Execute()
+        {
+            string response = this.jp("UNSUBSCRIBE " + Quote(this.mailbox.EncodeName));
+            this.aborted = this.aborted || response == null;
+        }
     }
 }

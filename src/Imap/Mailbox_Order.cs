@@ -20,8 +20,11 @@ namespace Imap
         protected override void Execute()
         {
             string ret_cap = jp("CAPABILITY");
-
             aborted = aborted || Equals(ret_cap, null);
+            if (aborted)
+            {
+                return;
+            }
             System.Text.RegularExpressions.Regex re = new Regex(@"\* CAPABILITY (?<value>.*)");
             string[] ret_cap_spl = ret_cap.Replace("\r\n", "\n").Split('\n');
 
@@ -49,6 +52,7 @@ namespace Imap
             }
 
             if (commandName == null) return h.au.NotApplicable;
+            if (this.capabilities == null) return h.au.NotSupported;
 
             foreach (string capability in this.capabilities)
             {
@@ -81,9 +85,9 @@ namespace Imap
 
         protected override void Execute()
         {
-            string res = jp("");
-
-            aborted = aborted || Equals(res, null);
+            // A NO or BAD answer fails too: TLS must not start on a plain session.
+            string res = jp("STARTTLS");
+            aborted = aborted || Equals(res, null) || IsRejected;
         }
     }
 }

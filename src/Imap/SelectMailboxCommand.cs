@@ -20,5 +20,12 @@ namespace Imap
 			m_Mailbox = Mailbox;
 			m_IdString = IdString;
 		}
+
+		/// <summary>RENAME "old" "new" (the new encoded name)</summary>
+		protected override void Execute()
+		{
+			string response = jp("RENAME " + Quote(m_Mailbox.EncodeName) + " " + Quote(m_IdString));
+			aborted = aborted || response == null;
+		}
 	}
 }

@@ -38,6 +38,13 @@ namespace Imap
 			uidList = string.Join(",", Array.ConvertAll<MailData_Imap, string>(mails, mail => mail.UID));
 			this.mails = mails;
 		}
+
+		/// <summary>UID COPY uids "destination"</summary>
+		protected override void Execute()
+		{
+			string response = jp("UID COPY " + uidList + " " + Quote(mailbox.EncodeName));
+			aborted = aborted || response == null || IsRejected;
+		}
 	}
 
 	/// <summary>
@@ -51,14 +58,22 @@ namespace Imap
 		{
 			get
 			{
-				// Takes the first stream only; the body is assumed to be in streams[0].
-				return streams[0].ToArray();
+				// Takes the first stream only; the body is assumed to be in streams[0]. Null when
+				// nothing was fetched.
+				return streams.Count == 0 ? null : streams[0].ToArray();
 			}
 		}
 
 		public FetchBodyCommand(MailData_Imap mail) : base(false, true)
 		{
 			uid = mail.UID;
+		}
+
+		/// <summary>UID FETCH uid (BODY.PEEK[]): the whole mail as a literal, without setting \Seen.</summary>
+		protected override void Execute()
+		{
+			string response = jp("UID FETCH " + uid + " (BODY.PEEK[])");
+			aborted = aborted || response == null || streams.Count == 0;
 		}
 	}
 
@@ -72,6 +87,22 @@ namespace Imap
 		public UidCommand(MailData_Imap mail) : base(false, true)
 		{
 			uid = mail.UID;
+		}
+
+		/// <summary>The fetched header; null when nothing was fetched.</summary>
+		public byte[] ahk
+		{
+			get
+			{
+				return streams.Count == 0 ? null : streams[0].ToArray();
+			}
+		}
+
+		/// <summary>UID FETCH uid (BODY.PEEK[HEADER])</summary>
+		protected override void Execute()
+		{
+			string response = jp("UID FETCH " + uid + " (BODY.PEEK[HEADER])");
+			aborted = aborted || response == null || streams.Count == 0;
 		}
 	}
 
@@ -93,6 +124,34 @@ namespace Imap
 		/// <summary>
 		/// Forwards child events as this command's own, so listeners see one command.
 		/// </summary>
+		/// <summary>
+		/// Runs the children in order on this command's stream and tags. The first child that
+		/// aborts or is rejected passes that on, and the children after it are aborted unrun.
+		/// </summary>
+		protected override void Execute()
+		{
+			bool failed = false;
+			foreach (ImapCommand command in commands)
+			{
+				if (failed)
+				{
+					command.SetResult(true, false);
+					continue;
+				}
+				command.Tags = Tags;
+				command.SendMessage += OnChildMessage;
+				command.ReceiveMessage += OnChildProgress;
+				command.ThreadAction(afn, TimeoutSeconds);
+				command.SendMessage -= OnChildMessage;
+				command.ReceiveMessage -= OnChildProgress;
+				if (command.IsAborted || command.IsRejected)
+				{
+					SetResult(command.IsAborted, command.IsRejected);
+					failed = true;
+				}
+			}
+		}
+
 		private void OnChildMessage(object sender, MessageArgs e)
 		{
 			RaiseMessage(e);

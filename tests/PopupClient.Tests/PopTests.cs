@@ -104,13 +104,18 @@ namespace PopupClient.Tests
         }
 
         [Fact]
-        public void WrongPasswordFailsAndTheClientCanConnectAgain()
+        public void WrongPasswordOrRefusedCertificateFailsAndConnectCanBeTriedAgain()
         {
-            Deliver(Mail("1", "a"));
             PopClient pop = Client(new BasicPopLogon("alice@example.test", "wrong"));
             Assert.False(pop.Connect());
-            Assert.False(pop.Connect());
             Assert.Contains(Log(pop), m => m.StartsWith("-ERR"));
+
+            pop = new PopClient(new BasicPopLogon("alice@example.test", "secret"), "127.0.0.1", 110);
+            pop.AuthenticationProtocol = AuthenticationProtocols.TLS;
+            Assert.False(pop.Connect());
+            pop.CertificateValidation += (s, e) => e.Cancel = false;
+            Assert.True(pop.Connect());
+            pop.Close();
         }
 
         private static System.Collections.Generic.List<string> Log(IClient client)

@@ -41,11 +41,10 @@ namespace DRADETEC.Net
 				step = 2;
 				return true;
 			case 2:
-				// Step 2 gets the server's final reply; logon is set to true here without checking
-				// that reply.
+				// Step 2 gets the server's final reply; logon succeeds only when it is OK.
 				Send = null;
 				step = 3;
-				logon = true;
+				logon = new System.Text.RegularExpressions.Regex(@"^\S+ OK\b", System.Text.RegularExpressions.RegexOptions.Multiline).IsMatch(Receive);
 				// Returning false ends the exchange; the caller then reads Logon to decide whether
 				// it succeeded.
 				return false;

@@ -2,6 +2,7 @@ namespace DRADETEC.Net
 {
     using System;
     using System.Text;
+    using System.Text.RegularExpressions;
 
     public class AuthPlainImapLogon : IImapLogon
     {
@@ -36,14 +37,15 @@ namespace DRADETEC.Net
                     // The SASL PLAIN message is authzid, NUL, authcid, NUL, password; here the
                     // user ID is used as both authzid and authcid.
                     Send = Convert.ToBase64String(Encoding.ASCII.GetBytes(this.UserID + '\0' + this.UserID + '\0' + this.Password));
+                    LogMessage = "********";
                     this.Phase = 2;
                     return true;
 
-                // The server's reply is not checked, so any response here sets Logon to true.
+                // Logon succeeds only when the server's final (tagged) reply is OK.
                 case 2:
                     Send = null;
                     this.Phase = 3;
-                    this.Logoned = true;
+                    this.Logoned = new Regex(@"^\S+ OK\b", RegexOptions.Multiline).IsMatch(Receive);
                     return false;
             }
             Send = null;

@@ -22,9 +22,10 @@ namespace DRADETEC.Net {
         public bool Connection(string Receive, out string Send, out string LogMessage)
         {
             LogMessage = null;
-            // Any reply containing "OK" anywhere, in any case, counts as success. A null Receive
-            // throws NullReferenceException.
-            if (!new System.Text.RegularExpressions.Regex("OK").IsMatch(Receive.ToUpper()))
+            // The reply counts as success when one of its lines has the status OK ("* OK ..." for
+            // the greeting, "0001 OK ..." for LOGIN). A null Receive throws
+            // NullReferenceException.
+            if (!new System.Text.RegularExpressions.Regex(@"^\S+ OK\b", System.Text.RegularExpressions.RegexOptions.Multiline).IsMatch(Receive.ToUpper()))
             {
                 Send = null;
                 return false;

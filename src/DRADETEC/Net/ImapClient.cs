@@ -149,7 +149,7 @@ namespace DRADETEC.Net {
 				// The default mailbox is looked up lazily among the top-level mailboxes by the
 				// encoded name INBOX and is null if none matches.
 				if (defaultMailbox==null) defaultMailbox = Array.Find(GetMailBox(), delegate(Mailbox m){
-					return m.EncodeName=="INBOX";
+					return string.Equals(m.EncodeName, "INBOX", StringComparison.OrdinalIgnoreCase);
 				});
 				return defaultMailbox;
 			}
@@ -257,7 +257,30 @@ namespace DRADETEC.Net {
 			lock(lockobj) {
 				string data;
 				cookie = new MailboxCollection();
-				if (this._inner_connect(out data)==false) return false;
+				if (connected) return false;
+				// A connection left by an earlier failure is dropped, so Connect can be tried again.
+				if (dic != null) {
+					dic.Disconnect();
+					dic = null;
+				}
+				bool opened;
+				try {
+					opened = this._inner_connect(out data);
+				} catch {
+					if (dic != null) {
+						dic.Disconnect();
+						dic = null;
+					}
+					throw;
+				}
+				if (opened==false) {
+					if (dic != null) {
+						dic.Disconnect();
+						dic = null;
+					}
+					connected = false;
+					return false;
+				}
 				logon.Initialize();
 
 				LogonExchangeCommand login = new LogonExchangeCommand(logon, data);
@@ -300,7 +323,7 @@ namespace DRADETEC.Net {
 					ImapLogoutCommand close = new ImapLogoutCommand(logon, false);
 					// close_Done disconnects and clears dic once logout is done, which lets a
 					// later Connect build a new connection.
-					close.Done += new EventHandler(this.close_Done);
+					close.ThreadFinish += new EventHandler(this.close_Done);
 
 					// The synchronous Close drains queued commands before logout; CloseAnsync
 					// skips the drain and passes true to the logout command.
@@ -319,7 +342,7 @@ namespace DRADETEC.Net {
 			
 					CloseCommand logout = new CloseCommand();
 					ImapLogoutCommand close = new ImapLogoutCommand(logon, true);
-					close.Done += new EventHandler(this.close_Done);
+					close.ThreadFinish += new EventHandler(this.close_Done);
 					
 					this.SendCommand(logout);
 					this.SendCommand(close);
@@ -480,9 +503,12 @@ namespace DRADETEC.Net {
 		private void _inner_connect(object sender, System.EventArgs e) {
 			// The state-change handler sends NOOP only when KeepAlive is on and the client is
 			// connected.
-			if (keepAlive==true && connected) {
+			// Runs on the send thread: NOOP is queued straight to the connection, as taking lockobj
+			// here would wait for a command that this thread has still to send.
+			CommandConnection<ImapCommand> connection = dic;
+			if (keepAlive==true && connected && connection != null) {
 				ImapNoopCommand noop = new ImapNoopCommand();
-				this.SendCommand(noop);
+				connection.SendCommand(noop);
 			}
 		}
 
@@ -493,14 +519,14 @@ namespace DRADETEC.Net {
 		}
 
 		private void close_Done(object sender, System.EventArgs e) {
-			((ImapCommand)sender).Done -= new System.EventHandler(this.close_Done);
+			((ImapCommand)sender).ThreadFinish -= new System.EventHandler(this.close_Done);
 			dic.Disconnect();
 			dic.StateChanged -= new EventHandler(this._inner_connect);
 			dic = null;
 		}
 		private bool _inner_connect(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors errors) {
 			// A certificate without policy errors is accepted; otherwise handlers decide, and it
-			// is rejected only if one sets Cancel.
+			// is rejected unless one sets Cancel to false.
 			if (errors == SslPolicyErrors.None) return true;
 			CertificateValidationArgs arg = new CertificateValidationArgs(cert, chain, errors);
 			OnCertificateValidation(arg);

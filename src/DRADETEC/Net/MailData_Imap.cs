@@ -313,7 +313,7 @@ namespace DRADETEC.Net
 				MailData_Imap md = ms[0];
 
 				// メールボックスの選択
-				var select = md.Mailbox.Client.ahl.vl(md.Mailbox);
+				var select = md.Mailbox.Client.CommandFactory.CreateCommand(md.Mailbox);
 
 				// コマンドの作成
 				ImapCommand c = command(ms.ToArray());
@@ -322,7 +322,7 @@ namespace DRADETEC.Net
 				var sc = new CompositeCommand(false, false, new ImapCommand[]{select, c});
 
 				// 送信と受信を実行する
-				md.Mailbox.Client.vg(sc);
+				md.Mailbox.Client.SendCommand(sc);
 
 				// Only the second command is checked; a failed select shows up here only if it
 				// also aborts c.
@@ -390,7 +390,7 @@ namespace DRADETEC.Net
 			FetchBodyCommand fetch_c = (FetchBodyCommand)sender;
 			// 進捗イベントを取ったら、削除する
 			fetch_c.afv -= new DataReceiveHandler(OnJsumptionBodyDataReceive);
-			fetch_c.afw -= new EventHandler(OnBodyAnsycCommand_Completed);
+			fetch_c.ThreadFinish -= new EventHandler(OnBodyAnsycCommand_Completed);
 			// データをコピーします。
 			body_data = fetch_c.BodyBytes;
 			OnBodyLoaded(new DataLoadedArgs(fetch_c.IsAborted));
@@ -405,7 +405,7 @@ namespace DRADETEC.Net
 		{
 			UidCommand fetch_h = (UidCommand)sender;
 			fetch_h.afv -= new DataReceiveHandler(OnJsumptionHeaderDataReceive);
-			fetch_h.afw -= new EventHandler(OnHeaderAnsycCommand_Completed);
+			fetch_h.ThreadFinish -= new EventHandler(OnHeaderAnsycCommand_Completed);
 			header_data = fetch_h.ahk;
 			OnHeaderLoaded(new DataLoadedArgs(fetch_h.IsAborted));
 		}
@@ -445,6 +445,59 @@ namespace DRADETEC.Net
 
 		#endregion
 
+		/// <summary>ヘッダを読み込みます。読み込み済みならそのまま true です。</summary>
+		public bool ReadHeader()
+		{
+			if (header_data != null) return true;
+			if (!this.Mailbox.Client.Connected) return false;
+			lock (data_lock) {
+				UidCommand fetch_h = new UidCommand(this);
+				this.Mailbox.Client.SendCommand(new CompositeCommand(false, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_h));
+				if (!fetch_h.IsAborted && !fetch_h.IsRejected) {
+					header_data = fetch_h.ahk;
+				}
+			}
+			return header_data != null;
+		}
+
+		/// <summary>メール全体を読み込みます。読み込み済みならそのまま true です。</summary>
+		public bool ReadBody()
+		{
+			if (body_data != null) return true;
+			if (!this.Mailbox.Client.Connected) return false;
+			lock (data_lock) {
+				FetchBodyCommand fetch_c = new FetchBodyCommand(this);
+				this.Mailbox.Client.SendCommand(new CompositeCommand(false, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_c));
+				if (!fetch_c.IsAborted && !fetch_c.IsRejected) {
+					body_data = fetch_c.BodyBytes;
+				}
+			}
+			return body_data != null;
+		}
+
+		/// <summary>ヘッダを非同期に読み込みます。進み具合は HeaderDataReceive、終わりは HeaderLoaded で分かります。</summary>
+		public void ReadHeaderAnsync()
+		{
+			UidCommand fetch_h = new UidCommand(this);
+			fetch_h.afv += new DataReceiveHandler(OnJsumptionHeaderDataReceive);
+			fetch_h.ThreadFinish += new EventHandler(OnHeaderAnsycCommand_Completed);
+			CompositeCommand sc = new CompositeCommand(true, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_h);
+			// 受信済みなら読み込まない
+			sc.Starting += new ConnectionBase.ConnectionEventHandler(OnRemoveFlagData_Completed);
+			this.Mailbox.Client.SendCommand(sc);
+		}
+
+		/// <summary>メール全体を非同期に読み込みます。進み具合は BodyDataReceive、終わりは BodyLoaded で分かります。</summary>
+		public void ReadBodyAnsync()
+		{
+			FetchBodyCommand fetch_c = new FetchBodyCommand(this);
+			fetch_c.afv += new DataReceiveHandler(OnJsumptionBodyDataReceive);
+			fetch_c.ThreadFinish += new EventHandler(OnBodyAnsycCommand_Completed);
+			CompositeCommand sc = new CompositeCommand(true, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_c);
+			sc.Starting += new ConnectionBase.ConnectionEventHandler(OnGetFlagDataReceive);
+			this.Mailbox.Client.SendCommand(sc);
+		}
+
 		/// <summary>メールをリモートで削除します。</summary>
 		public bool Delete()
 		{
@@ -467,14 +520,14 @@ namespace DRADETEC.Net
 			}
 			lock(data_lock) {
 				// メールボックス選択
-				ImapCommand s = this.Mailbox.Client.ahl.vl(this.Mailbox);
+				ImapCommand s = this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox);
 				// \Deleted フラグを追加するコマンド
 				FlagCommand store_h = new FlagCommand(new string[]{"\\Deleted"}, this);
 				// The composite is built with its first argument true, unlike the blocking Copy
 				// and flag calls, and the flag cache is updated from the completion handler.
 				CompositeCommand sc = new CompositeCommand(true, false, new ImapCommand[]{s, store_h});
 				// 終了後のイベントを登録
-				((ConnectionBase)store_h).afs += (sender, e) => {
+				((ConnectionBase)store_h).ThreadFinish += (sender, e) => {
 					// On abort the cached flags are left as they were.
 					if (!store_h.IsAborted) {
 						flags.Clear();
@@ -483,7 +536,7 @@ namespace DRADETEC.Net
 				};
 
 				// 送信と受信を実行する
-				this.Mailbox.Client.vg(sc);
+				this.Mailbox.Client.SendCommand(sc);
 			}
 			// True means the commands were handed to the client, not that the server accepted
 			// them.

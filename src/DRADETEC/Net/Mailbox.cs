@@ -80,7 +80,7 @@ namespace DRADETEC.Net
 
         private int recentCount;
 
-        private int uidValidity;
+        private long uidValidity;
 
         private List<string> attributes;
 
@@ -161,7 +161,7 @@ namespace DRADETEC.Net
                 string[] parts = EncodeName.Split(this.Delimiter);
                 if (parts.Length != 0)
                 {
-                    return parts[parts.Length - 1];
+                    return DecodeFolderName(parts[parts.Length - 1]);
                 }
                 return null;
             }
@@ -193,7 +193,7 @@ namespace DRADETEC.Net
             }
         }
 
-        public int UIDValidity
+        public long UIDValidity
         {
             get
             {
@@ -267,7 +267,7 @@ namespace DRADETEC.Net
                 }
                 else
                 {
-                    command = new Imap.dk(this);
+                    command = new Imap.MailboxCommand(this);
                 }
                 this.Client.SendCommand(command);
             }
@@ -340,9 +340,9 @@ namespace DRADETEC.Net
         /// </summary>
         private void RefreshStatus()
         {
-            int uidv_ID_prev = UIDValidity;
+            long uidv_ID_prev = UIDValidity;
 
-            Imap.ImapCommand destExecute = this.Client.CommandFactory.vl(this);
+            Imap.ImapCommand destExecute = this.Client.CommandFactory.CreateCommand(this);
 
             this.Client.SendCommand(destExecute);
 
@@ -364,7 +364,7 @@ namespace DRADETEC.Net
         /// <returns></returns>
         public MailData_Imap[] SearchMailData(params SearchKeyBase[] searchkey)
         {
-            Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.vl(this);
+            Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.CreateCommand(this);
             Imap.ImapSearchCommand q_c = new Imap.ImapSearchCommand(searchkey);
             Imap.CompositeCommand q = new Imap.CompositeCommand(false, true, destSelectMailbox, q_c);
             this.Client.SendCommand(q);
@@ -384,7 +384,7 @@ namespace DRADETEC.Net
 
         private MailData_Imap[] GetMailDatas()
         {
-            Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.vl(this);
+            Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.CreateCommand(this);
 
             Imap.FetchSizeFlagsCommand q_r = new Imap.FetchSizeFlagsCommand(1, existsCount);
 
@@ -411,7 +411,7 @@ namespace DRADETEC.Net
         public bool Rename(string name)
         {
             string newEncodeName = EncodeFolderName(name);
-            Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.vl(this);
+            Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.CreateCommand(this);
             Imap.SelectMailboxCommand q_rename = new Imap.SelectMailboxCommand(this, newEncodeName);
             Imap.CompositeCommand q = new Imap.CompositeCommand(false, true, destSelectMailbox, q_rename);
             this.Client.SendCommand(q);
@@ -453,8 +453,6 @@ namespace DRADETEC.Net
             }
 
             this.Client.Refresh();
-            Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.vl(this);
-            this.Client.SendCommand(destSelectMailbox);
             return true;
         }
 

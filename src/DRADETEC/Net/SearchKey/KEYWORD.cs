@@ -36,7 +36,7 @@ namespace DRADETEC.Net.SearchKey
         /// </summary>
         /// <param name="method"></param>
         /// <returns></returns>
-        internal override SendData BuildSendData(GetCommandMethod method)
+        internal override SendData CreateSendData(GetCommandMethod method)
         {
             byte[] data = TextEncoding.GetBytes(Value);
 
