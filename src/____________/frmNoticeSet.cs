@@ -46,15 +46,15 @@ namespace ポップアップクライアント
             // handler converts back, so both places must use the same pair of separators.
             txtMailTime.Text = basSet.wNOTICE.tMailTime.Replace("/", ",");
             lstAttachedFile.Items.Clear();
-            // With no stored attachments the compress option is forced off and disabled, and
-            // chkCapture keeps its designer default.
+            // With no stored attachments the compress option is forced off and disabled; the
+            // capture option is restored either way, as OK always saves it.
+            chkCapture.Checked = Conversions.ToBoolean(basSet.wNOTICE.tMailCapture != 0 ? true : false);
             if ((basSet.wNOTICE.tMailAttchFile ?? "") != ("" ?? ""))
             {
                 string[] tmp = CommonHelpers.SplitAttachList(basSet.wNOTICE.tMailAttchFile);
                 for (int i = 0, loopTo = tmp.Length - 1; i <= loopTo; i++)
                     lstAttachedFile.Items.Add(tmp[i]);
                 chkCompress.Checked = Conversions.ToBoolean(basSet.wNOTICE.tMailAttchComp != 0 ? true : false);
-                chkCapture.Checked = Conversions.ToBoolean(basSet.wNOTICE.tMailCapture != 0 ? true : false);
                 chkCompress.Enabled = true;
                 lblAttchMsg.Enabled = true;
             }

@@ -1584,9 +1584,9 @@ namespace ポップアップクライアント
 					var loopTo = basProc.FILE_SELECT.FileNames.Length - 1;
 					for (i = 0; i <= loopTo; i++)
 					{
-						// FindString matches items that start with this text. A match is selected
-						// rather than added again.
-						int J = lstAttachedFile.FindString(basProc.FILE_SELECT.FileNames[i]);
+						// FindStringExact matches an item equal to this text (in any case). A match is
+						// selected rather than added again.
+						int J = lstAttachedFile.FindStringExact(basProc.FILE_SELECT.FileNames[i]);
 						if (J == -1)
 						{
 							lstAttachedFile.Items.Add(basProc.FILE_SELECT.FileNames[i]);
