@@ -105,6 +105,21 @@ namespace Core {
 		}
 
 		/// <summary>
+		/// 通信を行い、その結果を返します。切断や通信エラーは null と IsAborted になります。
+		/// </summary>
+		protected string Exchange(Func<string> io) {
+			try {
+				return io();
+			} catch (IOException) {
+				aborted = true;
+				return null;
+			} catch (ObjectDisposedException) {
+				aborted = true;
+				return null;
+			}
+		}
+
+		/// <summary>
 		/// <see cref="jc"/> です。
 		/// </summary>
 		protected string SendAndReceive(string command, string terminator) {
@@ -117,7 +132,7 @@ namespace Core {
 		/// IsRejected に、切断や通信エラーは null と IsAborted になります。
 		/// </summary>
 		protected string jc(string command, string terminator) {
-			try {
+			return Exchange(() => {
 				if (command != null) {
 					byte[] data = Encoding.UTF8.GetBytes(command + "\r\n");
 					stream.Write(data, 0, data.Length);
@@ -155,13 +170,7 @@ namespace Core {
 				rejected = text.StartsWith("-ERR");
 				iq(new MessageArgs(text.TrimEnd('\r', '\n'), MessageTypes.Receive));
 				return text;
-			} catch (IOException) {
-				aborted = true;
-				return null;
-			} catch (ObjectDisposedException) {
-				aborted = true;
-				return null;
-			}
+			});
 		}
 	}
 }

@@ -101,7 +101,7 @@ namespace Imap {
 		/// 切断や通信エラーでは null (IsAborted) です。logText はログに残す文字列です。
 		/// </summary>
 		protected string jp(string command, string logText) {
-			try {
+			return Exchange(() => {
 				if (command != null) {
 					command = command.TrimEnd(' ');
 					if (!multiline || currentTag == null) {
@@ -114,20 +114,14 @@ namespace Imap {
 					RaiseMessage(new DRADETEC.Net.MessageArgs(logText ?? line, DRADETEC.Net.MessageTypes.Send));
 				}
 				return ReadResponse(command == null);
-			} catch (IOException) {
-				aborted = true;
-				return null;
-			} catch (ObjectDisposedException) {
-				aborted = true;
-				return null;
-			}
+			});
 		}
 
 		/// <summary>
 		/// リテラルを送り (行末の CRLF まで)、応答を読みます。
 		/// </summary>
 		protected string jp(Stream literal) {
-			try {
+			return Exchange(() => {
 				byte[] buffer = new byte[8192];
 				int total = (int)(literal.Length - literal.Position);
 				int sent = 0;
@@ -141,13 +135,7 @@ namespace Imap {
 				afn.Flush();
 				RaiseMessage(new DRADETEC.Net.MessageArgs("{" + total + " bytes}", DRADETEC.Net.MessageTypes.Send));
 				return ReadResponse(false);
-			} catch (IOException) {
-				aborted = true;
-				return null;
-			} catch (ObjectDisposedException) {
-				aborted = true;
-				return null;
-			}
+			});
 		}
 
 		private static readonly System.Text.RegularExpressions.Regex literalPattern = new System.Text.RegularExpressions.Regex(@"\{(?<size>\d+)\}$");

@@ -44,7 +44,7 @@ namespace DRADETEC.Net
 				// Step 2 gets the server's final reply; logon succeeds only when it is OK.
 				Send = null;
 				step = 3;
-				logon = new System.Text.RegularExpressions.Regex(@"^\S+ OK\b", System.Text.RegularExpressions.RegexOptions.Multiline).IsMatch(Receive);
+				logon = ImapReply.IsOk(Receive);
 				// Returning false ends the exchange; the caller then reads Logon to decide whether
 				// it succeeded.
 				return false;

@@ -2,7 +2,6 @@ namespace DRADETEC.Net
 {
     using System;
     using System.Text;
-    using System.Text.RegularExpressions;
 
     public class AuthPlainImapLogon : IImapLogon
     {
@@ -45,7 +44,7 @@ namespace DRADETEC.Net
                 case 2:
                     Send = null;
                     this.Phase = 3;
-                    this.Logoned = new Regex(@"^\S+ OK\b", RegexOptions.Multiline).IsMatch(Receive);
+                    this.Logoned = ImapReply.IsOk(Receive);
                     return false;
             }
             Send = null;

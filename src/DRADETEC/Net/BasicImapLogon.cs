@@ -25,7 +25,7 @@ namespace DRADETEC.Net {
             // The reply counts as success when one of its lines has the status OK ("* OK ..." for
             // the greeting, "0001 OK ..." for LOGIN). A null Receive throws
             // NullReferenceException.
-            if (!new System.Text.RegularExpressions.Regex(@"^\S+ OK\b", System.Text.RegularExpressions.RegexOptions.Multiline).IsMatch(Receive.ToUpper()))
+            if (!ImapReply.IsOk(Receive.ToUpper()))
             {
                 Send = null;
                 return false;

@@ -32,6 +32,20 @@ namespace DRADETEC.Net {
 	}
 
 	/// <summary>
+	/// IMAP の応答の判定です。
+	/// </summary>
+	internal static class ImapReply {
+		private static readonly System.Text.RegularExpressions.Regex okLine = new System.Text.RegularExpressions.Regex(@"^\S+ OK\b", System.Text.RegularExpressions.RegexOptions.Multiline);
+
+		/// <summary>
+		/// 応答のどれかの行の状態が OK ("* OK ..." や "0001 OK ...") ならtrueです。
+		/// </summary>
+		internal static bool IsOk(string reply) {
+			return okLine.IsMatch(reply);
+		}
+	}
+
+	/// <summary>
 	/// メールのシステムフラグです。
 	/// </summary>
 	[Flags]
