@@ -122,9 +122,6 @@ namespace Imap
 		}
 
 		/// <summary>
-		/// Forwards child events as this command's own, so listeners see one command.
-		/// </summary>
-		/// <summary>
 		/// Runs the children in order on this command's stream and tags. The first child that
 		/// aborts or is rejected passes that on, and the children after it are aborted unrun.
 		/// </summary>
@@ -152,6 +149,9 @@ namespace Imap
 			}
 		}
 
+		/// <summary>
+		/// Forwards child events as this command's own, so listeners see one command.
+		/// </summary>
 		private void OnChildMessage(object sender, MessageArgs e)
 		{
 			RaiseMessage(e);

@@ -47,7 +47,7 @@ namespace ポップアップクライアント
 		private void comOk_Click(object eventSender, EventArgs eventArgs)
 		{
 			const int MAX_MAIL_COUNT = 20;
-			string[] lines = Strings.Split(txtMailList.Text, "\r\n", -1, CompareMethod.Binary);
+			string[] lines = txtMailList.Lines;
 			int mailCount = 0;
 			for (int i = 0; i <= lines.Length - 1; i++)
 			{

@@ -58,7 +58,10 @@ JVBERg==
             Assert.Equal("本文 A=1", mail.MainText);
             Assert.Equal(2, mail.FileCount);
             Assert.Equal("表.csv", mail.FileCollection[0].FileName);
-            Assert.Equal("a,b\r\n1,2", Encoding.ASCII.GetString(mail.FileCollection[0].GetData(0, mail.FileCollection[0].FileSize)));
+            string dir = TestSupport.NewSettingDir() + "saved";
+            Directory.CreateDirectory(dir);
+            mail.FileCollection[0].FileSave(dir);
+            Assert.Equal("a,b\r\n1,2", System.IO.File.ReadAllText(Path.Combine(dir, "表.csv")));
             Assert.Equal("報告.pdf", mail.FileCollection[1].FileName);
             Assert.Equal("%PDF", Encoding.ASCII.GetString(mail.FileCollection[1].GetData(0, 4)));
         }

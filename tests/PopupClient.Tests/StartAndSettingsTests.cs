@@ -15,13 +15,22 @@ namespace PopupClient.Tests
             Assert.True(Directory.Exists(CommonHelpers.WorkDir()) && Directory.Exists(CommonHelpers.CaptureDir()));
             basSet.wAPP_SET.cSystemName = "監視サーバ";
             basSet.wAPP_SET.cInterval = 30;
-            basSet.AppSet_Write();
             basSet.MAIL_SET.wSmtp = "127.0.0.1";
             basSet.MAIL_SET.wPassword = "秘密pass";
             basSet.MailSet_Write();
-            basSet.MAIL_LIST.Clear();
-            basSet.MAIL_LIST.Add("alice@example.test");
-            basSet.MailList_Write();
+            // 基本設定's OK saves the settings and the recipients, typed with "\n" line ends as Mono gives them.
+            TestSupport.Sta(() =>
+            {
+                TestSupport.OnShown<frmInitSet>(f =>
+                {
+                    f.txtMailList.Text = "bob@example.test\nalice@example.test\n";
+                    f.comOk.PerformClick();
+                });
+                using (frmInitSet f = new frmInitSet())
+                {
+                    f.ShowDialog();
+                }
+            });
             basSet.wAPP_SET = default(basSet.APP_SET_TYPE);
             basSet.MAIL_SET = default(basSet.MAIL_SET_DEF);
             basSet.MAIL_LIST.Clear();
@@ -32,7 +41,7 @@ namespace PopupClient.Tests
             Assert.Equal(30, basSet.wAPP_SET.cInterval);
             Assert.Equal("127.0.0.1", basSet.MAIL_SET.wSmtp);
             Assert.Equal("秘密pass", basSet.MAIL_SET.wPassword);
-            Assert.Equal(new[] { "alice@example.test" }, basSet.MAIL_LIST.ToArray());
+            Assert.Equal(new[] { "bob@example.test", "alice@example.test" }, basSet.MAIL_LIST.ToArray());
             Assert.Equal(0, basLicense.wLICENSE.licOk);
         }
 

@@ -46,11 +46,11 @@ namespace DRADETEC.Reader
 
         public void FileSave(string Path, string FileName)
         {
-            // Adds a trailing backslash so the directory and file name are joined correctly; an
-            // empty Path throws here.
-            if (Path.Substring(Path.Length - 1, 1) != @"\")
+            // Adds a trailing directory separator so the directory and file name are joined
+            // correctly; an empty Path throws here.
+            if (Path.Substring(Path.Length - 1, 1) != System.IO.Path.DirectorySeparatorChar.ToString())
             {
-                Path = Path + @"\";
+                Path = Path + System.IO.Path.DirectorySeparatorChar;
             }
             FileStream stream = null;
             try
