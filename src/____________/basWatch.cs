@@ -67,7 +67,7 @@ namespace ポップアップクライアント
 			List<int> started = new List<int>();
 			for (int i = 0; i < basSet.WATCH_SET_MAX; i++)
 			{
-				if (basSet.WATCH_SET[i].WatchType == basSet.WATCH_TYPE.WATCH_NONE || basSet.WATCH_SET[i].WatchValid == 0)
+				if (!basWatch.Rule_Enabled(i))
 				{
 					continue;
 				}
@@ -82,6 +82,12 @@ namespace ポップアップクライアント
 				}
 			}
 			return started;
+		}
+
+		/// <summary>True when rule i is set and enabled.</summary>
+		public static bool Rule_Enabled(int i)
+		{
+			return basSet.WATCH_SET[i].WatchType != basSet.WATCH_TYPE.WATCH_NONE && basSet.WATCH_SET[i].WatchValid != 0;
 		}
 
 		/// <summary>One check of rule i: 1 normal, 2 error, 0 no answer yet.</summary>
@@ -276,7 +282,7 @@ namespace ポップアップクライアント
 			for (int i = 0; i < basSet.WATCH_SET_MAX; i++)
 			{
 				basSet.WatchSetType rule = basSet.WATCH_SET[i];
-				if (rule.WatchType != basSet.WATCH_TYPE.WATCH_NONE && rule.WatchValid != 0)
+				if (basWatch.Rule_Enabled(i))
 				{
 					body.Append("\r\n" + basWatch.State_Text(i) + "　" + basSet.WATCH_TYPE_STR[(int)rule.WatchType] + "　" + rule.WatchFile);
 				}

@@ -185,7 +185,7 @@ namespace ポップアップクライアント
 			for (int i = 0; i < basSet.WATCH_SET_MAX; i++)
 			{
 				basSet.WatchSetType rule = basSet.WATCH_SET[i];
-				if (rule.WatchType != basSet.WATCH_TYPE.WATCH_NONE && rule.WatchValid != 0)
+				if (basWatch.Rule_Enabled(i))
 				{
 					ListViewItem item = new ListViewItem(basWatch.State_Text(i));
 					item.ForeColor = basWatch.WATCH_STATE[i].State == 2 ? Color.Red : SystemColors.WindowText;
