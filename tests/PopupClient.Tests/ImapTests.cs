@@ -45,7 +45,6 @@ namespace PopupClient.Tests
             Assert.Equal("本文二", new MailReader(mails[1].DataStream).MainText.TrimEnd());
             imap.Close();
         }
-    
 
         [Theory]
         [InlineData(AuthenticationProtocols.None, 143, "LOGIN")]
@@ -142,7 +141,6 @@ namespace PopupClient.Tests
             Assert.Null(imap.FindMailbox(top));
             imap.Close();
         }
-    
 
         private static string Subject(MailData_Imap mail)
         {
@@ -223,25 +221,9 @@ namespace PopupClient.Tests
             string text = string.Join("\r\n", Enumerable.Repeat(new string('y', 98), 3000));
             PopTests.Deliver(PopTests.Mail("async", text));
             ImapClient imap = Alice();
-            MailData_Imap mail = imap.DefaultMailbox.MailDatas.Single();
-            ManualResetEvent headerDone = new ManualResetEvent(false), bodyDone = new ManualResetEvent(false);
-            int progress = 0;
-            bool error = true;
-            mail.HeaderLoaded += (s, e) => headerDone.Set();
-            mail.BodyDataReceive += (s, e) => Interlocked.Increment(ref progress);
-            mail.BodyLoaded += (s, e) => { error = ((DataLoadedArgs)e).Error; bodyDone.Set(); };
-
-            mail.ReadHeaderAnsync();
-            mail.ReadBodyAnsync();
-
-            Assert.True(headerDone.WaitOne(20000) && bodyDone.WaitOne(20000));
-            Assert.False(error);
-            Assert.True(progress > 1);
-            Assert.Equal("async", new MailReader(mail.HeaderStream, true).HeaderCollection["Subject"]);
-            Assert.Equal(text, new MailReader(mail.DataStream).MainText.TrimEnd());
+            PopTests.ReadAsync(imap.DefaultMailbox.MailDatas.Single(), text);
             imap.Close();
         }
-    
 
         [Fact]
         public void ListLinesGiveNameDelimiterAndFlags()

@@ -83,7 +83,6 @@ namespace PopupClient.Tests
             string body = mail.Substring(mail.IndexOf("\n\n", StringComparison.Ordinal) + 2);
             Assert.Equal("監視メールのテストです。", Encoding.GetEncoding("iso-2022-jp").GetString(Encoding.ASCII.GetBytes(body)).Trim());
         }
-    
 
         /// <summary>The base64 body of the part whose headers name the file.</summary>
         internal static byte[] Attachment(string mail, string fileName)

@@ -83,7 +83,6 @@ namespace PopupClient.Tests
             Assert.Equal(DateTime.Now.Date, new DRADETEC.Reader.Header.DateTime(reader).Value.Date);
             pop.Close();
         }
-    
 
         [Theory]
         [InlineData(AuthenticationProtocols.None, 110, false)]
@@ -133,7 +132,13 @@ namespace PopupClient.Tests
             Deliver(Mail("async", text));
             PopClient pop = Client(new BasicPopLogon("alice@example.test", "secret"));
             Assert.True(pop.Connect());
-            MailData mail = pop.MailDatas.Single();
+            ReadAsync(pop.MailDatas.Single(), text);
+            pop.Close();
+        }
+
+        /// <summary>Reads the mail's header and body asynchronously, as the POP3 and IMAP mails both do.</summary>
+        internal static void ReadAsync(IMailData mail, string text)
+        {
             ManualResetEvent headerDone = new ManualResetEvent(false), bodyDone = new ManualResetEvent(false);
             int progress = 0;
             bool error = true;
@@ -149,7 +154,6 @@ namespace PopupClient.Tests
             Assert.True(progress > 1);
             Assert.Equal("async", new MailReader(mail.HeaderStream, true).HeaderCollection["Subject"]);
             Assert.Equal(text, new MailReader(mail.DataStream).MainText.TrimEnd());
-            pop.Close();
         }
 
         [Fact]
