@@ -60,10 +60,17 @@ namespace Core {
 		/// </summary>
 		public bool IsCompleted {
 			get {
-				CancelArgs e = new CancelArgs();
-				if (connectionEvent != null) connectionEvent(this, e);
-				return e.Cancel || selected;
+				return StartingCancels() || selected;
 			}
+		}
+
+		/// <summary>
+		/// Starting の処理を呼び、実行を取り止めるならtrueを返します。
+		/// </summary>
+		private bool StartingCancels() {
+			CancelArgs e = new CancelArgs();
+			if (connectionEvent != null) connectionEvent(this, e);
+			return e.Cancel;
 		}
 
 		/// <summary>
@@ -74,9 +81,7 @@ namespace Core {
 			this.stream = stream;
 			this.counter = timeoutSeconds;
 			try {
-				CancelArgs e = new CancelArgs();
-				if (connectionEvent != null) connectionEvent(this, e);
-				if (!e.Cancel) {
+				if (!StartingCancels()) {
 					Execute();
 				}
 			} catch (Exception ex) {

@@ -167,7 +167,7 @@ namespace Imap {
 						aborted = true;
 						return null;
 					}
-					string head = line.Substring(0, literal.Index) + (size < 1024 && text.IndexOfAny(new char[] { '\r', '\n' }) < 0 ? "\"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"" : "{" + size + "}");
+					string head = line.Substring(0, literal.Index) + (size < 1024 && text.IndexOfAny(new char[] { '\r', '\n' }) < 0 ? Quote(text) : "{" + size + "}");
 					line = head + rest;
 					literal = literalPattern.Match(rest).Success ? literalPattern.Match(line, head.Length) : System.Text.RegularExpressions.Match.Empty;
 				}

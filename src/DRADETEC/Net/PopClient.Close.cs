@@ -25,6 +25,18 @@ namespace DRADETEC.Net
 		}
 
 		/// <summary>
+		/// 失敗した接続が残っていれば切断します。
+		/// </summary>
+		private void DropConnection()
+		{
+			if (m_PopProtocol != null)
+			{
+				m_PopProtocol.Disconnect();
+				m_PopProtocol = null;
+			}
+		}
+
+		/// <summary>
 		/// ログオンだけを行います (POP before SMTP)。
 		/// </summary>
 		/// <returns>ログオンできた場合は True 。</returns>

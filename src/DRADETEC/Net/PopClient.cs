@@ -345,19 +345,11 @@ namespace DRADETEC.Net
 					return true;
 				// A connection left by an earlier failure is dropped, so Connect can be tried
 				// again.
-				if (m_PopProtocol != null)
-				{
-					m_PopProtocol.Disconnect();
-					m_PopProtocol = null;
-				}
+				DropConnection();
 				//ネゴシエーションを行う。
 				if (!Negotiate(out Greeting))
 				{
-					if (m_PopProtocol != null)
-					{
-						m_PopProtocol.Disconnect();
-						m_PopProtocol = null;
-					}
+					DropConnection();
 					return false;
 				}
 
