@@ -263,9 +263,12 @@ namespace Core
 
 		public void Disconnect()
 		{
+			// Closed even when the remote side has already dropped, so the socket and the SSL
+			// stream over it are always released.
+			if (m_Stream != null)
+				m_Stream.Close();
 			if (m_TcpClient != null)
-				if (m_TcpClient.Connected)
-					m_TcpClient.Close();
+				m_TcpClient.Close();
 
 			// Setting this to null is what makes the send and response loops leave their while
 			// conditions.
@@ -314,8 +317,10 @@ namespace Core
 		private void Response(T0 Command, CommandCallback ProtocolEndHandler)
 		{
 			// Waits until the command has been picked and all of its queued events have been
-			// raised. The 100 ms wait lets the loop poll even if a pulse is missed.
-			while (!Command.IsSelected || Command.Queue.Count != 0 || m_MessageLog.HasPending)
+			// raised. The 100 ms wait lets the loop poll even if a pulse is missed. The body runs
+			// at least once, so a command that finished before this call still has its callback
+			// run and its exception rethrown.
+			do
 			{
 				//KeepAliveの待機処理。
 				Monitor.Enter(m_ResponseProtocol);
@@ -349,6 +354,7 @@ namespace Core
 				if (Command.LastException != null)
 					throw Command.LastException;
 			}
+			while (!Command.IsSelected || Command.Queue.Count != 0 || m_MessageLog.HasPending);
 		}
 
 		/// <summary>

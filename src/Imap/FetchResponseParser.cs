@@ -41,7 +41,8 @@ namespace Imap {
                         case "FLAGS":
                             Match m2 = FlagPattern.Match(v3);
                             if (m2.Success) {
-                                d1.Flags = m2.Groups["flag"].Value.Split(' ');
+                                // An empty list, "()", gives no flags.
+                                d1.Flags = m2.Groups["flag"].Value.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                             } else {
                                 // A FLAGS value without parentheses is kept whole as a single
                                 // flag.

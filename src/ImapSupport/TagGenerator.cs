@@ -27,8 +27,8 @@ namespace ImapSupport {
 		/// </summary>
 		/// <returns></returns>
 		public string NextTag() {
-			Interlocked.Increment(ref counter);
-			return counter.ToString("x2").PadLeft(4, '0') + " ";
+			// The incremented value is used as returned, so two threads never share a tag.
+			return Interlocked.Increment(ref counter).ToString("x2").PadLeft(4, '0') + " ";
 		}
 	}
 }

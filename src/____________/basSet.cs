@@ -256,7 +256,7 @@ namespace ポップアップクライアント
 					while (!FileSystem.EOF(num))
 					{
 						string line = FileSystem.LineInput(num);
-						string[] array = Strings.Split(line, ",", -1, CompareMethod.Binary);
+						string[] array = basSet.SetFields_Join(Strings.Split(line, ",", -1, CompareMethod.Binary));
 						// Each line starts from a blank rule, so keys missing from the line keep
 						// their defaults instead of carrying over from the previous line.
 						struWatchSet = emptyWatchSet;
@@ -265,11 +265,9 @@ namespace ポップアップクライアント
 						num3 = 0;
 						while (num3 <= num4)
 						{
-							// A field must split into exactly two parts around "|"; a value that
-							// itself contains "|" or "," makes the field unreadable and it is
-							// ignored. The writer does not escape either character in file names
-							// or messages.
-							string[] array2 = Strings.Split(array[num3], "|", -1, CompareMethod.Binary);
+							// A field splits at its first "|" only, so a value may itself hold "|";
+							// a "," in a value was joined back by SetFields_Join.
+							string[] array2 = Strings.Split(array[num3], "|", 2, CompareMethod.Binary);
 							bool flag3 = array2.Length == 2;
 							if (flag3)
 							{
@@ -408,8 +406,30 @@ namespace ポップアップクライアント
 			{
 				ProjectData.SetProjectError(ex);
 				FileSystem.FileClose(new int[0]);
+				Interaction.MsgBox("監視設定の読み込みに失敗しました！\r\n" + text + "WatchSet.dat", MsgBoxStyle.Critical, null);
 				ProjectData.ClearProjectError();
 			}
+		}
+
+		/// <summary>
+		/// Joins back the pieces of a settings line split at ",": a piece without "|" is the rest
+		/// of the value before it, so a file name that holds "," reads back whole.
+		/// </summary>
+		private static string[] SetFields_Join(string[] pieces)
+		{
+			List<string> fields = new List<string>();
+			foreach (string piece in pieces)
+			{
+				if (fields.Count != 0 && Strings.InStr(piece, "|") == 0)
+				{
+					fields[fields.Count - 1] = fields[fields.Count - 1] + "," + piece;
+				}
+				else
+				{
+					fields.Add(piece);
+				}
+			}
+			return fields.ToArray();
 		}
 
 		/// <summary>
@@ -584,13 +604,13 @@ namespace ポップアップクライアント
 					while (!FileSystem.EOF(num))
 					{
 						string line = FileSystem.LineInput(num);
-						string[] array = Strings.Split(line, ",", -1, CompareMethod.Binary);
+						string[] array = basSet.SetFields_Join(Strings.Split(line, ",", -1, CompareMethod.Binary));
 						int num2 = 0;
 						int num3 = array.Length - 1;
 						int num4 = num2;
 						while (num4 <= num3)
 						{
-							string[] array2 = Strings.Split(array[num4], "|", -1, CompareMethod.Binary);
+							string[] array2 = Strings.Split(array[num4], "|", 2, CompareMethod.Binary);
 							bool flag2 = array2.Length == 2;
 							if (flag2)
 							{
@@ -717,6 +737,7 @@ namespace ポップアップクライアント
 			{
 				ProjectData.SetProjectError(ex);
 				FileSystem.FileClose(new int[0]);
+				Interaction.MsgBox("通知設定の読み込みに失敗しました！\r\n" + text + "NoticeSet.dat", MsgBoxStyle.Critical, null);
 				ProjectData.ClearProjectError();
 			}
 		}

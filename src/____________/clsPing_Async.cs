@@ -158,25 +158,31 @@ namespace ポップアップクライアント
 
             // RetryCount is at least 1 through its setter, but the field starts at 0, so with the
             // setter never called the loop never runs and the result is PING_ERROR.
-            for (int cnt = 1, loopTo = retryCount; cnt <= loopTo; cnt++)
+            // The Ping is disposed in finally, also when Send throws.
+            try
             {
-                // TimeOut is in seconds and Ping.Send takes milliseconds, so 3 becomes 3000 ms per
-                // try; with RetryCount 3 a host that never answers holds the worker for about 9
-                // seconds.
-                PingReply Reply = Ping.Send(wIP, timeOut * 1000);
-
-                if (Reply.Status == IPStatus.Success)
+                for (int cnt = 1, loopTo = retryCount; cnt <= loopTo; cnt++)
                 {
-                    if (PING_DEBUG_SW == 1)
+                    // TimeOut is in seconds and Ping.Send takes milliseconds, so 3 becomes 3000 ms per
+                    // try; with RetryCount 3 a host that never answers holds the worker for about 9
+                    // seconds.
+                    PingReply Reply = Ping.Send(wIP, timeOut * 1000);
+
+                    if (Reply.Status == IPStatus.Success)
                     {
-                        Console.WriteLine("Reply from {0} : bytes={1} time={2}ms", Reply.Address, Reply.Buffer.Length, Reply.RoundtripTime);        //応答表示
+                        if (PING_DEBUG_SW == 1)
+                        {
+                            Console.WriteLine("Reply from {0} : bytes={1} time={2}ms", Reply.Address, Reply.Buffer.Length, Reply.RoundtripTime);        //応答表示
+                        }
+                        function_ret = true;
+                        break;
                     }
-                    function_ret = true;
-                    break;
                 }
             }
-
-            Ping.Dispose();
+            finally
+            {
+                Ping.Dispose();
+            }
 
 
 

@@ -895,7 +895,13 @@ namespace ポップアップクライアント
 		}
 		private void LoadLV1Images()
 		{
-			ThreadStart start = new ThreadStart(this.DoLoadLv);
+			// The items and the UI thread's context are taken here, on the UI thread; the icon
+			// thread then touches no list view state and hands each ImageIndex back through the
+			// context.
+			ListViewItem[] items = new ListViewItem[this.lv1.Items.Count];
+			this.lv1.Items.CopyTo(items, 0);
+			SynchronizationContext ui = SynchronizationContext.Current;
+			ThreadStart start = () => this.DoLoadLv(items, ui);
 			Thread thread = new Thread(start);
 			// The apartment state can only be set before Start. The icon lookup runs in a
 			// single-threaded apartment.
@@ -905,9 +911,9 @@ namespace ポップアップクライアント
 			frmFileSel.Event1.Reset();
 			thread.Start();
 		}
-		private void DoLoadLv()
+		private void DoLoadLv(ListViewItem[] items, SynchronizationContext ui)
 		{
-			foreach (ListViewItem listViewItem in this.lv1.Items)
+			foreach (ListViewItem listViewItem in items)
 			{
 				ListViewItem imageItem = listViewItem;
 				ListViewItem tagItem = listViewItem;
@@ -915,10 +921,10 @@ namespace ポップアップクライアント
 				int iconIndex;
 				iconIndex = SystemImageListManager.GetIconIndex(ref cShItem, false, false);
 				tagItem.Tag = cShItem;
-				imageItem.ImageIndex = iconIndex;
+				ui.Post(delegate { imageItem.ImageIndex = iconIndex; }, null);
 			}
-			// Signalled only after every item has been given an icon index, which releases the
-			// waits in AfterNodeSelect and lv1_MouseDoubleClick.
+			// Signalled only after every item's icon index has been posted to the UI thread, which
+			// releases the waits in AfterNodeSelect and lv1_MouseDoubleClick.
 			frmFileSel.Event1.Set();
 		}
 		

@@ -232,6 +232,7 @@ namespace PopupClient.Tests
             Assert.Equal("&ZeVnLIqe-.a \"b\"", quoted.EncodeName);
             Assert.Equal("日本語.a \"b\"", quoted.FullName);
             Assert.Equal("a \"b\"", quoted.Name);
+            Assert.Equal("日本語", Mailbox._I_parse("* LIST () \".\" \"a.&ZeVnLIqe-\"", null).Name);
             Assert.Equal(MailBoxFlags.HasChildren | MailBoxFlags.Marked, quoted.Flags);
 
             Mailbox flat = Mailbox._I_parse("* LSUB () NIL INBOX", null);
@@ -260,10 +261,21 @@ namespace PopupClient.Tests
             Assert.Equal("SUBJECT {6}", literal.Text);
             Assert.Equal(Encoding.UTF8.GetBytes("監視"), literal.Data);
             Assert.NotNull(new HEADER("X-A", "a\"b").CreateSendData(convert).Data);
+            Assert.Equal(@"SUBJECT ""C:\\logs\\""", new SUBJECT(@"C:\logs\").CreateSendData(convert).Text);
+            Assert.Equal(@"HEADER ""X-Path"" ""C:\\logs""", new HEADER("X-Path", @"C:\logs").CreateSendData(convert).Text);
 
             SearchKeyBase.SendData combined = (!new SUBJECT("監視") + new KEYWORD("$Done") * new SUBJECT("x")).CreateSendData(convert);
             Assert.Null(combined.Data);
             Assert.Equal("OR (NOT (UID 7)) ((KEYWORD $Done SUBJECT \"x\"))", combined.Text);
+        }
+
+        [Fact]
+        public void FetchLinesGiveUidAndFlags()
+        {
+            Imap.FetchResponseParser.FetchItem[] items = Imap.FetchResponseParser.ParseFetchResponses("* 1 FETCH (UID 7 RFC822.SIZE 120 FLAGS (\\Seen $Done))\r\n* 2 FETCH (UID 8 RFC822.SIZE 90 FLAGS ())\r\n");
+            Assert.Equal(new[] { "\\Seen", "$Done" }, items[0].Flags);
+            Assert.Equal("8", items[1].Uid);
+            Assert.Empty(items[1].Flags);
         }
 
         [Fact]

@@ -153,6 +153,30 @@ namespace PopupClient.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task SslToAServerThatNeverAnswersTimesOut()
+        {
+            System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                SmtpClient smtp = new SmtpClient("127.0.0.1", ((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
+                smtp.AuthenticationProtocol = AuthenticationProtocols.SSL;
+                smtp.TimeOutInterval = 1;
+                System.Threading.Tasks.Task<bool> connect = System.Threading.Tasks.Task.Run(() =>
+                {
+                    try { return smtp.Connect(); }
+                    catch (IOException) { return false; }
+                });
+                Assert.Same(connect, await System.Threading.Tasks.Task.WhenAny(connect, System.Threading.Tasks.Task.Delay(10000)));
+                Assert.False(await connect);
+            }
+            finally
+            {
+                silent.Stop();
+            }
+        }
+
+        [Fact]
         public void StartTlsEncryptsTheSession()
         {
             MailWriter mail = new MailWriter();
@@ -162,6 +186,7 @@ namespace PopupClient.Tests
             mail.MainPart = new TextPart("暗号化\n.\n終わり");
             SmtpClient smtp = new SmtpClient("127.0.0.1", 25, new AuthCramMd5("alice@example.test", "secret"));
             smtp.AuthenticationProtocol = AuthenticationProtocols.TLS;
+            Assert.False(smtp.Connect());
             smtp.CertificateValidation += (s, e) => e.Cancel = false;
             ClearBox("bob@example.test");
 

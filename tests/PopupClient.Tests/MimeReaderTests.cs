@@ -67,6 +67,30 @@ JVBERg==
         }
 
         [Fact]
+        public void RawEightBitTextCutWordsAndUnknownCharsetsKeepTheirHeaders()
+        {
+            MailReader mail = new MailReader(new MemoryStream(Encoding.UTF8.GetBytes(@"From: 監視 太郎 <bob@example.test>
+Subject: =?utf-8?B
+Content-Type: multipart/mixed; boundary=""b""
+
+--b
+Content-Type: text/plain
+
+text
+--b
+Content-Type: application/octet-stream
+Content-Disposition: attachment; filename*=x-unknown''report%2Etxt
+Content-Transfer-Encoding: base64
+
+ZGF0YQ==
+--b--
+".Replace("\n", "\r\n"))));
+            Assert.Equal("監視 太郎 <bob@example.test>", mail.HeaderCollection["from"]);
+            Assert.Equal("=?utf-8?B", mail.HeaderCollection["subject"]);
+            Assert.Equal("report.txt", mail.FileCollection[0].FileName);
+        }
+
+        [Fact]
         public void MailWithoutContentTypeIsIso2022JpTextDatedByItsFirstReceived()
         {
             MailReader mail = Read(@"Received: from a.example.test

@@ -39,6 +39,21 @@ namespace PopupClient.Tests
         }
 
         [Fact]
+        public void FromAndToHeadersTakeTheAddressesUnlessSet()
+        {
+            MailWriter mail = new MailWriter();
+            mail.FromAddress = "alice@example.test";
+            mail.ToAddressList.Add("bob@example.test");
+            mail.ToAddressList.Add("carol@example.test");
+            string text = Text(mail.GetData()).Replace("\r\n", "\n");
+            Assert.Contains("From: alice@example.test\n", text);
+            Assert.Contains("To: bob@example.test, carol@example.test\n", text);
+
+            mail.Headers.Add("From", "Alice <alice@example.test>");
+            Assert.Contains("From: Alice <alice@example.test>", Text(mail.GetData()));
+        }
+
+        [Fact]
         public void QuotedPrintableBodyKeepsLineBreaksAndEscapesTheRest()
         {
             TextPart part = new TextPart("監視\r\nA=1", Charsets.UTF8, ContentTransferEncodings.QuotedPrintable);

@@ -136,22 +136,25 @@ namespace PopupClient.Tests
             pop.Close();
         }
 
-        /// <summary>Reads the mail's header and body asynchronously, as the POP3 and IMAP mails both do.</summary>
+        /// <summary>Reads the mail's header and body asynchronously, as the POP3 and IMAP mails both do, with two handlers on each event.</summary>
         internal static void ReadAsync(IMailData mail, string text)
         {
-            ManualResetEvent headerDone = new ManualResetEvent(false), bodyDone = new ManualResetEvent(false);
-            int progress = 0;
+            CountdownEvent loaded = new CountdownEvent(4);
+            int progress = 0, secondProgress = 0;
             bool error = true;
-            mail.HeaderLoaded += (s, e) => headerDone.Set();
+            mail.HeaderLoaded += (s, e) => loaded.Signal();
+            mail.HeaderLoaded += (s, e) => loaded.Signal();
             mail.BodyDataReceive += (s, e) => Interlocked.Increment(ref progress);
-            mail.BodyLoaded += (s, e) => { error = ((DataLoadedArgs)e).Error; bodyDone.Set(); };
+            mail.BodyDataReceive += (s, e) => Interlocked.Increment(ref secondProgress);
+            mail.BodyLoaded += (s, e) => { error = ((DataLoadedArgs)e).Error; loaded.Signal(); };
+            mail.BodyLoaded += (s, e) => loaded.Signal();
 
             mail.ReadHeaderAnsync();
             mail.ReadBodyAnsync();
 
-            Assert.True(headerDone.WaitOne(20000) && bodyDone.WaitOne(20000));
+            Assert.True(loaded.Wait(20000));
             Assert.False(error);
-            Assert.True(progress > 1);
+            Assert.True(progress > 1 && secondProgress > 1);
             Assert.Equal("async", new MailReader(mail.HeaderStream, true).HeaderCollection["Subject"]);
             Assert.Equal(text, new MailReader(mail.DataStream).MainText.TrimEnd());
         }

@@ -50,13 +50,13 @@ namespace PopupClient.Tests
         {
             TestSupport.NewSettingDir();
             basSet.WatchSet_Read();
-            basSet.WATCH_SET[0] = new basSet.WatchSetType { WatchType = basSet.WATCH_TYPE.WATCH_NOT_UPDATE2, WatchValid = 1, WatchFile = "/var/log/アプリ.log", WatchUpdTime1 = "09:00", WatchUpdTime2 = "17:30", WatchMsg = "ログが止まりました", WatchAttchFile = "/tmp/a.log//tmp/b.log", WatchAttchComp = 1, WatchCapture = 1 };
+            basSet.WATCH_SET[0] = new basSet.WatchSetType { WatchType = basSet.WATCH_TYPE.WATCH_NOT_UPDATE2, WatchValid = 1, WatchFile = "/var/log/アプリ|1,2.log", WatchUpdTime1 = "09:00", WatchUpdTime2 = "17:30", WatchMsg = "ログが止まりました", WatchAttchFile = "/tmp/a,1.log//tmp/b.log", WatchAttchComp = 1, WatchCapture = 1 };
             basSet.WatchSet_Write();
             basSet.wNOTICE.pWavSw = 2;
             basSet.wNOTICE.pWavSec = 12;
             basSet.wNOTICE.tMailSw = 1;
             basSet.wNOTICE.tMailTime = "??00";
-            basSet.wNOTICE.tMailAttchFile = "/tmp/c.log";
+            basSet.wNOTICE.tMailAttchFile = "/tmp/c,d.log";
             basSet.wNOTICE.tMailCapture = 1;
             basSet.PopupSet_Write();
             basSet.wNOTICE = default(basSet.NOTICE_TYPE);
@@ -66,15 +66,28 @@ namespace PopupClient.Tests
 
             basSet.WatchSetType rule = basSet.WATCH_SET[0];
             Assert.Equal(basSet.WATCH_TYPE.WATCH_NOT_UPDATE2, rule.WatchType);
-            Assert.Equal("/var/log/アプリ.log", rule.WatchFile);
+            Assert.Equal("/var/log/アプリ|1,2.log", rule.WatchFile);
             Assert.Equal("17:30", rule.WatchUpdTime2);
             Assert.Equal("ログが止まりました", rule.WatchMsg);
-            Assert.Equal(new[] { "/tmp/a.log", "/tmp/b.log" }, CommonHelpers.SplitAttachList(rule.WatchAttchFile));
+            Assert.Equal(new[] { "/tmp/a,1.log", "/tmp/b.log" }, CommonHelpers.SplitAttachList(rule.WatchAttchFile));
             Assert.Equal(1, rule.WatchCapture);
             Assert.Equal(2, basSet.wNOTICE.pWavSw);
             Assert.Equal(12, basSet.wNOTICE.pWavSec);
-            Assert.Equal("/tmp/c.log", basSet.wNOTICE.tMailAttchFile);
+            Assert.Equal("/tmp/c,d.log", basSet.wNOTICE.tMailAttchFile);
             Assert.Equal(1, basSet.wNOTICE.tMailCapture);
+        }
+
+        [Fact]
+        public void AWatchFileThatCannotBeReadIsReported()
+        {
+            File.WriteAllText(TestSupport.NewSettingDir() + "WatchSet.dat", "TYPE|4,FILE|a,VALID|99999999999\r\n");
+            string shown = null;
+            TestSupport.Sta(() =>
+            {
+                TestSupport.OnShown<System.Windows.Forms.Form>(box => { shown = box.Text; box.Close(); });
+                basSet.WatchSet_Read();
+            });
+            Assert.NotNull(shown);
         }
 
         [Fact]

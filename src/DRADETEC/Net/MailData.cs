@@ -13,7 +13,10 @@ namespace DRADETEC.Net {
                 // Set by the progress handler that last ran: TOP/RETR progress callbacks notify
                 // asynchronously, the polling path in UpdateReceivedLength notifies synchronously.
                 if (this.asyncNotify) {
-                    this.HeaderDataReceive.BeginInvoke(this, e, null, null);
+                    // BeginInvoke takes one target only, so each handler is invoked on its own.
+                    foreach (DRADETEC.Net.DataReceiveHandler handler in this.HeaderDataReceive.GetInvocationList()) {
+                        handler.BeginInvoke(this, e, null, null);
+                    }
                     return;
                 }
                 this.HeaderDataReceive(this, e);
@@ -25,7 +28,9 @@ namespace DRADETEC.Net {
         protected virtual void OnBodyDataReceive(DRADETEC.Net.DataReceiveArgs e) {
             if (this.BodyDataReceive != null) {
                 if (this.asyncNotify) {
-                    this.BodyDataReceive.BeginInvoke(this, e, null, null);
+                    foreach (DRADETEC.Net.DataReceiveHandler handler in this.BodyDataReceive.GetInvocationList()) {
+                        handler.BeginInvoke(this, e, null, null);
+                    }
                     return;
                 }
                 this.BodyDataReceive(this, e);
@@ -35,16 +40,20 @@ namespace DRADETEC.Net {
         public event EventHandler HeaderLoaded;
         protected virtual void OnHeaderLoaded(DRADETEC.Net.DataLoadedArgs e) {
             if (this.HeaderLoaded != null) {
-                // Loaded events always go out through BeginInvoke, so handlers run on a
-                // thread-pool thread and must not assume the caller's thread.
-                this.HeaderLoaded.BeginInvoke(this, e, null, null);
+                // Loaded events always go out through BeginInvoke, one handler at a time, so
+                // handlers run on a thread-pool thread and must not assume the caller's thread.
+                foreach (EventHandler handler in this.HeaderLoaded.GetInvocationList()) {
+                    handler.BeginInvoke(this, e, null, null);
+                }
 			}
 		}
 
         public event EventHandler BodyLoaded;
         protected virtual void OnBodyLoaded(EventArgs e) {
             if (this.BodyLoaded != null) {
-                this.BodyLoaded.BeginInvoke(this, e, null, null);
+                foreach (EventHandler handler in this.BodyLoaded.GetInvocationList()) {
+                    handler.BeginInvoke(this, e, null, null);
+                }
 			}
 		}
 

@@ -59,9 +59,12 @@ namespace DRADETEC.Net
 			if (BodyDataReceive != null) {
 				// コールバックが同期出来ない時はデリゲートを使って非同期で受け取ります。
 				if (invoke_data_receice) {
-					// BeginInvoke runs the handler on a thread-pool thread, so it may still be
-					// running after this method returns and may overlap later progress events.
-					BodyDataReceive.BeginInvoke(this, e, null, null);
+					// BeginInvoke runs each handler (it takes one target only) on a thread-pool
+					// thread, so it may still be running after this method returns and may overlap
+					// later progress events.
+					foreach (DataReceiveHandler handler in BodyDataReceive.GetInvocationList()) {
+						handler.BeginInvoke(this, e, null, null);
+					}
 				}
 				else {
 					BodyDataReceive(this, e);
@@ -77,7 +80,9 @@ namespace DRADETEC.Net
 			if (HeaderDataReceive != null) {
 				// コールバックが同期出来ない時はデリゲートを使って非同期で受け取ります。
 				if (invoke_data_receice) {
-					HeaderDataReceive.BeginInvoke(this, e, null, null);
+					foreach (DataReceiveHandler handler in HeaderDataReceive.GetInvocationList()) {
+						handler.BeginInvoke(this, e, null, null);
+					}
 				}
 				else {
 					HeaderDataReceive(this, e);
@@ -90,9 +95,14 @@ namespace DRADETEC.Net
 		/// <summary>本文データをすべて受け取った時のイベントの呼び出しです。</summary>
 		protected virtual void OnBodyLoaded(EventArgs e)
 		{
-			// Always asynchronous, so the handler may run after body_data is set but on another
-			// thread; read the data through DataStream rather than relying on call order.
-			if (BodyLoaded != null) BodyLoaded.BeginInvoke(this, e, null, null);
+			// Always asynchronous, one handler at a time, so a handler may run after body_data is
+			// set but on another thread; read the data through DataStream rather than relying on
+			// call order.
+			if (BodyLoaded != null) {
+				foreach (EventHandler handler in BodyLoaded.GetInvocationList()) {
+					handler.BeginInvoke(this, e, null, null);
+				}
+			}
 		}
 
 		/// <summary>ヘッダをすべて受け取った時に呼ばれます。</summary>
@@ -100,7 +110,11 @@ namespace DRADETEC.Net
 		/// <summary>ヘッダをすべて受け取った時のイベントの呼び出しです。</summary>
 		protected virtual void OnHeaderLoaded(DataLoadedArgs e)
 		{
-			if (HeaderLoaded != null) HeaderLoaded.BeginInvoke(this, e, null, null);
+			if (HeaderLoaded != null) {
+				foreach (EventHandler handler in HeaderLoaded.GetInvocationList()) {
+					handler.BeginInvoke(this, e, null, null);
+				}
+			}
 		}
 
 		#endregion
@@ -151,7 +165,8 @@ namespace DRADETEC.Net
 			}
 		}
 		/// <summary>フラグのリストを取得します。</summary>
-		public string[] Flags { get { return flags.ToArray(); } }
+		/// <remarks>The list is locked while read or refilled, as DeleteAnsync refills it on the client thread.</remarks>
+		public string[] Flags { get { lock (flags) { return flags.ToArray(); } } }
 		/// <summary>このメールの所属するメールボックスを取得します。</summary>
 		public Mailbox Mailbox { get { return mailbox; } private set { mailbox = value; } }
 		#endregion
@@ -205,11 +220,13 @@ namespace DRADETEC.Net
 		/// <summary>指定したフラグを持っているかどうかを判定します。</summary>
 		public bool HasFlag(params string[] flags)
 		{
-			foreach(string f in flags) {
-				// Exact, case-sensitive match against the cached flags; an empty argument list
-				// returns true.
-				if (!this.flags.Exists(ff => ff == f)) {
-					return false;
+			lock (this.flags) {
+				foreach(string f in flags) {
+					// Exact, case-sensitive match against the cached flags; an empty argument list
+					// returns true.
+					if (!this.flags.Exists(ff => ff == f)) {
+						return false;
+					}
 				}
 			}
 			return true;
@@ -335,8 +352,10 @@ namespace DRADETEC.Net
 					for(int i = 0; i<ms.Count; i++) {
 						// Results[i] is assumed to be in the same order as ms, so the command must
 						// return one flag set per mail in send order.
-						ms[i].flags.Clear();
-						ms[i].flags.AddRange(((ImapFetchTask)c).Results[i]);
+						lock (ms[i].flags) {
+							ms[i].flags.Clear();
+							ms[i].flags.AddRange(((ImapFetchTask)c).Results[i]);
+						}
 					}
 				}
 			}
@@ -530,8 +549,10 @@ namespace DRADETEC.Net
 				((ConnectionBase)store_h).ThreadFinish += (sender, e) => {
 					// On abort the cached flags are left as they were.
 					if (!store_h.IsAborted) {
-						flags.Clear();
-						flags.AddRange(store_h.Results[0]);
+						lock (flags) {
+							flags.Clear();
+							flags.AddRange(store_h.Results[0]);
+						}
 					}
 				};
 

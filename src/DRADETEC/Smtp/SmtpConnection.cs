@@ -100,6 +100,10 @@ namespace DRADETEC.Smtp {
         private string Open(bool secure, RemoteCertificateValidationCallback callback) {
             this.client = new System.Net.Sockets.TcpClient();
             client.Connect(this.hostName, this.port);
+            // Timeouts are set before the TLS handshake and the greeting command, so a server that
+            // never answers fails after timeOut seconds.
+            this.client.ReceiveTimeout = this.timeOut * 1000;
+            this.client.SendTimeout = this.timeOut * 1000;
             if (secure) {
                 System.Net.Security.SslStream sslStream = new System.Net.Security.SslStream(this.client.GetStream(), false, callback, null); // 認証
                 // The host name is checked against the certificate, and any mismatch goes to the
@@ -109,10 +113,6 @@ namespace DRADETEC.Smtp {
             } else {
                 this.stream = this.client.GetStream();
             }
-            // Timeouts are set before the greeting command, so a server that never answers fails
-            // after timeOut seconds.
-            this.client.ReceiveTimeout = this.timeOut * 1000;
-            this.client.SendTimeout = this.timeOut * 1000;
             DRADETEC.Smtp.Command.ce command = new DRADETEC.Smtp.Command.ce();
             this.ExecuteCommand(command);
 
@@ -128,9 +128,13 @@ namespace DRADETEC.Smtp {
         /// 切断を行います
         /// </summary>
         public void Disconnect() {
-            // client is cleared only if it was still connected. The stream reference is kept
-            // either way.
-            if (this.client != null && this.client.Connected) {
+            // The stream (an SslStream after TLS) and the client are closed even when the server
+            // has already dropped the connection.
+            if (this.stream != null) {
+                this.stream.Close();
+                this.stream = null;
+            }
+            if (this.client != null) {
                 this.client.Close();
                 this.client = null;
             }

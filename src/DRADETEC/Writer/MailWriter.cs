@@ -129,6 +129,18 @@ namespace DRADETEC.Writer
 
 			HeaderCollection list = new HeaderCollection();
 
+			// The From and To headers, while still empty, take FromAddress and ToAddressList.
+			if (headers["From"] == String.Empty && _FromAddress != null)
+			{
+				headers.Add("From", _FromAddress);
+			}
+			if (headers["To"] == String.Empty && _ToAddressList.Count != 0)
+			{
+				string[] to = new string[_ToAddressList.Count];
+				((System.Collections.ICollection)_ToAddressList).CopyTo(to, 0);
+				headers.Add("To", String.Join(", ", to));
+			}
+
 			//mailWriterのヘッダを加える
 			foreach(HeaderString hs in headers)
 			{
@@ -206,7 +218,11 @@ namespace DRADETEC.Writer
 		{
 			//ランダム文字列作成
 			byte[] buffer = new byte[10];
-			saiguda.NextBytes(buffer);
+			// Random is not thread-safe, so writers made on several threads take turns.
+			lock (saiguda)
+			{
+				saiguda.NextBytes(buffer);
+			}
 			
 			DateTime time = DateTime.Now;
 

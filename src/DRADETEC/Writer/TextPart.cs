@@ -126,8 +126,8 @@ namespace DRADETEC.Writer
                         this.pt = new QuotedPrintableEncoding();
                         break;
                 }
-                // This runs on every set, so the header is added again each time the encoding
-                // changes.
+                // This runs on every set; HeaderCollection.Add replaces the header of the same
+                // name, so the part keeps one Content-Transfer-Encoding header.
                 this.sh.Add("Content-Transfer-Encoding", this.pt.EncodingName);
             }
         }

@@ -55,7 +55,8 @@ namespace DRADETEC.Net.SearchKey
             // sent as data.
             if (IsNegated) { return new SendData(string.Format("HEADER \"{0}\" {1}", FieldName, "{" + data.Length + "}"), data); }
 
-            return new SendData(string.Format("HEADER \"{0}\" \"{1}\"", FieldName, Value), null);
+            // In the quoted form a backslash in the value is escaped.
+            return new SendData(string.Format("HEADER \"{0}\" \"{1}\"", FieldName, Value.Replace("\\", "\\\\")), null);
         }
     }
 }

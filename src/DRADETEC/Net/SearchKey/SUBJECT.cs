@@ -44,8 +44,9 @@ namespace DRADETEC.Net.SearchKey
             // sent as data.
             if (IsNegated) { return new SendData(string.Format("SUBJECT {0}", "{" + data.Length + "}"), data); }
 
-            // Quoting is used only here, where the value is known to hold no double quote.
-            return new SendData(string.Format("SUBJECT \"{0}\"", Value), null);
+            // Quoting is used only here, where the value is known to hold no double quote; a
+            // backslash is escaped.
+            return new SendData(string.Format("SUBJECT \"{0}\"", Value.Replace("\\", "\\\\")), null);
         }
     }
 }

@@ -95,8 +95,8 @@ namespace DRADETEC.Reader.Header {
                     charset = name;
                 }
             }
-            // Encoding.GetEncoding throws ArgumentException for an unknown charset name.
-            string character = Encoding.GetEncoding(name).GetString(stream.ToArray());
+            // An unknown charset name falls back to ASCII (CharsetDecoder.DecodeBytes).
+            string character = DRADETEC.Reader.CharsetDecoder.DecodeBytes(name, stream.ToArray());
             return character;
         }
     }

@@ -186,10 +186,18 @@ namespace DRADETEC.Reader.Header {
 				if (part.Trim().Length != 0) {
 					//デコードされていない場合
 					if (!part.StartsWith("=?")) {
-						result += MimeConstants.DefaultEncoding.GetString(Encoding.ASCII.GetBytes(part));
+						// Text that already holds non-ASCII characters (a raw 8-bit header) is
+						// kept; 7-bit text goes through the default (ISO-2022-JP) decoding.
+						if (Encoding.UTF8.GetByteCount(part) != part.Length) {
+							result += part;
+						} else {
+							result += MimeConstants.DefaultEncoding.GetString(Encoding.ASCII.GetBytes(part));
+						}
 					} else {//デコードされている場合
 						string[] fields = part.Split('?');
-						if (fields.Length < 3) {
+						// Charset, encoding and text are fields 1 to 3; a word cut short is kept
+						// as it is.
+						if (fields.Length < 4) {
 							result += part;
 						} else {
 							string textCharset;
