@@ -188,23 +188,23 @@ namespace DRADETEC.Net {
                     this.logon.Initialize();
                     EhloCommand ehlo = new EhloCommand(this.logon, options);
                     this.connection.ExecuteCommand(ehlo);
-                    if (tls && !ehlo.aeu && (options.StartTls || this.authenticationProtocol == AuthenticationProtocols.TLS)) {
+                    if (tls && !ehlo.Failed && (options.StartTls || this.authenticationProtocol == AuthenticationProtocols.TLS)) {
                         StartTlsCommand starttls = new StartTlsCommand();
                         this.connection.ExecuteCommand(starttls);
-                        if (starttls.aeu) {
+                        if (starttls.Failed) {
                             this.Close();
                             return false;
                         }
                         this.connection.StartTls(new RemoteCertificateValidationCallback(this.ValidateServerCertificate));
                     }
-                    if (tls && !ehlo.aeu) {
+                    if (tls && !ehlo.Failed) {
                         // EHLO again, then the logon
                         options.SkipLogon = false;
                         this.logon.Initialize();
                         ehlo = new EhloCommand(this.logon, options);
                         this.connection.ExecuteCommand(ehlo);
                     }
-                    if (ehlo.aeu) {
+                    if (ehlo.Failed) {
                         this.Close();
                         return false;
                     }
@@ -238,21 +238,21 @@ namespace DRADETEC.Net {
                 System.IO.Stream data = mail.GetData();
                 MailFromCommand from = new MailFromCommand(mail.FromAddress, this.extendedMode && this.maxMailSize > 0 ? (int)data.Length : 0);
                 this.connection.ExecuteCommand(from);
-                if (from.aeu) {
+                if (from.Failed) {
                     this.Reset();
                     throw new CommandResponseException(from.ErrorResponse);
                 }
                 foreach (string address in mail.ToAddressList) {
                     RcptToCommand rcpt = new RcptToCommand(address);
                     this.connection.ExecuteCommand(rcpt);
-                    if (rcpt.aeu) {
+                    if (rcpt.Failed) {
                         this.Reset();
                         throw new Rcpt_to_ResponseException(rcpt.ErrorResponse, address);
                     }
                 }
                 DataCommand dataCommand = new DataCommand(data);
                 this.connection.ExecuteCommand(dataCommand);
-                if (dataCommand.aeu) {
+                if (dataCommand.Failed) {
                     this.Reset();
                     throw new CommandResponseException(dataCommand.ErrorResponse);
                 }
@@ -270,10 +270,10 @@ namespace DRADETEC.Net {
         /// 接続を切断します。
         /// </summary>
         public void Close() {
-            // Runs command cz before dropping the socket, then clears the connection so that a
+            // Sends QUIT before dropping the socket, then clears the connection so that a
             // later Close does nothing.
             if (this.connection != null) {
-                DRADETEC.Smtp.Command.cz command = new DRADETEC.Smtp.Command.cz();
+                DRADETEC.Smtp.Command.QuitCommand command = new DRADETEC.Smtp.Command.QuitCommand();
 
                 this.connection.ExecuteCommand(command);
                 this.connection.Disconnect();

@@ -10,13 +10,13 @@ namespace DRADETEC.Smtp {
         public readonly string ReceiveMessage;
 
         /// <summary>
-        /// The exception message is response.gd; the other fields copy the sent text, received text
+        /// The exception message is response.ErrorMessage; the other fields copy the sent text, received text
         /// and numeric code.
         /// </summary>
-        internal CommandResponseException(CommandResponseData response) : base(response.gd) {
-            this.SendMessage = response.gb;
-            this.ReceiveMessage = response.gc;
-            this.ResponseNumber = response.ga;
+        internal CommandResponseException(CommandResponseData response) : base(response.ErrorMessage) {
+            this.SendMessage = response.SendMessage;
+            this.ReceiveMessage = response.ReceiveMessage;
+            this.ResponseNumber = response.ResponseNumber;
         }
     }
 }

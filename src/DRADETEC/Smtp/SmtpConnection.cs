@@ -13,9 +13,9 @@ namespace DRADETEC.Smtp {
     /// </summary>
     internal class SmtpConnection {
         /// <summary>
-        /// Signature for handlers that take one aa command.
+        /// Signature for handlers that take one SmtpCommandBase command.
         /// </summary>
-        public delegate void CommandHandler(aa Command);
+        public delegate void CommandHandler(SmtpCommandBase Command);
         private const int BufferSize = 1024 * 10;
 
         internal event MessageReceiveHandler ReceivedMessage;
@@ -113,12 +113,12 @@ namespace DRADETEC.Smtp {
             } else {
                 this.stream = this.client.GetStream();
             }
-            DRADETEC.Smtp.Command.ce command = new DRADETEC.Smtp.Command.ce();
+            DRADETEC.Smtp.Command.GreetingCommand command = new DRADETEC.Smtp.Command.GreetingCommand();
             this.ExecuteCommand(command);
 
-            // Returns the greeting text when aeu is false; otherwise it throws.
-            if (!command.aeu) {
-                return command.ahi;
+            // Returns the greeting text when Failed is false; otherwise it throws.
+            if (!command.Failed) {
+                return command.Greeting;
             } else {
                 throw new System.Exception("接続に失敗しました");
             }
@@ -155,16 +155,16 @@ namespace DRADETEC.Smtp {
         /// 回答データは、引数として指定したコマンドインスタンスに格納されます。
         /// </summary>
         /// <param name="Command">通信コマンドインスタンス</param>
-        public void ExecuteCommand(aa Command) {
+        public void ExecuteCommand(SmtpCommandBase Command) {
             // Handlers are attached only for this one call, so the log and events see exactly this
             // command's traffic.
-            Command.aey += new MessageSendHandler(this.OnCommandSent);
-            Command.aex += new MessageReceiveHandler(this.OnCommandReceived);
+            Command.SendMessage += new MessageSendHandler(this.OnCommandSent);
+            Command.ReceiveMessage += new MessageReceiveHandler(this.OnCommandReceived);
 
-            Command.fv(this.stream, this.timeOut);
+            Command.Run(this.stream, this.timeOut);
 
-            Command.aey -= new MessageSendHandler(this.OnCommandSent);
-            Command.aex -= new MessageReceiveHandler(this.OnCommandReceived);
+            Command.SendMessage -= new MessageSendHandler(this.OnCommandSent);
+            Command.ReceiveMessage -= new MessageReceiveHandler(this.OnCommandReceived);
         }
 
         private void OnCommandSent(object sender, MessageArgs args) {

@@ -20,19 +20,19 @@ namespace DRADETEC.Smtp {
     /// </summary>
     internal class CommandResponseData {
         /// <summary>応答コード</summary>
-        internal readonly int ga;
+        internal readonly int ResponseNumber;
         /// <summary>送信したコマンド</summary>
-        internal readonly string gb;
+        internal readonly string SendMessage;
         /// <summary>受信した応答</summary>
-        internal readonly string gc;
+        internal readonly string ReceiveMessage;
         /// <summary>エラーメッセージ</summary>
-        internal readonly string gd;
+        internal readonly string ErrorMessage;
 
         internal CommandResponseData(DRADETEC.Smtp.Command.ResponseMessages response, string sendMessage, string message) {
-            this.ga = response.Code;
-            this.gb = sendMessage;
-            this.gc = response.Message;
-            this.gd = message;
+            this.ResponseNumber = response.Code;
+            this.SendMessage = sendMessage;
+            this.ReceiveMessage = response.Message;
+            this.ErrorMessage = message;
         }
     }
 }

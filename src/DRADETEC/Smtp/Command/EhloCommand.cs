@@ -35,7 +35,7 @@ namespace DRADETEC.Smtp.Command
         {
             if (!SendCommand(logon.Greeting(options.Greeting), null))
             {
-                aeu = true;
+                Failed = true;
                 return;
             }
             options.Extended = responseMessages.Code == 250;
@@ -57,7 +57,7 @@ namespace DRADETEC.Smtp.Command
                 {
                     errorResponse = new CommandResponseData(responseMessages, string.Empty, "SMTP認証に失敗しました。\r\n" + responseMessages.Message);
                 }
-                aeu = true;
+                Failed = true;
             }
         }
 

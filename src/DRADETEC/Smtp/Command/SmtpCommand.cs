@@ -8,18 +8,18 @@ namespace DRADETEC.Smtp.Command
 {
     /// <summary>
     /// SMTP コマンドの基底クラスです。コマンド行を送り、応答を読み取ります。
-    /// SmtpConnection.ExecuteCommand から fv で実行されます。
+    /// SmtpConnection.ExecuteCommand から Run で実行されます。
     /// </summary>
-    internal abstract class aa
+    internal abstract class SmtpCommandBase
     {
         /// <summary>1行送信するごとに発生します</summary>
-        internal event MessageSendHandler aey;
+        internal event MessageSendHandler SendMessage;
 
         /// <summary>1行受信するごとに発生します</summary>
-        internal event MessageReceiveHandler aex;
+        internal event MessageReceiveHandler ReceiveMessage;
 
         /// <summary>コマンドが失敗した場合true</summary>
-        internal bool aeu;
+        internal bool Failed;
 
         protected Stream stream;
         protected readonly ResponseMessages responseMessages = new ResponseMessages();
@@ -38,12 +38,12 @@ namespace DRADETEC.Smtp.Command
         }
 
         /// <summary>
-        /// ストリームを設定してコマンドを実行します。通信エラーはコマンドの失敗 (aeu) になります。
+        /// ストリームを設定してコマンドを実行します。通信エラーはコマンドの失敗 (Failed) になります。
         /// </summary>
-        internal void fv(Stream stream, int timeOutSeconds)
+        internal void Run(Stream stream, int timeOutSeconds)
         {
             this.stream = stream;
-            this.aeu = false;
+            this.Failed = false;
             this.errorResponse = null;
             try
             {
@@ -51,7 +51,7 @@ namespace DRADETEC.Smtp.Command
             }
             catch (Exception ex) when (ex is IOException || ex is SocketException || ex is ObjectDisposedException)
             {
-                this.aeu = true;
+                this.Failed = true;
                 this.errorResponse = new CommandResponseData(this.responseMessages, string.Empty, ex.Message);
             }
         }
@@ -88,7 +88,7 @@ namespace DRADETEC.Smtp.Command
         }
 
         /// <summary>
-        /// コマンドを送り、応答コードが期待値のどれでもなければ失敗 (aeu) として記録します。
+        /// コマンドを送り、応答コードが期待値のどれでもなければ失敗 (Failed) として記録します。
         /// </summary>
         protected bool Expect(string command, params int[] codes)
         {
@@ -101,7 +101,7 @@ namespace DRADETEC.Smtp.Command
                 this.errorResponse = new CommandResponseData(this.responseMessages, command ?? string.Empty,
                     "サーバーがエラーを返しました。\r\n" + this.responseMessages.Message);
             }
-            this.aeu = true;
+            this.Failed = true;
             return false;
         }
 
@@ -110,7 +110,7 @@ namespace DRADETEC.Smtp.Command
             byte[] data = Encoding.UTF8.GetBytes(line + "\r\n");
             this.stream.Write(data, 0, data.Length);
             this.stream.Flush();
-            this.aey?.Invoke(this, new MessageArgs(line, MessageTypes.Send));
+            this.SendMessage?.Invoke(this, new MessageArgs(line, MessageTypes.Send));
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace DRADETEC.Smtp.Command
                 line.WriteByte((byte)b);
             }
             string text = Encoding.UTF8.GetString(line.ToArray()).TrimEnd('\r');
-            this.aex?.Invoke(this, new MessageArgs(text, MessageTypes.Receive));
+            this.ReceiveMessage?.Invoke(this, new MessageArgs(text, MessageTypes.Receive));
             return text;
         }
     }
@@ -142,7 +142,7 @@ namespace DRADETEC.Smtp.Command
     /// <summary>
     /// SMTP コマンドです。
     /// </summary>
-    internal abstract class SmtpCommand : aa
+    internal abstract class SmtpCommand : SmtpCommandBase
     {
     }
 
@@ -181,22 +181,22 @@ namespace DRADETEC.Smtp.Command
     }
 
     /// <summary>接続時の応答 (220) を読み取ります。</summary>
-    internal class ce : SmtpCommand
+    internal class GreetingCommand : SmtpCommand
     {
         /// <summary>サーバーの接続時の応答</summary>
-        internal string ahi;
+        internal string Greeting;
 
         protected override void Execute()
         {
             if (this.Expect(null, 220))
             {
-                this.ahi = this.responseMessages.Message;
+                this.Greeting = this.responseMessages.Message;
             }
         }
     }
 
     /// <summary>QUIT</summary>
-    internal class cz : SmtpCommand
+    internal class QuitCommand : SmtpCommand
     {
         protected override void Execute()
         {
