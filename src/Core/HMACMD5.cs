@@ -33,8 +33,8 @@ namespace Core {
 		/// </summary>
 		private class HmacMd5 : KeyedHashAlgorithm {
 			private MD5 mMd5;
-			private MD5 mmd5b;
-			private bool mCore;
+			private MD5 mOuterMd5;
+			private bool mHashStarted;
 			
 			private byte[] mKeyIpad = new byte[64];
 			private byte[] mKeyOpad = new byte[64];
@@ -43,7 +43,7 @@ namespace Core {
 				this.HashSizeValue = 128;
 				
 				this.mMd5 = MD5.Create();
-				this.mmd5b = MD5.Create();
+				this.mOuterMd5 = MD5.Create();
 				
 				// Keys longer than the 64-byte MD5 block are hashed first; shorter keys are
 				// zero-padded by leaving the pad bytes as they are.
@@ -76,7 +76,7 @@ namespace Core {
 				set {
 					// The pads cannot change once hashing has started, or the inner and outer
 					// hashes would use different keys.
-					if(this.mCore) {
+					if(this.mHashStarted) {
 						throw new System.Exception("Cannot change key during hash operation");
 					}
 				
@@ -103,34 +103,34 @@ namespace Core {
 			
 			public override void Initialize() {
 				this.mMd5.Initialize();
-				this.mmd5b.Initialize();
-				this.mCore = false;
+				this.mOuterMd5.Initialize();
+				this.mHashStarted = false;
 			}
 			
 			protected override void HashCore(byte[] array, int ibStart, int cbSize) {
-				if(!this.mCore){
+				if(!this.mHashStarted){
 					// The inner pad is fed exactly once, before the first data block.
 					this.mMd5.TransformBlock( this.mKeyIpad, 0, 64, this.mKeyIpad, 0 );
-					this.mCore = true;
+					this.mHashStarted = true;
 				}
 				this.mMd5.TransformBlock( array, ibStart, cbSize, array, ibStart );
 			}
 			
 			protected override byte[] HashFinal() {
 				// Also covers hashing empty input, where HashCore never ran.
-				if(!this.mCore) {
+				if(!this.mHashStarted) {
 					this.mMd5.TransformBlock( this.mKeyIpad, 0, 64, this.mKeyIpad, 0 );
-					this.mCore = true;
+					this.mHashStarted = true;
 				}
 				this.mMd5.TransformFinalBlock( new byte[0], 0, 0 );
 
-				this.mmd5b.TransformBlock( this.mKeyOpad, 0, 64, this.mKeyOpad, 0 );
-				this.mmd5b.TransformFinalBlock( this.mMd5.Hash, 0, this.mMd5.Hash.Length );
+				this.mOuterMd5.TransformBlock( this.mKeyOpad, 0, 64, this.mKeyOpad, 0 );
+				this.mOuterMd5.TransformFinalBlock( this.mMd5.Hash, 0, this.mMd5.Hash.Length );
 
-				// Reset so the same instance can hash again; mmd5b is finished by
+				// Reset so the same instance can hash again; mOuterMd5 is finished by
 				// TransformFinalBlock, so it starts clean next time.
-				this.mCore = false;
-				return this.mmd5b.Hash;
+				this.mHashStarted = false;
+				return this.mOuterMd5.Hash;
 			}
 		}
 	}
