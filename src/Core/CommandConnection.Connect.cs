@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace Core
 {
-	internal partial class CommandConnection<T0> where T0 : ConnectionBase
+	internal partial class CommandConnection<TCommand> where TCommand : ConnectionBase
 	{
 		/// <summary>
 		/// ホストに接続し (ssl なら SSL で)、送信・応答スレッドを開始して接続時の応答を読みます。
@@ -44,15 +44,7 @@ namespace Core
 			m_ThreadReceive.Start();
 
 			SendCommand(m_Protocol);
-			return m_Protocol.IsAborted ? null : ((ap)m_Protocol).Greeting;
-		}
-
-		/// <summary>
-		/// <see cref="SendCommand"/> です。
-		/// </summary>
-		public void pb(T0 Command)
-		{
-			SendCommand(Command);
+			return m_Protocol.IsAborted ? null : ((IGreetingCommand)m_Protocol).Greeting;
 		}
 	}
 }

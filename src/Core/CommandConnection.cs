@@ -11,7 +11,7 @@ namespace Core
 	/// <summary>
 	/// テキストメッセージと引数を持たないメッセージの送受信を行います。
 	/// </summary>
-	internal partial class CommandConnection<T0> where T0 : ConnectionBase
+	internal partial class CommandConnection<TCommand> where TCommand : ConnectionBase
 	{
 		/// <summary>
 		/// テキストメッセージの最大文字数。
@@ -208,15 +208,15 @@ namespace Core
 		private readonly object m_CommandQueueObject;
 		private readonly object m_SendReceiveQueueObject;
 
-		private readonly T0 m_Protocol;
+		private readonly TCommand m_Protocol;
 		private readonly object m_ResponseProtocol;
 
 		/// <summary>
-		/// <see cref="CommandConnection{T0}"/> の新しいインスタンスを初期化する。
+		/// <see cref="CommandConnection{TCommand}"/> の新しいインスタンスを初期化する。
 		/// </summary>
 		/// <param name="HostName">ホスト名。</param>
 		/// <param name="Port">ポート番号。</param>
-		public CommandConnection(string HostName, int Port, MessageLog MessageLog, T0 Protocol)
+		public CommandConnection(string HostName, int Port, MessageLog MessageLog, TCommand Protocol)
 		{
 			m_HostName = HostName;
 			m_Port = Port;
@@ -281,12 +281,12 @@ namespace Core
 			Monitor.Exit(m_CommandQueueObject);
 		}
 
-		public void SendCommand(T0 Command)
+		public void SendCommand(TCommand Command)
 		{
 			SendCommandWithCallback(Command, null);
 		}
 
-		public void SendCommandWithCallback(T0 Command, CommandCallback ProtocolEndHandler)
+		public void SendCommandWithCallback(TCommand Command, CommandCallback ProtocolEndHandler)
 		{
 			Monitor.Enter(m_CommandQueueObject);
 			m_CommandQueue.Enqueue(Command);
@@ -314,7 +314,7 @@ namespace Core
 		/// </summary>
 		/// <param name="Command">実装元のインスタンス</param>
 		/// <param name="ProtocolEndHandler">文字列プロトコル通信終了　デリゲート。</param>
-		private void Response(T0 Command, CommandCallback ProtocolEndHandler)
+		private void Response(TCommand Command, CommandCallback ProtocolEndHandler)
 		{
 			// Waits until the command has been picked and all of its queued events have been
 			// raised. The 100 ms wait lets the loop poll even if a pulse is missed. The body runs
@@ -392,7 +392,7 @@ namespace Core
 
 				// Dequeued outside the lock. Only this thread dequeues, so the count checked above
 				// still holds.
-				T0 Command = (T0)m_CommandQueue.Dequeue();
+				TCommand Command = (TCommand)m_CommandQueue.Dequeue();
 
 				Command.SendMessage += new MessageSendHandler(m_InfomationProtocol_MessageSend);
 				Command.ReceiveMessage += new MessageReceiveHandler(m_InfomationProtocol_MessageReceive);
@@ -469,7 +469,7 @@ namespace Core
 
 		private void m_InfomationProtocol_MessageSend(object InfomationProtocol, MessageArgs e)
 		{
-			T0 Protocol = (T0)InfomationProtocol;
+			TCommand Protocol = (TCommand)InfomationProtocol;
 
 			Monitor.Enter(m_SendReceiveQueueObject);
 			m_MessageLog.AddMessage(e);
@@ -488,7 +488,7 @@ namespace Core
 
 		private void m_InfomationProtocol_MessageReceive(object InfomationProtocol, MessageArgs e)
 		{
-			T0 Protocol = (T0)InfomationProtocol;
+			TCommand Protocol = (TCommand)InfomationProtocol;
 
 			Monitor.Enter(m_SendReceiveQueueObject);
 			m_MessageLog.AddMessage(e);
@@ -511,9 +511,9 @@ namespace Core
 			/// <summary>
 			/// The command that is about to be run.
 			/// </summary>
-			public T0 payload;
+			public TCommand payload;
 
-			public CommandEnvelope(T0 payload)
+			public CommandEnvelope(TCommand payload)
 			{
 				this.payload = payload;
 			}
@@ -522,7 +522,7 @@ namespace Core
 		/// <summary>
 		/// コマンドの応答処理ごとに呼び出されるデリゲート。
 		/// </summary>
-		public delegate void CommandCallback(T0 Command);
+		public delegate void CommandCallback(TCommand Command);
 
 		/// <summary>
 		/// <see cref="CommandProcessed"/>イベントを処理するデリゲート。

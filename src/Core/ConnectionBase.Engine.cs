@@ -37,14 +37,14 @@ namespace Core {
 		/// <summary>
 		/// 2番目のコンストラクタ引数です (読まれません)。
 		/// </summary>
-		protected bool afj {
+		protected bool Parallel {
 			set { parallel = value; }
 		}
 
 		/// <summary>
 		/// 通信中のストリームです。
 		/// </summary>
-		protected Stream afn {
+		protected Stream ActiveStream {
 			get { return stream; }
 		}
 
@@ -104,7 +104,7 @@ namespace Core {
 		/// <summary>
 		/// 受信したメッセージを記録し、イベントを呼び出します。
 		/// </summary>
-		protected void iq(MessageArgs e) {
+		protected void RaiseReceivedMessage(MessageArgs e) {
 			Queue.Enqueue(new MessageQueue.QueuedMessage(MessageQueue.QueuedMessage.MessageKind.Received, e));
 			if (messageReceived != null) messageReceived(this, e);
 		}
@@ -125,18 +125,11 @@ namespace Core {
 		}
 
 		/// <summary>
-		/// <see cref="jc"/> です。
-		/// </summary>
-		protected string SendAndReceive(string command, string terminator) {
-			return jc(command, terminator);
-		}
-
-		/// <summary>
 		/// コマンドを送り (null なら送らない)、応答が terminator で終わるまで読みます。
 		/// terminator が null なら読まずに null を返します。"-ERR" の行で終わった応答は
 		/// IsRejected に、切断や通信エラーは null と IsAborted になります。
 		/// </summary>
-		protected string jc(string command, string terminator) {
+		protected string SendAndReceive(string command, string terminator) {
 			return Exchange(() => {
 				if (command != null) {
 					byte[] data = Encoding.UTF8.GetBytes(command + "\r\n");
@@ -173,7 +166,7 @@ namespace Core {
 				}
 				string text = Encoding.UTF8.GetString(received.ToArray());
 				rejected = text.StartsWith("-ERR");
-				iq(new MessageArgs(text.TrimEnd('\r', '\n'), MessageTypes.Receive));
+				RaiseReceivedMessage(new MessageArgs(text.TrimEnd('\r', '\n'), MessageTypes.Receive));
 				return text;
 			});
 		}

@@ -87,7 +87,7 @@ namespace Core {
 
 		public ConnectionBase(bool isConnected, bool option) : base() {
 			IsConnected = isConnected;
-			afj = option;
+			Parallel = option;
 
 			Queue = new MessageQueue();
 		}

@@ -67,12 +67,12 @@ namespace Imap {
 
 		/// <summary>受信したメッセージを記録し、イベントを呼び出します。</summary>
 		protected void RaiseReceiveMessage(DRADETEC.Net.MessageArgs e) {
-			iq(e);
+			RaiseReceivedMessage(e);
 		}
 
 		/// <summary><see cref="RaiseReceiveMessage"/> です。</summary>
 		protected void RaiseProgress(DRADETEC.Net.MessageArgs e) {
-			iq(e);
+			RaiseReceivedMessage(e);
 		}
 
 		/// <summary>メールボックス名などを引用符で囲みます ("\" と "\"" はエスケープします)。</summary>
@@ -109,8 +109,8 @@ namespace Imap {
 					}
 					string line = multiline ? command : currentTag + command;
 					byte[] data = System.Text.Encoding.UTF8.GetBytes(line + "\r\n");
-					afn.Write(data, 0, data.Length);
-					afn.Flush();
+					ActiveStream.Write(data, 0, data.Length);
+					ActiveStream.Flush();
 					RaiseMessage(new DRADETEC.Net.MessageArgs(logText ?? line, DRADETEC.Net.MessageTypes.Send));
 				}
 				return ReadResponse(command == null);
@@ -127,12 +127,12 @@ namespace Imap {
 				int sent = 0;
 				int length;
 				while ((length = literal.Read(buffer, 0, buffer.Length)) > 0) {
-					afn.Write(buffer, 0, length);
+					ActiveStream.Write(buffer, 0, length);
 					sent += length;
 					if (dataForwarded != null) dataForwarded(this, new DRADETEC.Net.DataForwardArgs(sent, total));
 				}
-				afn.Write(new byte[] { 13, 10 }, 0, 2);
-				afn.Flush();
+				ActiveStream.Write(new byte[] { 13, 10 }, 0, 2);
+				ActiveStream.Flush();
 				RaiseMessage(new DRADETEC.Net.MessageArgs("{" + total + " bytes}", DRADETEC.Net.MessageTypes.Send));
 				return ReadResponse(false);
 			});
@@ -192,7 +192,7 @@ namespace Imap {
 		private string ReadLine() {
 			MemoryStream line = new MemoryStream();
 			int b;
-			while ((b = afn.ReadByte()) >= 0) {
+			while ((b = ActiveStream.ReadByte()) >= 0) {
 				if (b == '\n') {
 					return System.Text.Encoding.UTF8.GetString(line.ToArray()).TrimEnd('\r');
 				}
@@ -206,7 +206,7 @@ namespace Imap {
 			MemoryStream data = new MemoryStream(size);
 			byte[] buffer = new byte[Math.Min(Math.Max(size, 1), 65536)];
 			while (data.Length < size) {
-				int length = afn.Read(buffer, 0, (int)Math.Min(buffer.Length, size - data.Length));
+				int length = ActiveStream.Read(buffer, 0, (int)Math.Min(buffer.Length, size - data.Length));
 				if (length <= 0) {
 					return null;
 				}

@@ -15,7 +15,7 @@ namespace Imap
     /// <summary>
     /// ログインコマンド
     /// </summary>
-    internal class LoginCommand : ImapCommand, Core.ap
+    internal class LoginCommand : ImapCommand, Core.IGreetingCommand
     {
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace Imap
             }
         }
 
-        public h.au CheckStartTls(ImapCommand command)
+        public Core.CommandSupport CheckStartTls(ImapCommand command)
         {
             string commandName = null;
 
@@ -51,15 +51,15 @@ namespace Imap
                 commandName = "STARTTLS";
             }
 
-            if (commandName == null) return h.au.NotApplicable;
-            if (this.capabilities == null) return h.au.NotSupported;
+            if (commandName == null) return Core.CommandSupport.NotApplicable;
+            if (this.capabilities == null) return Core.CommandSupport.NotSupported;
 
             foreach (string capability in this.capabilities)
             {
-                if (capability.StartsWith(commandName)) return h.au.Supported;
+                if (capability.StartsWith(commandName)) return Core.CommandSupport.Supported;
             }
 
-            return h.au.NotSupported;
+            return Core.CommandSupport.NotSupported;
         }
     }
 

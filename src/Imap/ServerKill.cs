@@ -138,7 +138,7 @@ namespace Imap
 				command.Tags = Tags;
 				command.SendMessage += OnChildMessage;
 				command.ReceiveMessage += OnChildProgress;
-				command.ThreadAction(afn, TimeoutSeconds);
+				command.ThreadAction(ActiveStream, TimeoutSeconds);
 				command.SendMessage -= OnChildMessage;
 				command.ReceiveMessage -= OnChildProgress;
 				if (command.IsAborted || command.IsRejected)

@@ -1,5 +1,4 @@
 using System;
-using DRADETEC.Net.Protocol;
 
 namespace DRADETEC.Net
 {

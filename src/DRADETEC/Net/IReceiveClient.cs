@@ -68,31 +68,21 @@ namespace DRADETEC.Net {
 	}
 }
 
-namespace DRADETEC.Net.Protocol {
-	/// <summary>
-	/// ログオン手順の名前空間です (IPopLogon / ISmtpLogon の実装が参照します)。
-	/// </summary>
-	internal static class ProtocolNamespace {
-	}
-}
-
-namespace h {
+namespace Core {
 	/// <summary>
 	/// コマンドがサーバーで使えるかどうかです。
 	/// </summary>
-	internal enum au {
+	internal enum CommandSupport {
 		Supported = 0,
 		NotSupported,
 		Unknown,
 		NotApplicable
 	}
-}
 
-namespace Core {
 	/// <summary>
 	/// 接続時の応答を読むコマンドです。
 	/// </summary>
-	internal interface ap {
+	internal interface IGreetingCommand {
 		/// <summary>サーバーの接続時の応答</summary>
 		string Greeting { get; }
 	}

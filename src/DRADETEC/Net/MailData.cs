@@ -240,7 +240,7 @@ namespace DRADETEC.Net {
 
             // Asynchronous deletes return before the command runs, so only this path can report an
             // aborted DELE.
-            this.client.ActiveConnection.pb(command);
+            this.client.ActiveConnection.SendCommand(command);
 
             if(!command.IsAborted) {
                 return true;
@@ -257,7 +257,7 @@ namespace DRADETEC.Net {
 
             DRADETEC.Pop.Command.DeleteCommand command = new DRADETEC.Pop.Command.DeleteCommand(this.mailNumber, true);
 
-            this.client.ActiveConnection.pb(command);
+            this.client.ActiveConnection.SendCommand(command);
             // True means the command was queued, not that the server accepted it.
             return true;
         }

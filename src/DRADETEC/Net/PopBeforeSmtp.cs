@@ -1,7 +1,6 @@
 using System.Net.Sockets;
 using DRADETEC;
 using System.Net;
-using DRADETEC.Net.Protocol;
 
 namespace DRADETEC.Net
 {

@@ -2,7 +2,6 @@ using System;
 using DRADETEC.Net;
 using DRADETEC.Pop.Command;
 using Core;
-using h;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
@@ -298,7 +297,7 @@ namespace DRADETEC.Net
 				// support.
 				if (m_AuthenticationProtocol == AuthenticationProtocols.TLS
 					|| (m_AuthenticationProtocol == AuthenticationProtocols.TryTLS
-					&& Capability.CheckSupport(Stls) == au.Supported))
+					&& Capability.CheckSupport(Stls) == CommandSupport.Supported))
 				{
 					//サーバに送る。
 					m_PopProtocol.SendCommand(Stls);

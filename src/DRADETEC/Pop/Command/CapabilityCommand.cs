@@ -1,5 +1,5 @@
 namespace DRADETEC.Pop.Command {
-    using h;
+    using Core;
     using System.Collections.Generic;
 
     internal class CapabilityCommand : PopCommandBase
@@ -10,15 +10,15 @@ namespace DRADETEC.Pop.Command {
         /// Base commands are always Supported. Optional ones are looked up in the CAPA reply. The
         /// result is Unknown before a successful CAPA or for unmapped command types.
         /// </summary>
-        public au CheckSupport(PopCommandBase command)
+        public CommandSupport CheckSupport(PopCommandBase command)
         {
             if ((((command is ListCommand) || (command is DeleteCommand)) || ((command is PopNoopCommand) || (command is LogonCommand))) || ((command is RetrCommand) || (command is PopResetCommand)))
             {
-                return au.Supported;
+                return CommandSupport.Supported;
             }
             if (this.capabilities == null)
             {
-                return au.Unknown;
+                return CommandSupport.Unknown;
             }
             string str = null;
             if (command is CapabilityCommand)
@@ -39,7 +39,7 @@ namespace DRADETEC.Pop.Command {
             }
             if (str == null)
             {
-                return au.Unknown;
+                return CommandSupport.Unknown;
             }
             foreach (string capability in this.capabilities)
             {
@@ -47,10 +47,10 @@ namespace DRADETEC.Pop.Command {
                 // prefix match is used.
                 if (capability.StartsWith(str))
                 {
-                    return au.Supported;
+                    return CommandSupport.Supported;
                 }
             }
-            return au.NotSupported;
+            return CommandSupport.NotSupported;
         }
 
         public CapabilityCommand() : base(false, true)
@@ -60,10 +60,10 @@ namespace DRADETEC.Pop.Command {
 
         protected override void Run()
         {
-            string text = this.jc("CAPA", "\r\n.\r\n");
+            string text = this.SendAndReceive("CAPA", "\r\n.\r\n");
             // On failure capabilities stay null, so CheckSupport reports Unknown rather than
             // NotSupported.
-            if (this.ii)
+            if (this.aborted)
             {
                 this.capabilities = null;
                 return;

@@ -2,7 +2,7 @@ namespace DRADETEC.Pop.Command {
     using Core;
     using DRADETEC.Net;
 
-    internal class GreetingCommand : PopCommandBase, ap {
+    internal class GreetingCommand : PopCommandBase, IGreetingCommand {
         private string greeting;
 
         public string Greeting {
@@ -17,16 +17,16 @@ namespace DRADETEC.Pop.Command {
 
         /// <summary>
         /// Sends nothing and only reads the server's first line. Both a null greeting and a
-        /// protocol error set ii.
+        /// protocol error set aborted.
         /// </summary>
         protected override void Run() {
             try {
-                this.greeting = this.jc(null, "\r\n");
+                this.greeting = this.SendAndReceive(null, "\r\n");
             } catch (ProtocolException) {
-                this.ii = true;
+                this.aborted = true;
                 return;
             }
-            this.ii = this.greeting == null;
+            this.aborted = this.greeting == null;
         }
     }
 }

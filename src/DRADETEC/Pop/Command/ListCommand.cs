@@ -1,5 +1,4 @@
 namespace DRADETEC.Pop.Command {
-    using h;
 
     internal class ListCommand : PopCommandBase {
         private string listing;
@@ -10,10 +9,10 @@ namespace DRADETEC.Pop.Command {
         }
 
         protected override void Run() {
-            this.listing = this.jc("LIST", "\r\n.\r\n");
-            // ii may already be set by jc. A null listing also marks failure, and an earlier
+            this.listing = this.SendAndReceive("LIST", "\r\n.\r\n");
+            // aborted may already be set by SendAndReceive. A null listing also marks failure, and an earlier
             // failure is never cleared.
-            this.ii = this.ii || (this.listing == null);
+            this.aborted = this.aborted || (this.listing == null);
         }
 
         public string Listing {

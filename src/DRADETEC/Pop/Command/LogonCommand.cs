@@ -1,6 +1,5 @@
 namespace DRADETEC.Pop.Command {
 
-    using h;
     using DRADETEC.Net;
 
     internal class LogonCommand : PopCommandBase
@@ -24,17 +23,17 @@ namespace DRADETEC.Pop.Command {
                 more = this.logon.Exit(response, out request);
                 try
                 {
-                    response = this.jc(request, "\r\n");
+                    response = this.SendAndReceive(request, "\r\n");
                 }
                 catch (ProtocolException)
                 {
-                    // A protocol error or a missing reply sets ii and ends the logon at once.
-                    this.ii = true;
+                    // A protocol error or a missing reply sets aborted and ends the logon at once.
+                    this.aborted = true;
                     return;
                 }
                 if (response == null)
                 {
-                    this.ii = true;
+                    this.aborted = true;
                     return;
                 }
             }

@@ -21,13 +21,5 @@ namespace DRADETEC.Pop.Command {
 		/// </summary>
 		protected virtual void Run() {
 		}
-
-		/// <summary>
-		/// 中断したかどうか (aborted) です。
-		/// </summary>
-		protected bool ii {
-			get { return this.aborted; }
-			set { this.aborted = value; }
-		}
 	}
 }

@@ -32,7 +32,7 @@ namespace DRADETEC.Pop.Command {
                 }
 
                 try {
-                    response = this.jc(command, "\r\n");
+                    response = this.SendAndReceive(command, "\r\n");
                 } catch (global::DRADETEC.Net.ProtocolException) {
                     this.aborted = true;
                     return;

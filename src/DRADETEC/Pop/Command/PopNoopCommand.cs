@@ -10,7 +10,7 @@ namespace DRADETEC.Pop.Command {
 
         protected override void Execute() {
             // A null reply marks the command aborted.
-            string response = this.jc("NOOP ", "\r\n");
+            string response = this.SendAndReceive("NOOP ", "\r\n");
 
             this.aborted = this.aborted || (response == null);
         }

@@ -6,7 +6,7 @@ namespace DRADETEC.Pop.Command {
         }
 
         protected override void Execute() {
-            string response = this.jc("RSET ", "\r\n");
+            string response = this.SendAndReceive("RSET ", "\r\n");
 
             // Throws NullReferenceException if no reply arrives, because response is not checked
             // for null.

@@ -6,7 +6,7 @@ namespace DRADETEC.Pop.Command {
 		}
 
 		protected override void Execute() {
-			this.jc("RETR " + this.messageNumber.ToString(), null);
+			this.SendAndReceive("RETR " + this.messageNumber.ToString(), null);
 			this.aborted = !this.aborted ? !this.ReadMultilineResponse() : true;
 			this.OnLoaded(EventArgs.Empty);
 		}
@@ -66,8 +66,8 @@ namespace DRADETEC.Pop.Command {
 		/// </summary>
 		protected bool ReadMultilineResponse() {
 			byte[] data = new byte[1024 * 100];
-			byte[] buffer1 = new Byte[0];
-			byte[] buffer2 = new byte[1024 * 10];
+			byte[] received = new Byte[0];
+			byte[] statusLine = new byte[1024 * 10];
 			bool breakloop = false;
 			this.byteCount = 0;
 
@@ -75,7 +75,7 @@ namespace DRADETEC.Pop.Command {
 				int length = 0;
 
 				try {
-					length = this.afn.Read(data, 0, data.Length);
+					length = this.ActiveStream.Read(data, 0, data.Length);
 				}
 				catch {
 					return false;
@@ -87,18 +87,18 @@ namespace DRADETEC.Pop.Command {
 
 
 				for(int i = 0; i < length; i++) {
-					if(this.byteCount >= buffer2.Length) {
+					if(this.byteCount >= statusLine.Length) {
 						return false;
 					}
-					buffer2[this.byteCount] = data[i];
+					statusLine[this.byteCount] = data[i];
 					this.byteCount++;
 
 					if(data[i] == '\n') {
 						// Only the status line's bytes are decoded; only the first three
 						// characters are checked.
-						string status = System.Text.Encoding.GetEncoding(50220).GetString(buffer2, 0, this.byteCount).TrimEnd('\r', '\n');
+						string status = System.Text.Encoding.GetEncoding(50220).GetString(statusLine, 0, this.byteCount).TrimEnd('\r', '\n');
 
-						this.iq(new DRADETEC.Net.MessageArgs(status, DRADETEC.Net.MessageTypes.Receive));
+						this.RaiseReceivedMessage(new DRADETEC.Net.MessageArgs(status, DRADETEC.Net.MessageTypes.Receive));
 
 						if(!status.Substring(0, 3).Equals("+OK")) {
 							return false;
@@ -106,11 +106,11 @@ namespace DRADETEC.Pop.Command {
 
 						// Bytes that came after the status line in the same read are the start of
 						// the body.
-						int lp = i + 1;
-						buffer1 = new byte[length - lp];
+						int bodyStart = i + 1;
+						received = new byte[length - bodyStart];
 
-						for(int j = lp; j < length; j++) {
-							buffer1[j - lp] = data[j];
+						for(int j = bodyStart; j < length; j++) {
+							received[j - bodyStart] = data[j];
 						}
 
 						breakloop = true;
@@ -119,37 +119,36 @@ namespace DRADETEC.Pop.Command {
 				}
 			} while(!breakloop);
 
-			byte[] b1 = new byte[4];
-			byte[] Buffer = b1;
+			byte[] window = new byte[4];
 			// Starts with twice the expected size plus 10, capped at ten read buffers (1 MB); a
 			// zero or negative size falls back to 100 KB. The buffer doubles when it fills.
 			long requestedSize = (long)this.mailSize * 2 + 10;
 			int initialSize = (requestedSize > 0 && requestedSize <= data.Length * 10L) ? (int)requestedSize : data.Length;
-			byte[] Buffera = new byte[initialSize];
+			byte[] body = new byte[initialSize];
 			byteCount = 0;
 
 			while(true) {
-				for(int i = 0; i < buffer1.Length; i++) {
-					Buffer[0] = Buffer[1];
-					Buffer[1] = Buffer[2];
-					Buffer[2] = Buffer[3];
-					Buffer[3] = buffer1[i];
+				for(int i = 0; i < received.Length; i++) {
+					window[0] = window[1];
+					window[1] = window[2];
+					window[2] = window[3];
+					window[3] = received[i];
 
 					// Dot-unstuffing: a "." that follows "\r\n." is dropped, so "\r\n..x" is
 					// stored as "\r\n.x".
-					if((Buffer[3] != '.' || Buffer[2] != '.' || Buffer[1] != '\n' || Buffer[0] != '\r')) {
-						Buffera[byteCount] = buffer1[i];
+					if((window[3] != '.' || window[2] != '.' || window[1] != '\n' || window[0] != '\r')) {
+						body[byteCount] = received[i];
 						byteCount++;
 
-						if(Buffera.Length <= byteCount) {
-							System.Array.Resize<byte>(ref Buffera, Buffera.Length * 2);
+						if(body.Length <= byteCount) {
+							System.Array.Resize<byte>(ref body, body.Length * 2);
 						}
 					}
 				}
 
 				// The body ends at CRLF "." CRLF; the last three bytes ".\r\n" are dropped, so the
 				// data keeps its final CRLF.
-				if(5 <= byteCount && Buffera[byteCount - 1] == '\n' && Buffera[byteCount - 2] == '\r' && Buffera[byteCount - 3] == '.' && Buffera[byteCount - 4] == '\n' && Buffera[byteCount - 5] == 13) {
+				if(5 <= byteCount && body[byteCount - 1] == '\n' && body[byteCount - 2] == '\r' && body[byteCount - 3] == '.' && body[byteCount - 4] == '\n' && body[byteCount - 5] == '\r') {
 					byteCount = byteCount - 3;
 					break;
 				}
@@ -161,12 +160,12 @@ namespace DRADETEC.Pop.Command {
 
 				this.OnDataReceive(new DRADETEC.Net.DataReceiveArgs(byteCount));
 				try {
-					int length = this.afn.Read(data, 0, data.Length);
+					int length = this.ActiveStream.Read(data, 0, data.Length);
 					if(length <= 0) {
 						return false;
 					}
-					buffer1 = new byte[length];
-					Array.Copy(data, buffer1, length);
+					received = new byte[length];
+					Array.Copy(data, received, length);
 				}
 				catch {
 					return false;
@@ -176,7 +175,7 @@ namespace DRADETEC.Pop.Command {
 			this.OnDataReceive(new DRADETEC.Net.DataReceiveArgs(byteCount));
 			this.data = new byte[byteCount];
 			for(int i = 0; i < byteCount; i++) {
-				this.data[i] = Buffera[i];
+				this.data[i] = body[i];
 			}
 
 			return true;

@@ -6,7 +6,7 @@ namespace DRADETEC.Pop.Command {
 		}
 
 		protected override void Execute() {
-			string data = jc("STLS ", "\r\n");
+			string data = SendAndReceive("STLS ", "\r\n");
 			// An earlier abort is kept; otherwise any reply other than +OK aborts the command.
 			this.aborted = !this.aborted ? !data.StartsWith("+OK") : true;
 		}

@@ -5,7 +5,7 @@ namespace DRADETEC.Pop.Command {
 
 		protected override void Execute() {
 			// "TOP n 0" asks for the headers and no body lines.
-			this.jc("TOP " + this.messageNumber.ToString() + " 0", null);
+			this.SendAndReceive("TOP " + this.messageNumber.ToString() + " 0", null);
 			this.aborted = !this.aborted ? !this.ReadMultilineResponse() : true;
 			this.OnLoaded(System.EventArgs.Empty);
 		}

@@ -1,5 +1,4 @@
 namespace DRADETEC.Pop.Command {
-    using h;
     using DRADETEC.Net;
 
     internal class UidlCommand : PopCommandBase {
@@ -14,7 +13,7 @@ namespace DRADETEC.Pop.Command {
         }
 
         protected override void Execute() {
-            this.uniqueId = this.jc("UIDL", "\r\n.\r\n");
+            this.uniqueId = this.SendAndReceive("UIDL", "\r\n.\r\n");
             this.aborted = this.aborted || this.uniqueId == null || !this.uniqueId.StartsWith("+OK");
         }
 
