@@ -53,7 +53,7 @@ namespace DRADETEC {
 		/// Splits "Name: value" at the first separator: the name trimmed, the value without its
 		/// leading spaces. Without a separator the whole text is the name.
 		/// </summary>
-		internal static void ia(ref string source, char separator, out string name, out string value) {
+		internal static void SplitField(ref string source, char separator, out string name, out string value) {
 			int index = source.IndexOf(separator);
 			if (index < 0) {
 				name = source.Trim();

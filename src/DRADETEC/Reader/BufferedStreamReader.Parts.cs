@@ -5,12 +5,12 @@ namespace DRADETEC.Reader
 	internal partial class BufferedStreamReader
 	{
 		/// <summary>続くパートがあるかどうか (終わりの境界 "--boundary--" か末尾で false)。</summary>
-		private bool ahb;
+		private bool readPart;
 
 		/// <summary>続くパートがあるかどうかです。</summary>
 		public bool ReadPart
 		{
-			get { return ahb; }
+			get { return readPart; }
 		}
 
 		/// <summary>
@@ -35,12 +35,12 @@ namespace DRADETEC.Reader
 		{
 			MemoryStream part = new MemoryStream();
 			byte[] line;
-			ahb = false;
+			readPart = false;
 			while ((line = ReadLine()) != null)
 			{
 				if (StartsWith(line, boundary))
 				{
-					ahb = !StartsWith(line, boundary, (byte)'-', (byte)'-');
+					readPart = !StartsWith(line, boundary, (byte)'-', (byte)'-');
 					break;
 				}
 				part.Write(line, 0, line.Length);

@@ -19,7 +19,7 @@ namespace DRADETEC.Reader
 		{
 			this.stream = stream;
 			// This is set in another part of this partial class.
-			ahb = true;
+			readPart = true;
 		}
 	}
 }

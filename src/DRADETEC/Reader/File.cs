@@ -19,8 +19,8 @@ namespace DRADETEC.Reader
         internal File(Stream body, ContentType Header)
         {
             this.OriginalName = Header.FileName;
-            string str2 = Header.Encoding.ToLower();
-            switch (str2)
+            string encoding = Header.Encoding.ToLower();
+            switch (encoding)
             {
                 case "base64":
                     this.decoder = new Base64Encoding();

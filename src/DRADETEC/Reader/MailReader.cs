@@ -119,13 +119,13 @@ namespace DRADETEC.Reader {
 			// A missing file gives an empty reader with a content type built from no headers, not
 			// an exception.
 			if (System.IO.File.Exists(FileName)) {
-				System.IO.FileStream aFS = new System.IO.FileStream(FileName, 
+				System.IO.FileStream stream = new System.IO.FileStream(FileName, 
 										FileMode.Open, 
 										FileAccess.Read);
 				bodyRead = NoBodyRead;
-				GetHeader(aFS);
-				GetBody(aFS);
-				aFS.Close();
+				GetHeader(stream);
+				GetBody(stream);
+				stream.Close();
 				return;
 			}
 			baseContentType = new ContentType(this);
@@ -143,21 +143,21 @@ namespace DRADETEC.Reader {
 			GetBody(Stream);
 		}
 
-		private void GetBody(Stream aFS) {
+		private void GetBody(Stream stream) {
 			baseContentType = new ContentType(this);
 			switch(baseContentType.Types) {
 				case ContentType.MIMETypes.Text:
 				case ContentType.MIMETypes.Message:
 					if (bodyRead) {
-						GetUStrings(aFS);
+						GetUStrings(stream);
 					} else {
 						string 	content = _Header["Content-Disposition"];
 						// A text or message part marked as attachment is kept as a file instead of
 						// decoded body text.
 						if (content!=null && content.StartsWith("attachment")) {
-							GetFile(aFS);
+							GetFile(stream);
 						} else {
-							GetByte(aFS);
+							GetByte(stream);
 						}
 					}
 					break;
@@ -168,12 +168,12 @@ namespace DRADETEC.Reader {
 				case ContentType.MIMETypes.Video:
 				case ContentType.MIMETypes.Unsupporting:
 					if (bodyRead)
-						GetUStrings(aFS);
+						GetUStrings(stream);
 					else
-						GetFile(aFS);
+						GetFile(stream);
 					break;
 				case ContentType.MIMETypes.Multipart:
-					GetParts(aFS);
+					GetParts(stream);
 					break;
 			}
 		}
@@ -181,31 +181,31 @@ namespace DRADETEC.Reader {
 		/// <summary>
 		/// パートがあれば取得に行く
 		/// </summary>
-		private void GetParts(Stream aFS) {
+		private void GetParts(Stream stream) {
 			//バウンダリ文字
 			byte[] bound = 
 				System.Text.Encoding.ASCII.GetBytes("--"+baseContentType.Boundary);
 			
-			BufferedStreamReader bsr = new BufferedStreamReader(aFS);
+			BufferedStreamReader reader = new BufferedStreamReader(stream);
 			// Bytes before the first boundary are decoded as this reader's own data, the multipart
 			// preamble.
-			GetByte(bsr.BreakWith(bound));
+			GetByte(reader.BreakWith(bound));
 			// Each later section is parsed as a nested MailReader with the same NoBodyRead
 			// setting.
-			while (aFS.Position < aFS.Length && bsr.ReadPart) {
-				Stream part = bsr.BreakWith(bound);
+			while (stream.Position < stream.Length && reader.ReadPart) {
+				Stream part = reader.BreakWith(bound);
 				MailReader tmpReader = new MailReader(part, bodyRead);
 				_Parts.AddPart(tmpReader);
 			}
 		}
 
-		private void GetUStrings(Stream aFS) {
+		private void GetUStrings(Stream stream) {
 		}
 
 		/// <summary>
 		/// 生データのまま取得
 		/// </summary>
-		private void GetByte(Stream aFS) {
+		private void GetByte(Stream stream) {
 			DRADETEC.Transfer.IContentTransferEncoding decoder;
 			// The encoding name is matched case-insensitively; 7bit and unknown names both get
 			// UnknownEncoding.
@@ -227,7 +227,7 @@ namespace DRADETEC.Reader {
 					break;
 			}
 			
-			BinaryReader reader = new BinaryReader(aFS);
+			BinaryReader reader = new BinaryReader(stream);
 			// The whole remaining stream is read at once, so a body longer than int.MaxValue bytes
 			// cannot be read.
 			this.data = decoder.Decode(reader.ReadBytes((int)reader.BaseStream.Length));
@@ -237,16 +237,16 @@ namespace DRADETEC.Reader {
 		/// <summary>
 		/// ファイルとして取得
 		/// </summary>
-		private void GetFile(Stream aFS) {
-			aFile = new File(aFS, baseContentType);
+		private void GetFile(Stream stream) {
+			aFile = new File(stream, baseContentType);
 		}
 
 		/// <summary>
 		/// まずヘッダを取得
 		/// </summary>
-		private void GetHeader(Stream aFS) {
-			BufferedStreamReader bsr = new BufferedStreamReader(aFS);
-			StreamReader sr = new StreamReader(bsr.ReadHeader());
+		private void GetHeader(Stream stream) {
+			BufferedStreamReader reader = new BufferedStreamReader(stream);
+			StreamReader sr = new StreamReader(reader.ReadHeader());
 			HeaderString oldhstr = null;
 			while(sr.Peek()!=-1) {
 				string line = sr.ReadLine();

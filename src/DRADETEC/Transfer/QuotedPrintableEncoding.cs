@@ -62,9 +62,9 @@ namespace DRADETEC.Transfer {
 			//出力
 			byte[] info = new byte[data.Length];
 			int num = 0;
-			byte eb = Convert.ToByte(escapeChar);
+			byte escapeByte = Convert.ToByte(escapeChar);
 			for (int i = 0; i <= data.Length - 1; i++) {
-				if (data[i] == eb) {
+				if (data[i] == escapeByte) {
 					//エスケープ文字だった場合
 					if (data.Length <= i + 2) {
 						//末尾で2文字が揃わないので無視する
@@ -98,7 +98,7 @@ namespace DRADETEC.Transfer {
 			//エンコードした文字列を貯める
 			System.Text.StringBuilder sb = new StringBuilder();
 
-			byte eb = Convert.ToByte(escapeChar);
+			byte escapeByte = Convert.ToByte(escapeChar);
 
 			foreach (byte i in data) {
 				//英数字と'.'はそのまま出力する '0'-'9','A'-'Z','a'-'z'
@@ -108,7 +108,7 @@ namespace DRADETEC.Transfer {
 		(97 <= i && i <= 122) || //'a'-'z'
 		i == 46) {
 					//'.'
-					if (i != eb) {
+					if (i != escapeByte) {
 						//文字を出力
 						sb.Append(Convert.ToChar(i));
 						continue;

@@ -7,7 +7,7 @@ namespace DRADETEC.Writer {
         /// RFC2231 形式のファイル名パラメータを返します。
         /// 例: filename*=iso-2022-jp''%1B%24B...
         /// </summary>
-        private string ajg()
+        private string RfcFileNameParameter()
         {
             StringBuilder sb = new StringBuilder("filename*=" + MailWriter.CharsetName + "''");
             foreach (byte b in Encoding.GetEncoding(MailWriter.CharsetName).GetBytes(this.fileData.FileName))

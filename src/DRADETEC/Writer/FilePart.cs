@@ -69,10 +69,10 @@ namespace DRADETEC.Writer {
             if (this.RFC2231Enable)
             {
                 // In this branch Content-Type carries no name, and the filename parameter comes
-                // from ajg.
+                // from RfcFileNameParameter.
                 this.headers.Add("Content-Type", this.mimeType + ";" + MimeConstants.ContinuationSeparator);
                 this.headers.Add("Content-Transfer-Encoding", this.encoding.EncodingName);
-                this.headers.Add("Content-Disposition", "attachment;" + MimeConstants.ContinuationSeparator + this.ajg());
+                this.headers.Add("Content-Disposition", "attachment;" + MimeConstants.ContinuationSeparator + this.RfcFileNameParameter());
             }
             else
             {

@@ -16,8 +16,8 @@ namespace DRADETEC.Writer
         private Charsets charset;
         private ContentTransferEncodings encoding;
         private string mainText;
-        private IContentTransferEncoding pt;
-        private HeaderCollection sh;
+        private IContentTransferEncoding transferEncoding;
+        private HeaderCollection headers;
 
         /// <summary>
         /// Defaults to ISO-2022-JP with Auto encoding, which resolves to 7bit for that charset.
@@ -37,11 +37,11 @@ namespace DRADETEC.Writer
         public TextPart(string Text, Charsets Charset, ContentTransferEncodings ContentTransferEncoding)
         {
             this.mainText = Text;
-            this.sh = new HeaderCollection();
+            this.headers = new HeaderCollection();
             // Charset must be set before ContentTransferEncoding, because Auto picks its encoder
             // from the current charset.
             this.Charset = Charset;
-            // Setting this always replaces pt, so the Auto choice made by the Charset setter is
+            // Setting this always replaces transferEncoding, so the Auto choice made by the Charset setter is
             // overwritten here.
             this.ContentTransferEncoding = ContentTransferEncoding;
         }
@@ -73,7 +73,7 @@ namespace DRADETEC.Writer
             BinaryWriter writer = new BinaryWriter(s);
             // The text is converted to bytes in the part's charset first, and only then
             // transfer-encoded; a null MainText makes GetBytes throw.
-            writer.Write(this.pt.EncodeBytes(encoding1.GetBytes(this.mainText)));
+            writer.Write(this.transferEncoding.EncodeBytes(encoding1.GetBytes(this.mainText)));
             writer.Flush();
             s.Position = 0L;
             return s;
@@ -107,33 +107,33 @@ namespace DRADETEC.Writer
                 switch (this.encoding)
                 {
                     case ContentTransferEncodings.Auto:
-                        this.pt = this.GetPartTransfer(this.charset);
+                        this.transferEncoding = this.GetPartTransfer(this.charset);
                         break;
 
                     case ContentTransferEncodings.Bit7:
-                        this.pt = new Bit7Encoder();
+                        this.transferEncoding = new Bit7Encoder();
                         break;
 
                     case ContentTransferEncodings.Bit8:
-                        this.pt = new Bit8Encoder();
+                        this.transferEncoding = new Bit8Encoder();
                         break;
 
                     case ContentTransferEncodings.BASE64:
-                        this.pt = new Base64Encoding();
+                        this.transferEncoding = new Base64Encoding();
                         break;
 
                     case ContentTransferEncodings.QuotedPrintable:
-                        this.pt = new QuotedPrintableEncoding();
+                        this.transferEncoding = new QuotedPrintableEncoding();
                         break;
                 }
                 // This runs on every set; HeaderCollection.Add replaces the header of the same
                 // name, so the part keeps one Content-Transfer-Encoding header.
-                this.sh.Add("Content-Transfer-Encoding", this.pt.EncodingName);
+                this.headers.Add("Content-Transfer-Encoding", this.transferEncoding.EncodingName);
             }
         }
 
         public HeaderCollection Headers =>
-            this.sh;
+            this.headers;
 
         public string MainText
         {
@@ -155,27 +155,27 @@ namespace DRADETEC.Writer
                 switch (this.charset)
                 {
                     case Charsets.ShiftJIS:
-                        this.sh.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=Shift_JIS");
+                        this.headers.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=Shift_JIS");
                         break;
 
                     case Charsets.JIS:
-                        this.sh.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=iso-2022-jp");
+                        this.headers.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=iso-2022-jp");
                         break;
 
                     case Charsets.UTF8:
-                        this.sh.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=utf-8");
+                        this.headers.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=utf-8");
                         break;
 
                     default:
-                        this.sh.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=iso-2022-jp");
+                        this.headers.Add("Content-Type", "text/plain;" + MimeConstants.ContinuationSeparator + "charset=iso-2022-jp");
                         break;
                 }
                 // Only Auto follows the charset; an explicitly chosen encoding is left as it is
                 // when the charset changes.
                 if (this.encoding == ContentTransferEncodings.Auto)
                 {
-                    this.pt = this.GetPartTransfer(this.charset);
-                    this.sh.Add("Content-Transfer-Encoding", this.pt.EncodingName);
+                    this.transferEncoding = this.GetPartTransfer(this.charset);
+                    this.headers.Add("Content-Transfer-Encoding", this.transferEncoding.EncodingName);
                 }
             }
         }

@@ -217,22 +217,22 @@ namespace DRADETEC.Reader.Header {
 
                 // Pieces that share a name are collected under that name, so split values such as
                 // name*0 and name*1 can be combined when read back.
-                parameters.xq(match.Groups["Name"].Value, parameter);
+                parameters.AddPart(match.Groups["Name"].Value, parameter);
                 match = match.NextMatch();
             }
 
             // Each lookup passes the current field as the default, so a missing parameter keeps
             // the earlier value.
-            this.charset = parameters.xq("charset", this.charset);
-            this.boundary = parameters.xq("boundary", this.boundary);
-            this.name = parameters.xq("name", this.name);
+            this.charset = parameters.GetValue("charset", this.charset);
+            this.boundary = parameters.GetValue("boundary", this.boundary);
+            this.name = parameters.GetValue("name", this.name);
 
             if (this.subType.ToLower().Equals("partial")) {
                 // Only parsed for message/partial; a non-numeric number or total makes Int32.Parse
                 // throw.
-                this.partialNumber = Int32.Parse(parameters.xq("number", "0"));
-                this.partialTotal = Int32.Parse(parameters.xq("total", "0"));
-                this.partialId = parameters.xq("id", this.partialId);
+                this.partialNumber = Int32.Parse(parameters.GetValue("number", "0"));
+                this.partialTotal = Int32.Parse(parameters.GetValue("total", "0"));
+                this.partialId = parameters.GetValue("id", this.partialId);
             }
         }
 
@@ -276,11 +276,11 @@ namespace DRADETEC.Reader.Header {
                 ContentParameter parameter = new ContentParameter(number, encoded, match.Groups["SubData"].Value);
 
                 // Trimmed here because the disposition pattern can leave spaces around the names.
-                parameters.xq(match.Groups["Name"].Value.Trim(), parameter);
+                parameters.AddPart(match.Groups["Name"].Value.Trim(), parameter);
                 match = match.NextMatch();
             }
 
-            this.fileName = parameters.xq("filename", this.fileName);
+            this.fileName = parameters.GetValue("filename", this.fileName);
         }
     }
 }

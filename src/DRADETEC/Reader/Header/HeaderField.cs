@@ -38,8 +38,8 @@ namespace DRADETEC.Reader.Header {
         public string Decode()
         {
             string character = string.Empty;
-            string str = "iso-2022-jp";
-            string str3 = "jp";
+            string charset = "iso-2022-jp";
+            string language = "jp";
             if (this.parts.Count == 0)
             {
                 return string.Empty;
@@ -52,7 +52,7 @@ namespace DRADETEC.Reader.Header {
                 {
                     textsIso2022jp[i] = ((ContentParameter) this.parts[i]).value;
                 }
-                character = DecodeExtended(textsIso2022jp, ref str, ref str3);
+                character = DecodeExtended(textsIso2022jp, ref charset, ref language);
             }
             else
             {
@@ -72,14 +72,14 @@ namespace DRADETEC.Reader.Header {
             Regex regex = new Regex(pattern);
             string name = charset;
             MemoryStream stream = new MemoryStream();
-            foreach (string text2 in texts)
+            foreach (string text in texts)
             {
-                Match match = regex.Match(text2);
+                Match match = regex.Match(text);
                 if (!match.Success)
                 {
                     // A piece that fails the pattern is returned as it is, and the bytes gathered
                     // so far are dropped.
-                    return text2;
+                    return text;
                 }
                 byte[] bytes = Encoding.ASCII.GetBytes(match.Groups["DATA"].Value);
                 // Percent escapes are undone by quoted-printable decoding with '%' as the escape

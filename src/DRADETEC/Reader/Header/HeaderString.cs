@@ -135,7 +135,7 @@ namespace DRADETEC.Reader.Header {
 			next = null;
 			lowerName = null;
 			lines = new string[1];
-			MimeConstants.ia(ref source, ':', out name, out lines[lines.Length - 1]);
+			MimeConstants.SplitField(ref source, ':', out name, out lines[lines.Length - 1]);
 		}
 
 		internal void Add(string line) {
@@ -209,20 +209,20 @@ namespace DRADETEC.Reader.Header {
 							string encode = fields[2];
 							string srcText = fields[3];
 
-							DRADETEC.Transfer.IContentTransferEncoding tt;
+							DRADETEC.Transfer.IContentTransferEncoding decoder;
 							switch (encode.ToLower()) {
 								case "b":
-									tt = new Transfer.Base64Encoding();
+									decoder = new Transfer.Base64Encoding();
 									break;
 								case "q":
-									tt = new Transfer.QuotedPrintableEncoding();
+									decoder = new Transfer.QuotedPrintableEncoding();
 									break;
 								default:
-									tt = new Transfer.UnknownEncoding();
+									decoder = new Transfer.UnknownEncoding();
 									break;
 							}
 
-							string s = DRADETEC.Reader.CharsetDecoder.DecodeBytesOrDefault(textCharset, tt.Decode(Encoding.ASCII.GetBytes(srcText)), part);
+							string s = DRADETEC.Reader.CharsetDecoder.DecodeBytesOrDefault(textCharset, decoder.Decode(Encoding.ASCII.GetBytes(srcText)), part);
 
 							result += s;
 						}

@@ -48,13 +48,13 @@ namespace DRADETEC.Writer.Header
 		private void Add(HeaderString Data, Encoding Encoding)
 		{
 			//ここで重複した要素の場合はそこにデータを追加する。
-			HeaderString hl = HeaderItem(Data.Name);
+			HeaderString header = HeaderItem(Data.Name);
 			// Names compare case-insensitively. A duplicate header overwrites the existing value
 			// in place rather than adding a second entry, so the collection keeps one entry per
 			// name.
-			if (hl != null)
+			if (header != null)
 			{
-				hl.SetValue(Data.Data, Encoding);
+				header.SetValue(Data.Data, Encoding);
 				return;
 			}
 

@@ -14,7 +14,7 @@ namespace DRADETEC.Reader.Header {
         /// <summary>
         /// Adds one piece (name*0, name*1, ...) of a parameter to the field of that name.
         /// </summary>
-        public void xq(string name, ContentParameter parameter) {
+        public void AddPart(string name, ContentParameter parameter) {
             HeaderField field = this.Field(name);
             if (field == null) {
                 field = new HeaderField(name);
@@ -26,7 +26,7 @@ namespace DRADETEC.Reader.Header {
         /// <summary>
         /// The decoded value of the parameter, or defaultValue when it is missing.
         /// </summary>
-        public string xq(string name, string defaultValue) {
+        public string GetValue(string name, string defaultValue) {
             HeaderField field = this.Field(name);
             return field == null ? defaultValue : field.Decode();
         }
