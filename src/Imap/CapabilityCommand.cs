@@ -19,7 +19,7 @@ namespace Imap
 
         protected override void Execute()
         {
-            string ret_cap = jp("CAPABILITY");
+            string ret_cap = SendCommand("CAPABILITY");
             aborted = aborted || Equals(ret_cap, null);
             if (aborted)
             {
@@ -86,7 +86,7 @@ namespace Imap
         protected override void Execute()
         {
             // A NO or BAD answer fails too: TLS must not start on a plain session.
-            string res = jp("STARTTLS");
+            string res = SendCommand("STARTTLS");
             aborted = aborted || Equals(res, null) || IsRejected;
         }
     }

@@ -11,7 +11,7 @@ namespace Imap
 
 		protected override void Execute()
 		{
-			string Message = SendImapCommand("CLOSE ");
+			string Message = SendCommand("CLOSE ");
 			// A null reply marks the command aborted.
 			aborted = (aborted || Message == null);
 		}

@@ -20,7 +20,7 @@ namespace Imap
         /// <summary>DELETE "name"</summary>
         protected override void Execute()
         {
-            string response = this.jp("DELETE " + Quote(this.mailbox.EncodeName));
+            string response = this.SendCommand("DELETE " + Quote(this.mailbox.EncodeName));
             this.aborted = this.aborted || response == null;
         }
     }

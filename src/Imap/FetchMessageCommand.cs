@@ -10,14 +10,14 @@ namespace Imap
 	internal class FetchMessageCommand : ImapCommand
 	{
 		private Mailbox m_Mailbox;
-		private ImapSupport.SessionState m_ImapLogon;
+		private ImapSupport.SessionState m_SessionState;
 
 		public bool Complete;
 
 		public FetchMessageCommand(ImapSupport.SessionState ImapLogon, Mailbox Mailbox) :
 			base(false, true)
 		{
-			m_ImapLogon = ImapLogon;
+			m_SessionState = ImapLogon;
 
 			m_Mailbox = Mailbox;
 
@@ -31,16 +31,16 @@ namespace Imap
 		/// </summary>
 		protected override void Execute()
 		{
-			if (!Complete && m_ImapLogon.Text == m_Mailbox.EncodeName)
+			if (!Complete && m_SessionState.MailboxName == m_Mailbox.EncodeName)
 			{
 				return;
 			}
-			string response = jp("SELECT " + Quote(m_Mailbox.EncodeName));
+			string response = SendCommand("SELECT " + Quote(m_Mailbox.EncodeName));
 			aborted = aborted || response == null;
 			if (aborted || IsRejected)
 			{
-				m_ImapLogon.Text = null;
-				m_ImapLogon.Number = null;
+				m_SessionState.MailboxName = null;
+				m_SessionState.ExistsCount = null;
 				return;
 			}
 			Match exists = Regex.Match(response, @"^\* (\d+) EXISTS", RegexOptions.Multiline);
@@ -54,8 +54,8 @@ namespace Imap
 			{
 				m_Mailbox.UIDValidity = long.Parse(validity.Groups[1].Value);
 			}
-			m_ImapLogon.Text = m_Mailbox.EncodeName;
-			m_ImapLogon.Number = existsCount;
+			m_SessionState.MailboxName = m_Mailbox.EncodeName;
+			m_SessionState.ExistsCount = existsCount;
 		}
 
 		private void m_ImapProtocol_MessageSend(object sender, DRADETEC.Net.MessageArgs e)
@@ -65,7 +65,7 @@ namespace Imap
 
 		private void m_ImapProtocol_MessageReceive(object sender, DRADETEC.Net.MessageArgs e)
 		{
-			RaiseReceiveMessage(e);
+			RaiseReceivedMessage(e);
 		}
 	}
 }

@@ -14,39 +14,39 @@ namespace Imap {
         /// <param name="s">FETCH 応答の文字列。</param>
         /// <returns>メール情報の配列。</returns>
         public static FetchItem[] ParseFetchResponses(string s) {
-            System.Collections.Generic.List<FetchItem> ld1 = new System.Collections.Generic.List<FetchItem>();
+            System.Collections.Generic.List<FetchItem> items = new System.Collections.Generic.List<FetchItem>();
             Match m = FetchPattern.Match(s);
             while (m.Success) {
-                FetchItem d1 = new FetchItem();
+                FetchItem item = new FetchItem();
                 // The pattern only matches digits, so a parse can fail only on overflow beyond int
                 // range.
-                d1.Number = int.Parse(m.Groups["num"].Value);
+                item.Number = int.Parse(m.Groups["num"].Value);
 
-                string ls2 = m.Groups["para"].Value;
-                Match m1 = ItemPattern.Match(ls2);
-                while (m1.Success) {
-                    string lg3 = m1.Groups["tag"].Value.ToUpper();
-                    string v3 = m1.Groups["values"].Value;
+                string itemList = m.Groups["para"].Value;
+                Match itemMatch = ItemPattern.Match(itemList);
+                while (itemMatch.Success) {
+                    string name = itemMatch.Groups["tag"].Value.ToUpper();
+                    string value = itemMatch.Groups["values"].Value;
                     // Advances before the switch, so no case can skip the move to the next item.
-                    m1 = m1.NextMatch();
+                    itemMatch = itemMatch.NextMatch();
 
-                    switch (lg3) {
+                    switch (name) {
                         case "UID":
-                            d1.Uid = v3;
+                            item.Uid = value;
                             break;
                         case "RFC822.SIZE":
                             // Throws when the size is not numeric.
-                            d1.Size = int.Parse(v3);
+                            item.Size = int.Parse(value);
                             break;
                         case "FLAGS":
-                            Match m2 = FlagPattern.Match(v3);
-                            if (m2.Success) {
+                            Match flagMatch = FlagPattern.Match(value);
+                            if (flagMatch.Success) {
                                 // An empty list, "()", gives no flags.
-                                d1.Flags = m2.Groups["flag"].Value.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                                item.Flags = flagMatch.Groups["flag"].Value.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                             } else {
                                 // A FLAGS value without parentheses is kept whole as a single
                                 // flag.
-                                d1.Flags = new string[] { v3 };
+                                item.Flags = new string[] { value };
                             }
                             break;
                     }
@@ -54,9 +54,9 @@ namespace Imap {
                 m = m.NextMatch();
 
                 // Items with no UID or size keep null or 0.
-                ld1.Add(d1);
+                items.Add(item);
             }
-            return ld1.ToArray();
+            return items.ToArray();
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Imap
 			if (end < start) return;
 			// Uses sequence numbers, not UIDs; for example start 1 and end 10 sends "FETCH 1:10
 			// (UID RFC822.SIZE FLAGS)".
-			string response = jp(string.Format("FETCH {0}:{1} (UID RFC822.SIZE FLAGS)", start, end));
+			string response = SendCommand(string.Format("FETCH {0}:{1} (UID RFC822.SIZE FLAGS)", start, end));
 			aborted = aborted || response == null;
 			if (aborted) return;
 

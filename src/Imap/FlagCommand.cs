@@ -11,9 +11,9 @@ namespace Imap
         {
         }
 
-        protected override string SendCommand(string MailDataText, string[] MailBoxData)
+        protected override string SendCommand(string uidSet, string[] flags)
         {
-            return this.jp("UID STORE " + MailDataText + " +FLAGS (" + string.Join(" ", MailBoxData) + ")");
+            return this.SendCommand("UID STORE " + uidSet + " +FLAGS (" + string.Join(" ", flags) + ")");
         }
     }
 
@@ -26,9 +26,9 @@ namespace Imap
         {
         }
 
-        protected override string SendCommand(string MailDataText, string[] MailBoxData)
+        protected override string SendCommand(string uidSet, string[] flags)
         {
-            return this.jp("UID STORE " + MailDataText + " -FLAGS (" + string.Join(" ", MailBoxData) + ")");
+            return this.SendCommand("UID STORE " + uidSet + " -FLAGS (" + string.Join(" ", flags) + ")");
         }
     }
 }

@@ -4,13 +4,13 @@ using System.IO;
 namespace Imap {
     internal class ImapAppendCommand : ImapCommand {
         private DRADETEC.Net.Mailbox mailbox;
-        private string[] lines;
+        private string[] flags;
         private Stream stream;
 
-        public ImapAppendCommand(DRADETEC.Net.Mailbox mailbox, string[] lines, Stream stream) : base(false, true) {
+        public ImapAppendCommand(DRADETEC.Net.Mailbox mailbox, string[] flags, Stream stream) : base(false, true) {
             this.mailbox = mailbox;
-            // Keeps only the lines accepted by gz.
-            this.lines = Array.FindAll(lines, gz);
+            // Keeps only the non-empty flags.
+            this.flags = Array.FindAll(flags, IsFlag);
             this.stream = stream;
 
         }
@@ -18,7 +18,7 @@ namespace Imap {
         /// <summary>
         /// Flags kept for APPEND: the non-empty ones.
         /// </summary>
-        private static bool gz(string flag) {
+        private static bool IsFlag(string flag) {
             return !string.IsNullOrEmpty(flag);
         }
 
@@ -28,15 +28,15 @@ namespace Imap {
         protected override void Execute() {
             long size = this.stream.Length - this.stream.Position;
             this.lineFilter = IsContinuationLine;
-            string response = this.jp("APPEND " + Quote(this.mailbox.EncodeName)
-                + (this.lines.Length > 0 ? " (" + string.Join(" ", this.lines) + ")" : string.Empty) + " {" + size + "}");
+            string response = this.SendCommand("APPEND " + Quote(this.mailbox.EncodeName)
+                + (this.flags.Length > 0 ? " (" + string.Join(" ", this.flags) + ")" : string.Empty) + " {" + size + "}");
             this.aborted = this.aborted || response == null;
             if (this.aborted || this.IsRejected) {
                 return;
             }
             this.lineFilter = null;
             this.multiline = true;
-            response = this.jp(this.stream);
+            response = this.SendCommand(this.stream);
             this.aborted = this.aborted || response == null;
         }
 

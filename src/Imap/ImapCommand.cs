@@ -25,7 +25,7 @@ namespace Imap {
 		public static System.Text.Encoding Iso2022JpEncoding = System.Text.Encoding.GetEncoding(50220);
 
 		private class ChunkBuffer {
-			private byte[] buffer = new byte[512000];
+			private byte[] buffer = new byte[MaxBufferSize];
 			private List<byte[]> chunks;
 			private System.IO.Stream stream;
 
@@ -54,7 +54,7 @@ namespace Imap {
 		private string currentTag;
 
 		/// <summary>リテラルを受信するごとに、それまでの受信バイト数で発生します。</summary>
-		public event DRADETEC.Net.DataReceiveHandler afv {
+		public event DRADETEC.Net.DataReceiveHandler DataReceive {
 			add { dataReceived += value; }
 			remove { dataReceived -= value; }
 		}
@@ -65,33 +65,13 @@ namespace Imap {
 			remove { dataForwarded -= value; }
 		}
 
-		/// <summary>受信したメッセージを記録し、イベントを呼び出します。</summary>
-		protected void RaiseReceiveMessage(DRADETEC.Net.MessageArgs e) {
-			RaiseReceivedMessage(e);
-		}
-
-		/// <summary><see cref="RaiseReceiveMessage"/> です。</summary>
-		protected void RaiseProgress(DRADETEC.Net.MessageArgs e) {
-			RaiseReceivedMessage(e);
-		}
-
 		/// <summary>メールボックス名などを引用符で囲みます ("\" と "\"" はエスケープします)。</summary>
 		protected static string Quote(string text) {
 			return "\"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 		}
 
-		/// <summary><see cref="jp(string)"/> です。</summary>
-		protected string SendImapCommand(string command) {
-			return jp(command);
-		}
-
-		/// <summary><see cref="jp(string)"/> です。</summary>
 		protected string SendCommand(string command) {
-			return jp(command);
-		}
-
-		protected string jp(string command) {
-			return jp(command, null);
+			return SendCommand(command, null);
 		}
 
 		/// <summary>
@@ -100,7 +80,7 @@ namespace Imap {
 		/// (OK 以外は IsRejected) か lineFilter に合う行までで、行は CRLF でつないで返します。
 		/// 切断や通信エラーでは null (IsAborted) です。logText はログに残す文字列です。
 		/// </summary>
-		protected string jp(string command, string logText) {
+		protected string SendCommand(string command, string logText) {
 			return Exchange(() => {
 				if (command != null) {
 					command = command.TrimEnd(' ');
@@ -120,7 +100,7 @@ namespace Imap {
 		/// <summary>
 		/// リテラルを送り (行末の CRLF まで)、応答を読みます。
 		/// </summary>
-		protected string jp(Stream literal) {
+		protected string SendCommand(Stream literal) {
 			return Exchange(() => {
 				byte[] buffer = new byte[8192];
 				int total = (int)(literal.Length - literal.Position);
@@ -171,7 +151,7 @@ namespace Imap {
 					line = head + rest;
 					literal = literalPattern.Match(rest).Success ? literalPattern.Match(line, head.Length) : System.Text.RegularExpressions.Match.Empty;
 				}
-				RaiseReceiveMessage(new DRADETEC.Net.MessageArgs(line, DRADETEC.Net.MessageTypes.Receive));
+				RaiseReceivedMessage(new DRADETEC.Net.MessageArgs(line, DRADETEC.Net.MessageTypes.Receive));
 				response.Append(line).Append("\r\n");
 				if (firstLineOnly || (lineFilter != null && lineFilter(line))) {
 					break;
@@ -201,7 +181,7 @@ namespace Imap {
 			return null;
 		}
 
-		/// <summary>リテラル size バイトを読みます。進み具合は afv で分かります。</summary>
+		/// <summary>リテラル size バイトを読みます。進み具合は DataReceive で分かります。</summary>
 		private MemoryStream ReadLiteral(int size) {
 			MemoryStream data = new MemoryStream(size);
 			byte[] buffer = new byte[Math.Min(Math.Max(size, 1), 65536)];

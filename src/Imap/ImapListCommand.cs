@@ -31,9 +31,9 @@ namespace Imap {
             if (this.subscribed) {
                 // With an empty mailbox pattern, LIST returns only the hierarchy delimiter and
                 // root, not the subscribed folders.
-                response = this.jp("LIST \"\" \"\"");
+                response = this.SendCommand("LIST \"\" \"\"");
             } else {
-                response = this.jp("LIST \"\" *");
+                response = this.SendCommand("LIST \"\" *");
             }
             
             this.aborted = this.aborted || (response == null);

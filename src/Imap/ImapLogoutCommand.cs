@@ -20,7 +20,7 @@ namespace Imap {
                 // the previous command. It returns false on the last step.
                 more = this.logon.Exit(response, out command);
                 try {
-                    response = this.jp(command);
+                    response = this.SendCommand(command);
                 } catch (DRADETEC.Net.ProtocolException) {
                     this.aborted = true;
                     break;

@@ -5,7 +5,7 @@ namespace Imap {
 
         protected override void Execute() {
             // A null reply marks the command aborted, and an earlier abort is never cleared.
-            string response = this.jp("NOOP ");
+            string response = this.SendCommand("NOOP ");
 
             this.aborted = this.aborted || (response == null);
         }

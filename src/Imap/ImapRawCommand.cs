@@ -13,7 +13,7 @@ namespace Imap {
 
         /// <summary>CREATE "name" (the encoded name given at construction)</summary>
         protected override void Execute() {
-            string response = this.jp("CREATE " + Quote(this.command));
+            string response = this.SendCommand("CREATE " + Quote(this.command));
             this.aborted = this.aborted || response == null;
         }
     }

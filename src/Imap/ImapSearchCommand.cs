@@ -111,7 +111,7 @@ namespace Imap {
                 // data goes out.
                 this.lineFilter = IsContinuationLine;
             }
-            response = this.jp(command);
+            response = this.SendCommand(command);
             this.aborted = this.aborted || (response == null);
 
             if (this.aborted) {
@@ -124,7 +124,7 @@ namespace Imap {
                 this.lineFilter = null;
                 MemoryStream literal = new MemoryStream(data.Data);
                 literal.Position = 0;
-                response = this.jp(literal);
+                response = this.SendCommand(literal);
 
                 this.aborted = this.aborted || (response == null);
 

@@ -11,7 +11,7 @@ namespace Imap {
 
         /// <summary>SUBSCRIBE "name"</summary>
         protected override void Execute() {
-            string response = this.jp("SUBSCRIBE " + Quote(this.mailbox.EncodeName));
+            string response = this.SendCommand("SUBSCRIBE " + Quote(this.mailbox.EncodeName));
             this.aborted = this.aborted || response == null;
         }
     }

@@ -19,7 +19,7 @@ namespace Imap
 		{
 			// LSUB lists subscribed mailboxes only; each response line becomes one entry
 			// unchanged.
-			string response = jp("LSUB \"\" *");
+			string response = SendCommand("LSUB \"\" *");
 			aborted = aborted || response == null;
 			if (response != null) {
 				Folders = response.Split(new string[]{"\r\n"}, StringSplitOptions.RemoveEmptyEntries);

@@ -55,7 +55,7 @@ namespace Imap
         {
             try
             {
-                response = jp(null, null);
+                response = SendCommand(null, null);
             }
             catch (DRADETEC.Net.ProtocolException)
             {

@@ -30,7 +30,7 @@ namespace Imap
 				string send, log;
 				if (logon.Connection(received, out send, out log)) {
 					try {
-						received = jp(send, log);
+						received = SendCommand(send, log);
 					}
 					catch (ProtocolException) {
 						aborted = true;

@@ -16,7 +16,7 @@ namespace Imap {
         /// <summary>UNSUBSCRIBE "name"</summary>
         protected override void Execute()
         {
-            string response = this.jp("UNSUBSCRIBE " + Quote(this.mailbox.EncodeName));
+            string response = this.SendCommand("UNSUBSCRIBE " + Quote(this.mailbox.EncodeName));
             this.aborted = this.aborted || response == null;
         }
     }

@@ -42,7 +42,7 @@ namespace Imap
 		/// <summary>UID COPY uids "destination"</summary>
 		protected override void Execute()
 		{
-			string response = jp("UID COPY " + uidList + " " + Quote(mailbox.EncodeName));
+			string response = SendCommand("UID COPY " + uidList + " " + Quote(mailbox.EncodeName));
 			aborted = aborted || response == null || IsRejected;
 		}
 	}
@@ -72,7 +72,7 @@ namespace Imap
 		/// <summary>UID FETCH uid (BODY.PEEK[]): the whole mail as a literal, without setting \Seen.</summary>
 		protected override void Execute()
 		{
-			string response = jp("UID FETCH " + uid + " (BODY.PEEK[])");
+			string response = SendCommand("UID FETCH " + uid + " (BODY.PEEK[])");
 			aborted = aborted || response == null || streams.Count == 0;
 		}
 	}
@@ -90,7 +90,7 @@ namespace Imap
 		}
 
 		/// <summary>The fetched header; null when nothing was fetched.</summary>
-		public byte[] ahk
+		public byte[] Header
 		{
 			get
 			{
@@ -101,7 +101,7 @@ namespace Imap
 		/// <summary>UID FETCH uid (BODY.PEEK[HEADER])</summary>
 		protected override void Execute()
 		{
-			string response = jp("UID FETCH " + uid + " (BODY.PEEK[HEADER])");
+			string response = SendCommand("UID FETCH " + uid + " (BODY.PEEK[HEADER])");
 			aborted = aborted || response == null || streams.Count == 0;
 		}
 	}
@@ -159,7 +159,7 @@ namespace Imap
 
 		private void OnChildProgress(object sender, MessageArgs e)
 		{
-			RaiseProgress(e);
+			RaiseReceivedMessage(e);
 		}
 	}
 }

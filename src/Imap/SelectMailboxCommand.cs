@@ -24,7 +24,7 @@ namespace Imap
 		/// <summary>RENAME "old" "new" (the new encoded name)</summary>
 		protected override void Execute()
 		{
-			string response = jp("RENAME " + Quote(m_Mailbox.EncodeName) + " " + Quote(m_IdString));
+			string response = SendCommand("RENAME " + Quote(m_Mailbox.EncodeName) + " " + Quote(m_IdString));
 			aborted = aborted || response == null;
 		}
 	}

@@ -8,12 +8,12 @@ namespace ImapSupport {
 		public ImapCommandFactory() {
 			state = new SessionState();
 		}
-		public ImapCommand CreateCommand(DRADETEC.Net.Mailbox a) {
-			FetchMessageCommand ans = new FetchMessageCommand(state, a);
+		public ImapCommand CreateCommand(DRADETEC.Net.Mailbox mailbox) {
+			FetchMessageCommand command = new FetchMessageCommand(state, mailbox);
 			// When SuppressResponse is set, each new fetch command starts with Complete cleared;
 			// all commands share one session state.
-			if (SuppressResponse) ans.Complete = false;
-			return ans;
+			if (SuppressResponse) command.Complete = false;
+			return command;
 		}
 		}
 }

@@ -1,13 +1,13 @@
 namespace ImapSupport {
 	internal partial class SessionState {
 		/// <summary>選択中のメールボックスのメール数です (未選択は null)。</summary>
-		public int? Number {
+		public int? ExistsCount {
 			get { return this.number; }
 			set { this.number = value; }
 		}
 
 		/// <summary>選択中のメールボックスのエンコード名です (未選択は null)。</summary>
-		public string Text {
+		public string MailboxName {
 			get { return this.text; }
 			set { this.text = value; }
 		}

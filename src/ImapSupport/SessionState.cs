@@ -7,8 +7,8 @@ namespace ImapSupport {
 		/// Both values start unset until a response fills them in.
 		/// </summary>
 		public SessionState() {
-			this.Number = null;
-			this.Text = null;
+			this.ExistsCount = null;
+			this.MailboxName = null;
 		}
 	}
 }

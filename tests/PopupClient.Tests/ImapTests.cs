@@ -228,19 +228,19 @@ namespace PopupClient.Tests
         [Fact]
         public void ListLinesGiveNameDelimiterAndFlags()
         {
-            Mailbox quoted = Mailbox._I_parse("* LIST (\\HasChildren \\Marked) \".\" \"&ZeVnLIqe-.a \\\"b\\\"\"", null);
+            Mailbox quoted = Mailbox.Parse("* LIST (\\HasChildren \\Marked) \".\" \"&ZeVnLIqe-.a \\\"b\\\"\"", null);
             Assert.Equal("&ZeVnLIqe-.a \"b\"", quoted.EncodeName);
             Assert.Equal("日本語.a \"b\"", quoted.FullName);
             Assert.Equal("a \"b\"", quoted.Name);
-            Assert.Equal("日本語", Mailbox._I_parse("* LIST () \".\" \"a.&ZeVnLIqe-\"", null).Name);
+            Assert.Equal("日本語", Mailbox.Parse("* LIST () \".\" \"a.&ZeVnLIqe-\"", null).Name);
             Assert.Equal(MailBoxFlags.HasChildren | MailBoxFlags.Marked, quoted.Flags);
 
-            Mailbox flat = Mailbox._I_parse("* LSUB () NIL INBOX", null);
+            Mailbox flat = Mailbox.Parse("* LSUB () NIL INBOX", null);
             Assert.Equal("INBOX", flat.Name);
             Assert.Equal(MailBoxFlags.none, flat.Flags);
 
-            Assert.Null(Mailbox._I_parse("0004 OK List completed.", null));
-            Assert.Null(Mailbox._I_parse("* STATUS INBOX (MESSAGES 2)", null));
+            Assert.Null(Mailbox.Parse("0004 OK List completed.", null));
+            Assert.Null(Mailbox.Parse("* STATUS INBOX (MESSAGES 2)", null));
         }
 
         [Fact]

@@ -30,8 +30,7 @@ namespace DRADETEC.Net {
                 Send = null;
                 return false;
             }
-            int num = this.state;
-            switch (num)
+            switch (this.state)
             {
                 case 0:
                     Send = "LOGIN " + Quote(this.userId) + " " + Quote(this.password);

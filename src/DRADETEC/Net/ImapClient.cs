@@ -42,8 +42,8 @@ namespace DRADETEC.Net {
 		private IImapLogon logon;
 		private string hostname;
 		private int port;
-		private CommandConnection<ImapCommand> dic;
-		private TagGenerator serializer;
+		private CommandConnection<ImapCommand> connection;
+		private TagGenerator tags;
 		private bool connected;
 		private int timeoutInterval;
 		private int keepAliveInterval;
@@ -51,10 +51,10 @@ namespace DRADETEC.Net {
 		private MessageLog log;
 		private readonly object lockobj;
 		private AuthenticationProtocols authenticationProtocol;
-		private MailboxCollection cookie;
+		private MailboxCollection mailboxCollection;
 		private Mailbox defaultMailbox;
 		private Mailbox[] mailboxes;
-		private ImapCommandFactory pipelining;
+		private ImapCommandFactory commandFactory;
 	
 		/// <summary>
 		/// タイムアウトインターバル
@@ -64,7 +64,7 @@ namespace DRADETEC.Net {
 			get { return timeoutInterval; }
 			set {
 				timeoutInterval = value;
-				if (dic!=null) dic.TimeoutSeconds = timeoutInterval;
+				if (connection!=null) connection.TimeoutSeconds = timeoutInterval;
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace DRADETEC.Net {
 			get { return keepAliveInterval; }
 			set {
 				keepAliveInterval = value;
-				if (dic!=null) dic.KeepAliveSeconds = keepAliveInterval;
+				if (connection!=null) connection.KeepAliveSeconds = keepAliveInterval;
 			}
 		}
 
@@ -106,8 +106,8 @@ namespace DRADETEC.Net {
 
 		internal ImapCommandFactory			CommandFactory
 		{
-			get { return pipelining; }
-			private set { pipelining = value; }
+			get { return commandFactory; }
+			private set { commandFactory = value; }
 		}
 
 	
@@ -126,7 +126,7 @@ namespace DRADETEC.Net {
 		public bool IsEncrypted
 		{
 			get { 
-				if (dic!=null && dic.IsSecure)
+				if (connection!=null && connection.IsSecure)
 					return true;
 				return false;
 			}
@@ -182,35 +182,32 @@ namespace DRADETEC.Net {
 			authenticationProtocol	= AuthenticationProtocols.None;
 			log				= new MessageLog();
 			CommandFactory		= new ImapCommandFactory();
-			cookie			= new MailboxCollection();
+			mailboxCollection			= new MailboxCollection();
 			lockobj			= new object();
 		}
 		
 		//接続
-		private bool _inner_connect(out string data)
+		private bool InnerConnect(out string data)
 		{
 			data = string.Empty;
 			//すでに接続していたらだめ
-			if (connected || dic!=null) return false;
+			if (connected || connection!=null) return false;
 			connected = false;
 
-			// All three connection events go to overloads of _inner_connect, told apart only by
-			// signature: receive logging, keep-alive on state change, and tag assignment per
-			// command.
-			dic = new CommandConnection<ImapCommand>(hostname, port, log, new LoginCommand());
-			dic.ThreadName = "ＩＭＡＰプロトコル通信スレッド";
-			dic.TimeoutSeconds = timeoutInterval;
-			dic.KeepAliveSeconds = keepAliveInterval;
-			dic.MessageSend += new MessageSendHandler(this.dic_SendMessage);
-			dic.MessageReceive += new MessageReceiveHandler(this._inner_connect);
-			dic.StateChanged += new EventHandler(this._inner_connect);
-			dic.CommandProcessed += new CommandConnection<ImapCommand>.CommandEventHandler(this._inner_connect);
-			serializer = new TagGenerator();
+			connection = new CommandConnection<ImapCommand>(hostname, port, log, new LoginCommand());
+			connection.ThreadName = "ＩＭＡＰプロトコル通信スレッド";
+			connection.TimeoutSeconds = timeoutInterval;
+			connection.KeepAliveSeconds = keepAliveInterval;
+			connection.MessageSend += new MessageSendHandler(this.connection_MessageSend);
+			connection.MessageReceive += new MessageReceiveHandler(this.connection_MessageReceive);
+			connection.StateChanged += new EventHandler(this.connection_StateChanged);
+			connection.CommandProcessed += new CommandConnection<ImapCommand>.CommandEventHandler(this.connection_CommandProcessed);
+			tags = new TagGenerator();
 			try {
 				if (authenticationProtocol==AuthenticationProtocols.SSL) {
-					data = dic.ConnectSsl(new RemoteCertificateValidationCallback(this._inner_connect));
+					data = connection.ConnectSsl(new RemoteCertificateValidationCallback(this.ValidateServerCertificate));
 				} else {
-					data = dic.ConnectPlain();
+					data = connection.ConnectPlain();
 				}
 			}catch (System.Security.Authentication.AuthenticationException) {
 				return false;
@@ -219,25 +216,25 @@ namespace DRADETEC.Net {
 			}
 			
 			//STARTTLS
-			CapabilityCommand forkCaps = new CapabilityCommand();
-			dic.SendCommand(forkCaps);
+			CapabilityCommand capability = new CapabilityCommand();
+			connection.SendCommand(capability);
 			// An aborted CAPABILITY ends the connect before STARTTLS is tried.
-			if (forkCaps.IsAborted) {
+			if (capability.IsAborted) {
 				connected = false;
 				return false;
 			}
 			ListCommand starttls = new ListCommand();
-			// TLS always upgrades; TryTLS upgrades only when CheckStartTls returns 0 for the
+			// TLS always upgrades; TryTLS upgrades only when CheckStartTls finds STARTTLS in the
 			// capabilities received.
 			if ((authenticationProtocol==AuthenticationProtocols.TLS) ||
-			    (authenticationProtocol==AuthenticationProtocols.TryTLS && forkCaps.CheckStartTls(starttls)==0)) {
-				dic.SendCommand(starttls);
+			    (authenticationProtocol==AuthenticationProtocols.TryTLS && capability.CheckStartTls(starttls)==CommandSupport.Supported)) {
+				connection.SendCommand(starttls);
 				if (starttls.IsAborted) 
 					return false;
 				try {
 					// The upgrade runs after the server has accepted the starttls command, and the
 					// same certificate callback as ConnectSsl is used.
-					dic.StartTls(new RemoteCertificateValidationCallback(this._inner_connect));
+					connection.StartTls(new RemoteCertificateValidationCallback(this.ValidateServerCertificate));
 				} catch (System.Security.Authentication.AuthenticationException) {
 					return false;
 				}
@@ -256,27 +253,27 @@ namespace DRADETEC.Net {
 			// members wait until login and root discovery finish.
 			lock(lockobj) {
 				string data;
-				cookie = new MailboxCollection();
+				mailboxCollection = new MailboxCollection();
 				if (connected) return false;
 				// A connection left by an earlier failure is dropped, so Connect can be tried again.
-				if (dic != null) {
-					dic.Disconnect();
-					dic = null;
+				if (connection != null) {
+					connection.Disconnect();
+					connection = null;
 				}
 				bool opened;
 				try {
-					opened = this._inner_connect(out data);
+					opened = this.InnerConnect(out data);
 				} catch {
-					if (dic != null) {
-						dic.Disconnect();
-						dic = null;
+					if (connection != null) {
+						connection.Disconnect();
+						connection = null;
 					}
 					throw;
 				}
 				if (opened==false) {
-					if (dic != null) {
-						dic.Disconnect();
-						dic = null;
+					if (connection != null) {
+						connection.Disconnect();
+						connection = null;
 					}
 					connected = false;
 					return false;
@@ -300,12 +297,12 @@ namespace DRADETEC.Net {
 				this.SendCommand(findRoot);
 				// The root LIST reply gives only the hierarchy delimiter; Separator is taken from
 				// it before any name is joined or split.
-				Mailbox root = Mailbox._I_parse(findRoot.Folders[0], cookie);
+				Mailbox root = Mailbox.Parse(findRoot.Folders[0], mailboxCollection);
 				Separator = root.Delimiter;
 
-				// The parse above is given the earlier cookie, so it is replaced here and the
+				// The parse above is given the earlier mailboxCollection, so it is replaced here and the
 				// later mailbox list starts from an empty collection.
-				cookie = new MailboxCollection();
+				mailboxCollection = new MailboxCollection();
 
 				return true;
 			}
@@ -321,13 +318,13 @@ namespace DRADETEC.Net {
 
 					CloseCommand logout = new CloseCommand();
 					ImapLogoutCommand close = new ImapLogoutCommand(logon, false);
-					// close_Done disconnects and clears dic once logout is done, which lets a
+					// close_Done disconnects and clears connection once logout is done, which lets a
 					// later Connect build a new connection.
 					close.ThreadFinish += new EventHandler(this.close_Done);
 
 					// The synchronous Close drains queued commands before logout; CloseAnsync
 					// skips the drain and passes true to the logout command.
-					dic.DrainQueue();
+					connection.DrainQueue();
 					this.SendCommand(logout);
 					this.SendCommand(close);
 					connected = false;
@@ -377,7 +374,7 @@ namespace DRADETEC.Net {
 					this.SendCommand(listMailboxes);
 					// Entries that fail to parse come back as null and are removed before Client
 					// is set on each one.
-					mailboxes = Array.ConvertAll(listMailboxes.Folders, (a) => Mailbox._I_parse(a, this.cookie));
+					mailboxes = Array.ConvertAll(listMailboxes.Folders, (a) => Mailbox.Parse(a, this.mailboxCollection));
 					mailboxes = Array.FindAll(mailboxes, (Mailbox m) => m != null);
 					Array.ForEach(mailboxes, (m) => m.Client = this);
 					// Sorting by full-name length puts parents before their children.
@@ -394,7 +391,7 @@ namespace DRADETEC.Net {
 				if (connected) {
 					ListFoldersCommand status = new ListFoldersCommand();
 					this.SendCommand(status);
-					bool ret =  Array.Exists(Array.ConvertAll(status.Folders, (a) => Mailbox._I_parse(a, null)), (m) => {
+					bool ret =  Array.Exists(Array.ConvertAll(status.Folders, (a) => Mailbox.Parse(a, null)), (m) => {
 						if (m == null) return false;
 						return m.EncodeName == mailbox.EncodeName;
 					});
@@ -473,7 +470,7 @@ namespace DRADETEC.Net {
 			lock (lockobj) {
 				// Commands sent while disconnected are dropped without any error.
 				if (connected) {
-					dic.SendCommandWithCallback(message, handler);
+					connection.SendCommandWithCallback(message, handler);
 				}
 			}
 		}
@@ -492,39 +489,39 @@ namespace DRADETEC.Net {
 		
 		//Handlers
 
-		private void dic_SendMessage(object sender, MessageArgs e) {
+		private void connection_MessageSend(object sender, MessageArgs e) {
 			OnMessageSend(e);
 		}
 
-		private void _inner_connect(object sender, MessageArgs e) {
+		private void connection_MessageReceive(object sender, MessageArgs e) {
 			OnMessageReceive(e);
 		}
 	
-		private void _inner_connect(object sender, System.EventArgs e) {
+		private void connection_StateChanged(object sender, System.EventArgs e) {
 			// The state-change handler sends NOOP only when KeepAlive is on and the client is
 			// connected.
 			// Runs on the send thread: NOOP is queued straight to the connection, as taking lockobj
 			// here would wait for a command that this thread has still to send.
-			CommandConnection<ImapCommand> connection = dic;
-			if (keepAlive==true && connected && connection != null) {
+			CommandConnection<ImapCommand> current = connection;
+			if (keepAlive==true && connected && current != null) {
 				ImapNoopCommand noop = new ImapNoopCommand();
-				connection.SendCommand(noop);
+				current.SendCommand(noop);
 			}
 		}
 
-		private void _inner_connect(object sender, CommandConnection<ImapCommand>.CommandEnvelope e) {
+		private void connection_CommandProcessed(object sender, CommandConnection<ImapCommand>.CommandEnvelope e) {
 			// Every outgoing command gets the same tag generator, so tags stay unique within one
 			// connection.
-			e.payload.Tags = serializer;
+			e.payload.Tags = tags;
 		}
 
 		private void close_Done(object sender, System.EventArgs e) {
 			((ImapCommand)sender).ThreadFinish -= new System.EventHandler(this.close_Done);
-			dic.Disconnect();
-			dic.StateChanged -= new EventHandler(this._inner_connect);
-			dic = null;
+			connection.Disconnect();
+			connection.StateChanged -= new EventHandler(this.connection_StateChanged);
+			connection = null;
 		}
-		private bool _inner_connect(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors errors) {
+		private bool ValidateServerCertificate(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors errors) {
 			// A certificate without policy errors is accepted; otherwise handlers decide, and it
 			// is rejected unless one sets Cancel to false.
 			if (errors == SslPolicyErrors.None) return true;

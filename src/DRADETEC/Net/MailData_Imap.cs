@@ -23,13 +23,13 @@ namespace DRADETEC.Net
 		private byte[] header_data;
 
 		/// <summary>本文のバッファの読み込みバイト数です。</summary>
-		private int body_receice_size;
+		private int body_receive_size;
 
 		/// <summary>ヘッダのバッファの読み込みバイト数です。</summary>
-		private int header_receice_size;
+		private int header_receive_size;
 
 		/// <summary>コールバックの呼び出しです。</summary>
-		private bool invoke_data_receice;
+		private bool invoke_data_receive;
 
 		/// <summary>UIDです。</summary>
 		private string uid;
@@ -58,7 +58,7 @@ namespace DRADETEC.Net
 		{
 			if (BodyDataReceive != null) {
 				// コールバックが同期出来ない時はデリゲートを使って非同期で受け取ります。
-				if (invoke_data_receice) {
+				if (invoke_data_receive) {
 					// BeginInvoke runs each handler (it takes one target only) on a thread-pool
 					// thread, so it may still be running after this method returns and may overlap
 					// later progress events.
@@ -79,7 +79,7 @@ namespace DRADETEC.Net
 		{
 			if (HeaderDataReceive != null) {
 				// コールバックが同期出来ない時はデリゲートを使って非同期で受け取ります。
-				if (invoke_data_receice) {
+				if (invoke_data_receive) {
 					foreach (DataReceiveHandler handler in HeaderDataReceive.GetInvocationList()) {
 						handler.BeginInvoke(this, e, null, null);
 					}
@@ -135,10 +135,10 @@ namespace DRADETEC.Net
 		public int Length { get { return length; } private set { length = value; } }
 
 		/// <summary>ヘッダの受信済みサイズを取得します。</summary>
-		public int HeaderLoadedLength { get { return header_receice_size; } }
+		public int HeaderLoadedLength { get { return header_receive_size; } }
 
 		/// <summary>本文の受信済みサイズを取得します。</summary>
-		public int BodyLoadedLength { get { return body_receice_size; } }
+		public int BodyLoadedLength { get { return body_receive_size; } }
 
 		/// <summary>メール本文のデータストリームを取得します。</summary>
 		public Stream DataStream {
@@ -327,19 +327,19 @@ namespace DRADETEC.Net
 			// changed on the server and true is never returned.
 			foreach(var ms in mailboxs.Values) {
 				// 全てのメールで共通のメールボックスを持っているので代表で取る。
-				MailData_Imap md = ms[0];
+				MailData_Imap first = ms[0];
 
 				// メールボックスの選択
-				var select = md.Mailbox.Client.CommandFactory.CreateCommand(md.Mailbox);
+				var select = first.Mailbox.Client.CommandFactory.CreateCommand(first.Mailbox);
 
 				// コマンドの作成
 				ImapCommand c = command(ms.ToArray());
 
 				// The select must come first so the mail UIDs are resolved in the right mailbox.
-				var sc = new CompositeCommand(false, false, new ImapCommand[]{select, c});
+				var composite = new CompositeCommand(false, false, new ImapCommand[]{select, c});
 
 				// 送信と受信を実行する
-				md.Mailbox.Client.SendCommand(sc);
+				first.Mailbox.Client.SendCommand(composite);
 
 				// Only the second command is checked; a failed select shows up here only if it
 				// also aborts c.
@@ -366,71 +366,71 @@ namespace DRADETEC.Net
 		{
 			// The order of the checks sets the order of the strings; several bits set give several
 			// flags, for example Seen|Flagged gives "\Seen", "\Flagged".
-			List<string> strs = new List<string>();
+			List<string> flags = new List<string>();
 			// \Seen フラグをもつメール
 			if ((flag & MailFlags.Seen) != 0) {
-				strs.Add("\\Seen");
+				flags.Add("\\Seen");
 			}
 			// \Answered フラグをもつメール
 			if ((flag & MailFlags.Answered) != 0) {
-				strs.Add("\\Answered");
+				flags.Add("\\Answered");
 			}
 			// \Flagged フラグをもつメール
 			if ((flag & MailFlags.Flagged) != 0) {
-				strs.Add("\\Flagged");
+				flags.Add("\\Flagged");
 			}
 			// \Deleted フラグをもつメール
 			if ((flag & MailFlags.Deleted) != 0) {
-				strs.Add("\\Deleted");
+				flags.Add("\\Deleted");
 			}
 			// \Draft フラグをもつメール
 			if ((flag & MailFlags.Draft) != 0) {
-				strs.Add("\\Draft");
+				flags.Add("\\Draft");
 			}
 			// \Recent フラグをもつメール
 			if ((flag & MailFlags.Recent) != 0) {
-				strs.Add("\\Recent");
+				flags.Add("\\Recent");
 			}
-			return strs.ToArray();
+			return flags.ToArray();
 		}
 
-		private void OnJsumptionBodyDataReceive(Object sender, DataReceiveArgs e)
+		private void OnFetchBodyDataReceive(Object sender, DataReceiveArgs e)
 		{
 			// ReadLength is the running total, not the block size, so it is stored rather than
 			// added.
-			body_receice_size = e.ReadLength;
+			body_receive_size = e.ReadLength;
 			// From the first progress callback onward, later block events are raised with
 			// BeginInvoke.
-			invoke_data_receice = true;
-			OnBodyDataReceive(new DataReceiveArgs(body_receice_size));
+			invoke_data_receive = true;
+			OnBodyDataReceive(new DataReceiveArgs(body_receive_size));
 		}
 		private void OnBodyAnsycCommand_Completed(Object sender, EventArgs e)
 		{
 			FetchBodyCommand fetch_c = (FetchBodyCommand)sender;
 			// 進捗イベントを取ったら、削除する
-			fetch_c.afv -= new DataReceiveHandler(OnJsumptionBodyDataReceive);
+			fetch_c.DataReceive -= new DataReceiveHandler(OnFetchBodyDataReceive);
 			fetch_c.ThreadFinish -= new EventHandler(OnBodyAnsycCommand_Completed);
 			// データをコピーします。
 			body_data = fetch_c.BodyBytes;
 			OnBodyLoaded(new DataLoadedArgs(fetch_c.IsAborted));
 		}
-		private void OnJsumptionHeaderDataReceive(Object sender, DataReceiveArgs e)
+		private void OnFetchHeaderDataReceive(Object sender, DataReceiveArgs e)
 		{
-			header_receice_size = e.ReadLength;
-			invoke_data_receice = true;
-			OnHeaderDataReceive(new DataReceiveArgs(header_receice_size));
+			header_receive_size = e.ReadLength;
+			invoke_data_receive = true;
+			OnHeaderDataReceive(new DataReceiveArgs(header_receive_size));
 		}
 		private void OnHeaderAnsycCommand_Completed(Object sender, EventArgs e)
 		{
 			UidCommand fetch_h = (UidCommand)sender;
-			fetch_h.afv -= new DataReceiveHandler(OnJsumptionHeaderDataReceive);
+			fetch_h.DataReceive -= new DataReceiveHandler(OnFetchHeaderDataReceive);
 			fetch_h.ThreadFinish -= new EventHandler(OnHeaderAnsycCommand_Completed);
-			header_data = fetch_h.ahk;
+			header_data = fetch_h.Header;
 			OnHeaderLoaded(new DataLoadedArgs(fetch_h.IsAborted));
 		}
 
 		/// <summary>本文を受信済みなら処理を中止させます。</summary>
-		private void OnGetFlagDataReceive(object sender, ConnectionBase.CancelArgs e)
+		private void SkipIfBodyLoaded(object sender, ConnectionBase.CancelArgs e)
 		{
 			if (this.body_data != null) {
 				// データを受け取り済みなら読み込みを停止する
@@ -446,7 +446,7 @@ namespace DRADETEC.Net
 			}
 		}
 		/// <summary>ヘッダを受信済みなら処理を中止させます。</summary>
-		private void OnRemoveFlagData_Completed(object sender, ConnectionBase.CancelArgs e)
+		private void SkipIfHeaderLoaded(object sender, ConnectionBase.CancelArgs e)
 		{
 			if (this.header_data != null) {
 				// データを受け取り済みなら読み込みを停止する
@@ -473,7 +473,7 @@ namespace DRADETEC.Net
 				UidCommand fetch_h = new UidCommand(this);
 				this.Mailbox.Client.SendCommand(new CompositeCommand(false, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_h));
 				if (!fetch_h.IsAborted && !fetch_h.IsRejected) {
-					header_data = fetch_h.ahk;
+					header_data = fetch_h.Header;
 				}
 			}
 			return header_data != null;
@@ -498,23 +498,23 @@ namespace DRADETEC.Net
 		public void ReadHeaderAnsync()
 		{
 			UidCommand fetch_h = new UidCommand(this);
-			fetch_h.afv += new DataReceiveHandler(OnJsumptionHeaderDataReceive);
+			fetch_h.DataReceive += new DataReceiveHandler(OnFetchHeaderDataReceive);
 			fetch_h.ThreadFinish += new EventHandler(OnHeaderAnsycCommand_Completed);
-			CompositeCommand sc = new CompositeCommand(true, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_h);
+			CompositeCommand composite = new CompositeCommand(true, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_h);
 			// 受信済みなら読み込まない
-			sc.Starting += new ConnectionBase.ConnectionEventHandler(OnRemoveFlagData_Completed);
-			this.Mailbox.Client.SendCommand(sc);
+			composite.Starting += new ConnectionBase.ConnectionEventHandler(SkipIfHeaderLoaded);
+			this.Mailbox.Client.SendCommand(composite);
 		}
 
 		/// <summary>メール全体を非同期に読み込みます。進み具合は BodyDataReceive、終わりは BodyLoaded で分かります。</summary>
 		public void ReadBodyAnsync()
 		{
 			FetchBodyCommand fetch_c = new FetchBodyCommand(this);
-			fetch_c.afv += new DataReceiveHandler(OnJsumptionBodyDataReceive);
+			fetch_c.DataReceive += new DataReceiveHandler(OnFetchBodyDataReceive);
 			fetch_c.ThreadFinish += new EventHandler(OnBodyAnsycCommand_Completed);
-			CompositeCommand sc = new CompositeCommand(true, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_c);
-			sc.Starting += new ConnectionBase.ConnectionEventHandler(OnGetFlagDataReceive);
-			this.Mailbox.Client.SendCommand(sc);
+			CompositeCommand composite = new CompositeCommand(true, true, this.Mailbox.Client.CommandFactory.CreateCommand(this.Mailbox), fetch_c);
+			composite.Starting += new ConnectionBase.ConnectionEventHandler(SkipIfBodyLoaded);
+			this.Mailbox.Client.SendCommand(composite);
 		}
 
 		/// <summary>メールをリモートで削除します。</summary>
@@ -544,7 +544,7 @@ namespace DRADETEC.Net
 				FlagCommand store_h = new FlagCommand(new string[]{"\\Deleted"}, this);
 				// The composite is built with its first argument true, unlike the blocking Copy
 				// and flag calls, and the flag cache is updated from the completion handler.
-				CompositeCommand sc = new CompositeCommand(true, false, new ImapCommand[]{s, store_h});
+				CompositeCommand composite = new CompositeCommand(true, false, new ImapCommand[]{s, store_h});
 				// 終了後のイベントを登録
 				((ConnectionBase)store_h).ThreadFinish += (sender, e) => {
 					// On abort the cached flags are left as they were.
@@ -557,7 +557,7 @@ namespace DRADETEC.Net
 				};
 
 				// 送信と受信を実行する
-				this.Mailbox.Client.SendCommand(sc);
+				this.Mailbox.Client.SendCommand(composite);
 			}
 			// True means the commands were handed to the client, not that the server accepted
 			// them.

@@ -16,9 +16,9 @@ namespace DRADETEC.Net
 
         /// <summary>
         /// LIST / LSUB の応答行からメールボックスを作ります。その他の行は null です。
-        /// cookie があれば同じ名前のメールボックスはそこから取ります。
+        /// mailboxCollection があれば同じ名前のメールボックスはそこから取ります。
         /// </summary>
-        internal static Mailbox _I_parse(string line, ImapSupport.MailboxCollection cookie)
+        internal static Mailbox Parse(string line, ImapSupport.MailboxCollection mailboxCollection)
         {
             Match match = listPattern.Match(line.TrimEnd());
             if (!match.Success)
@@ -30,7 +30,7 @@ namespace DRADETEC.Net
             {
                 name = Regex.Replace(name.Substring(1, name.Length - 2), @"\\(.)", "$1");
             }
-            Mailbox mailbox = cookie != null ? cookie.GetOrAdd(name) : new Mailbox();
+            Mailbox mailbox = mailboxCollection != null ? mailboxCollection.GetOrAdd(name) : new Mailbox();
             mailbox.EncodeName = name;
             // A flat hierarchy (NIL) gets a delimiter that no name holds.
             string delimiter = Regex.Replace(match.Groups["delim"].Value, @"\\(.)", "$1");
@@ -57,12 +57,12 @@ namespace DRADETEC.Net
         {
             List<string> all = new List<string>(MailData_Imap.ToFlagStrings(mailflags));
             all.AddRange(flags ?? new string[0]);
-            Imap.ImapAppendCommand q = new Imap.ImapAppendCommand(this, all.ToArray(), stream);
-            q.DataForward += this.HandleDataForward;
-            this.Client.SendCommand(q);
-            q.DataForward -= this.HandleDataForward;
+            Imap.ImapAppendCommand composite = new Imap.ImapAppendCommand(this, all.ToArray(), stream);
+            composite.DataForward += this.HandleDataForward;
+            this.Client.SendCommand(composite);
+            composite.DataForward -= this.HandleDataForward;
             mailDatas = null;
-            return !q.IsAborted && !q.IsRejected;
+            return !composite.IsAborted && !composite.IsRejected;
         }
 
         /// <summary>
@@ -71,11 +71,11 @@ namespace DRADETEC.Net
         public bool Expunge()
         {
             Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.CreateCommand(this);
-            Imap.ExpungeCommand q_expunge = new Imap.ExpungeCommand();
-            Imap.CompositeCommand q = new Imap.CompositeCommand(false, true, destSelectMailbox, q_expunge);
-            this.Client.SendCommand(q);
+            Imap.ExpungeCommand expunge = new Imap.ExpungeCommand();
+            Imap.CompositeCommand composite = new Imap.CompositeCommand(false, true, destSelectMailbox, expunge);
+            this.Client.SendCommand(composite);
             mailDatas = null;
-            return !q.IsAborted && !q.IsRejected;
+            return !composite.IsAborted && !composite.IsRejected;
         }
     }
 }

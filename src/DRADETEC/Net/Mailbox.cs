@@ -365,11 +365,11 @@ namespace DRADETEC.Net
         public MailData_Imap[] SearchMailData(params SearchKeyBase[] searchkey)
         {
             Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.CreateCommand(this);
-            Imap.ImapSearchCommand q_c = new Imap.ImapSearchCommand(searchkey);
-            Imap.CompositeCommand q = new Imap.CompositeCommand(false, true, destSelectMailbox, q_c);
-            this.Client.SendCommand(q);
+            Imap.ImapSearchCommand search = new Imap.ImapSearchCommand(searchkey);
+            Imap.CompositeCommand composite = new Imap.CompositeCommand(false, true, destSelectMailbox, search);
+            this.Client.SendCommand(composite);
 
-            if (q_c.Results == null)
+            if (search.Results == null)
             {
                 return new MailData_Imap[]
                 {
@@ -377,8 +377,8 @@ namespace DRADETEC.Net
             }
             else
             {
-                MailData_Imap[] mds = MailDatas;
-                return Array.FindAll(mds, m => Array.Exists(q_c.Results, uid => uid == m.UID));
+                MailData_Imap[] all = MailDatas;
+                return Array.FindAll(all, m => Array.Exists(search.Results, uid => uid == m.UID));
             }
         }
 
@@ -386,17 +386,17 @@ namespace DRADETEC.Net
         {
             Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.CreateCommand(this);
 
-            Imap.FetchSizeFlagsCommand q_r = new Imap.FetchSizeFlagsCommand(1, existsCount);
+            Imap.FetchSizeFlagsCommand fetch = new Imap.FetchSizeFlagsCommand(1, existsCount);
 
-            Imap.CompositeCommand q = new Imap.CompositeCommand(false, true, destSelectMailbox, q_r);
-            this.Client.SendCommand(q);
+            Imap.CompositeCommand composite = new Imap.CompositeCommand(false, true, destSelectMailbox, fetch);
+            this.Client.SendCommand(composite);
 
             System.Collections.Generic.List<MailData_Imap> mailitems = new System.Collections.Generic.List<MailData_Imap>();
-            if (q_r.Uids != null)
+            if (fetch.Uids != null)
             {
-                for (int i = 0; i <= q_r.Uids.Length - 1; i++)
+                for (int i = 0; i <= fetch.Uids.Length - 1; i++)
                 {
-                    mailitems.Add(new MailData_Imap(q_r.Uids[i], q_r.Sizes[i], q_r.Flags[i], this));
+                    mailitems.Add(new MailData_Imap(fetch.Uids[i], fetch.Sizes[i], fetch.Flags[i], this));
                 }
             }
 
@@ -412,11 +412,11 @@ namespace DRADETEC.Net
         {
             string newEncodeName = EncodeFolderName(name);
             Imap.ImapCommand destSelectMailbox = this.Client.CommandFactory.CreateCommand(this);
-            Imap.SelectMailboxCommand q_rename = new Imap.SelectMailboxCommand(this, newEncodeName);
-            Imap.CompositeCommand q = new Imap.CompositeCommand(false, true, destSelectMailbox, q_rename);
-            this.Client.SendCommand(q);
+            Imap.SelectMailboxCommand rename = new Imap.SelectMailboxCommand(this, newEncodeName);
+            Imap.CompositeCommand composite = new Imap.CompositeCommand(false, true, destSelectMailbox, rename);
+            this.Client.SendCommand(composite);
 
-            if (q.IsRejected || q.IsAborted)
+            if (composite.IsRejected || composite.IsAborted)
             {
                 return false;
             }
@@ -444,10 +444,10 @@ namespace DRADETEC.Net
                 return false;
             }
 
-            Imap.DeleteMailboxCommand q_delete = new Imap.DeleteMailboxCommand(this);
-            this.Client.SendCommand(q_delete);
+            Imap.DeleteMailboxCommand delete = new Imap.DeleteMailboxCommand(this);
+            this.Client.SendCommand(delete);
 
-            if (q_delete.IsRejected || q_delete.IsAborted)
+            if (delete.IsRejected || delete.IsAborted)
             {
                 return false;
             }
