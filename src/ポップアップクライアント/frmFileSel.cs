@@ -24,7 +24,7 @@ namespace ポップアップクライアント
         /// Starts signalled so the first wait passes. It is reset only while the icon thread walks
         /// lv1.Items, and code that clears or replaces the list waits on it first.
         /// </summary>
-        private static readonly ManualResetEvent Event1 = new ManualResetEvent(true);
+        private static readonly ManualResetEvent IconsLoaded = new ManualResetEvent(true);
 
 		public frmFileSel()
 		{
@@ -822,7 +822,7 @@ namespace ポップアップクライアント
 			int total = checked(folders.Count + files.Count);
 			// Waits for any earlier icon load to finish before the list is cleared and refilled
 			// below.
-			frmFileSel.Event1.WaitOne();
+			frmFileSel.IconsLoaded.WaitOne();
 			if (total > 0)
 			{
 				// Folders come first and files after, each group sorted on its own.
@@ -889,7 +889,7 @@ namespace ポップアップクライアント
 				this.LoadLV1Images();
                 return;
             }
-			// An empty folder just clears the list. No icon thread is started, so Event1 stays
+			// An empty folder just clears the list. No icon thread is started, so IconsLoaded stays
 			// signalled.
 			this.lv1.Items.Clear();
 		}
@@ -908,24 +908,21 @@ namespace ポップアップクライアント
 			thread.SetApartmentState(ApartmentState.STA);
 			// Reset must come before Start. Otherwise a WaitOne issued just after this call could
 			// pass before the thread has even begun.
-			frmFileSel.Event1.Reset();
+			frmFileSel.IconsLoaded.Reset();
 			thread.Start();
 		}
 		private void DoLoadLv(ListViewItem[] items, SynchronizationContext ui)
 		{
 			foreach (ListViewItem listViewItem in items)
 			{
-				ListViewItem imageItem = listViewItem;
-				ListViewItem tagItem = listViewItem;
-				CShItem cShItem = (CShItem)tagItem.Tag;
-				int iconIndex;
-				iconIndex = SystemImageListManager.GetIconIndex(ref cShItem, false, false);
-				tagItem.Tag = cShItem;
-				ui.Post(delegate { imageItem.ImageIndex = iconIndex; }, null);
+				CShItem cShItem = (CShItem)listViewItem.Tag;
+				int iconIndex = SystemImageListManager.GetIconIndex(ref cShItem, false, false);
+				listViewItem.Tag = cShItem;
+				ui.Post(delegate { listViewItem.ImageIndex = iconIndex; }, null);
 			}
 			// Signalled only after every item's icon index has been posted to the UI thread, which
 			// releases the waits in AfterNodeSelect and lv1_MouseDoubleClick.
-			frmFileSel.Event1.Set();
+			frmFileSel.IconsLoaded.Set();
 		}
 		
 		/// <summary>
@@ -945,14 +942,14 @@ namespace ポップアップクライアント
 					{
 						if (e.Button == MouseButtons.Right)
 						{
-							frmFileSel.Event1.WaitOne();
+							frmFileSel.IconsLoaded.WaitOne();
 							this.ExpTree1.RootItem = selectedCSI;
 						}
 						else
 						{
 							if (e.Button == MouseButtons.Left)
 							{
-								frmFileSel.Event1.WaitOne();
+								frmFileSel.IconsLoaded.WaitOne();
 								this.ExpTree1.ExpandANode(selectedCSI);
 							}
 						}
