@@ -64,8 +64,8 @@ namespace Core {
 				}
 				
 				for(iKey = 0;iKey < this.KeyValue.Length;iKey++) {
-					this.mKeyIpad[iKey] = (byte)(this.mKeyIpad[iKey] ^ (byte)this.KeyValue[iKey]);
-					this.mKeyOpad[iKey] = (byte)(this.mKeyOpad[iKey] ^ (byte)this.KeyValue[iKey]);
+					this.mKeyIpad[iKey] = (byte)(this.mKeyIpad[iKey] ^ this.KeyValue[iKey]);
+					this.mKeyOpad[iKey] = (byte)(this.mKeyOpad[iKey] ^ this.KeyValue[iKey]);
 				}
 			}
 			
@@ -95,8 +95,8 @@ namespace Core {
 					}
 				
 					for(iKey = 0;iKey < KeyValue.Length;iKey++) {
-						this.mKeyIpad[iKey] = (byte)( this.mKeyIpad[iKey] ^ (byte)this.KeyValue[iKey]);
-						this.mKeyOpad[iKey] = (byte)( this.mKeyOpad[iKey] ^ (byte)this.KeyValue[iKey]);
+						this.mKeyIpad[iKey] = (byte)( this.mKeyIpad[iKey] ^ this.KeyValue[iKey]);
+						this.mKeyOpad[iKey] = (byte)( this.mKeyOpad[iKey] ^ this.KeyValue[iKey]);
 					}
 				}
 			}

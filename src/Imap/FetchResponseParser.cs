@@ -62,14 +62,14 @@ namespace Imap {
         /// <summary>
         /// Applies the untagged EXISTS and RECENT counts of a reply to the mailbox.
         /// </summary>
-        public static void RefreshMailBoxString(string resp, Mailbox mb) {
-            Match exists = Regex.Match(resp, @"^\* (\d+) EXISTS", RegexOptions.Multiline);
+        public static void RefreshMailBoxString(string response, Mailbox mailbox) {
+            Match exists = Regex.Match(response, @"^\* (\d+) EXISTS", RegexOptions.Multiline);
             if (exists.Success) {
-                mb.ExistsCount = int.Parse(exists.Groups[1].Value);
+                mailbox.ExistsCount = int.Parse(exists.Groups[1].Value);
             }
-            Match recent = Regex.Match(resp, @"^\* (\d+) RECENT", RegexOptions.Multiline);
+            Match recent = Regex.Match(response, @"^\* (\d+) RECENT", RegexOptions.Multiline);
             if (recent.Success) {
-                mb.RecentCount = int.Parse(recent.Groups[1].Value);
+                mailbox.RecentCount = int.Parse(recent.Groups[1].Value);
             }
         }
 

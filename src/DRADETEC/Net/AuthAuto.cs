@@ -35,7 +35,7 @@ namespace DRADETEC.Net {
 		
 		
 		#region Greeting(応答開始)
-		string ISmtpLogon.Greeting(string guid)
+		string ISmtpLogon.Greeting(string serverGreeting)
 		{
 			return "EHLO " + System.Net.Dns.GetHostName();
 		}
@@ -146,7 +146,7 @@ namespace DRADETEC.Net {
 	/// the session carries on unauthenticated.
 	/// </summary>
 	internal class NullAuth : ISmtpLogon {
-		string ISmtpLogon.Greeting(string guid)
+		string ISmtpLogon.Greeting(string serverGreeting)
 		{
 			return "EHLO " + System.Net.Dns.GetHostName();
 		}

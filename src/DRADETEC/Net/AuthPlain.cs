@@ -35,7 +35,7 @@ namespace DRADETEC.Net {
 		#endregion
 		
 		#region Greeting(応答開始)
-		string ISmtpLogon.Greeting(string guid)
+		string ISmtpLogon.Greeting(string serverGreeting)
 		{
 			return "EHLO " + System.Net.Dns.GetHostName();
 		}

@@ -2,7 +2,7 @@ using System;
 
 namespace DRADETEC.Pop.Command {
 	internal class RetrCommand : MultilineCommand {
-		public RetrCommand(int mail_number, int key, bool recv) : base(mail_number, key, recv) {
+		public RetrCommand(int mail_number, int mailSize, bool isConnected) : base(mail_number, mailSize, isConnected) {
 		}
 
 		protected override void Execute() {
@@ -50,11 +50,11 @@ namespace DRADETEC.Pop.Command {
 		public event EventHandler Loaded;
 
 		#region コンストラクタ
-		public MultilineCommand(int mail_number, int key, bool recv)
-			: base(recv, true)
+		public MultilineCommand(int mail_number, int mailSize, bool isConnected)
+			: base(isConnected, true)
 		{
 			this.messageNumber = mail_number;
-			this.mailSize = key;
+			this.mailSize = mailSize;
 			this.data = null;
 			this.byteCount = 0;
 		}

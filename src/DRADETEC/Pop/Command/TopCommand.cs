@@ -1,6 +1,6 @@
 namespace DRADETEC.Pop.Command {
 	internal class TopCommand : MultilineCommand {
-		public TopCommand(int mail_number, int key, bool recv) : base(mail_number, key, recv) {
+		public TopCommand(int mail_number, int mailSize, bool isConnected) : base(mail_number, mailSize, isConnected) {
 		}
 
 		protected override void Execute() {

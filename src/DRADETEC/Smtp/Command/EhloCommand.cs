@@ -77,9 +77,9 @@ namespace DRADETEC.Smtp.Command
                     return false;
                 }
 
-                string msg;
-                string msg1;
-                if (!logon.Connection(serverMessage, out msg, out msg1))
+                string sendMessage;
+                string errorMessage;
+                if (!logon.Connection(serverMessage, out sendMessage, out errorMessage))
                 {
                     // 送るデータがなくなったら終了
                     return true;
@@ -88,7 +88,7 @@ namespace DRADETEC.Smtp.Command
                 // This is cleared before each send so that the next server message comes only from
                 // this reply.
                 responseMessages.Clear();
-                if (!SendCommand(msg, msg1))
+                if (!SendCommand(sendMessage, errorMessage))
                 {
                     // サーバから返答がなかったら
                     break;
