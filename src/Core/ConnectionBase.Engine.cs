@@ -52,7 +52,7 @@ namespace Core {
 		/// 実行時のタイムアウト (秒) です。
 		/// </summary>
 		protected int TimeoutSeconds {
-			get { return counter; }
+			get { return timeout; }
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace Core {
 		/// </summary>
 		internal void ThreadAction(Stream stream, int timeoutSeconds) {
 			this.stream = stream;
-			this.counter = timeoutSeconds;
+			this.timeout = timeoutSeconds;
 			try {
 				if (!StartingCancels()) {
 					Execute();

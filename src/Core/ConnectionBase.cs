@@ -38,7 +38,7 @@ namespace Core {
 
 		public System.Exception LastException;
 
-		private int counter;
+		private int timeout;
 
 		private bool connected;
 
@@ -85,9 +85,9 @@ namespace Core {
 			}
 		}
 
-		public ConnectionBase(bool isConnected, bool option) : base() {
+		public ConnectionBase(bool isConnected, bool parallel) : base() {
 			IsConnected = isConnected;
-			Parallel = option;
+			Parallel = parallel;
 
 			Queue = new MessageQueue();
 		}

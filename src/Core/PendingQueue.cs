@@ -17,16 +17,9 @@ namespace Core
 		{
 			get 
 			{
-				ArrayList cirit1 = m_ArrayList;
-				System.Threading.Monitor.Enter(cirit1);
-
-				try
+				lock (m_ArrayList)
 				{
 					return m_ArrayList.Count;
-				}
-				finally
-				{
-					System.Threading.Monitor.Exit(cirit1);
 				}
 			}
 		}
@@ -45,10 +38,7 @@ namespace Core
 		/// </summary>
 		public void RemoveCompleted()
 		{
-			ArrayList cirit1 = m_ArrayList;
-			System.Threading.Monitor.Enter(cirit1);
-
-			try
+			lock (m_ArrayList)
 			{
 				// Walks backwards so RemoveAt does not shift the entries still to be checked.
 				for (int i = m_ArrayList.Count - 1; 0 <= i; --i)
@@ -58,10 +48,6 @@ namespace Core
 						m_ArrayList.RemoveAt(i);
 				}
 			}
-			finally
-			{
-				System.Threading.Monitor.Exit(cirit1);
-			}
 		}
 
 		/// <summary>
@@ -70,10 +56,7 @@ namespace Core
 		/// <param name="Obj">追加するオブジェクト。</param>
 		public void Enqueue(ConnectionBase Obj)
 		{
-			ArrayList cirit1 = m_ArrayList;
-			System.Threading.Monitor.Enter(cirit1);
-
-			try
+			lock (m_ArrayList)
 			{
 				// IsConnected entries go to the back. Others are placed ahead of the first
 				// IsConnected entry, keeping their own order among themselves.
@@ -95,10 +78,6 @@ namespace Core
 					m_ArrayList.Add(Obj);
 				}
 			}
-			finally
-			{
-				System.Threading.Monitor.Exit(cirit1);
-			}
 		}
 
 		/// <summary>
@@ -107,10 +86,7 @@ namespace Core
 		/// <returns>削除したオブジェクト。</returns>
 		public ConnectionBase Dequeue()
 		{
-			ArrayList cirit1 = m_ArrayList;
-			System.Threading.Monitor.Enter(cirit1);
-
-			try
+			lock (m_ArrayList)
 			{
 				if (m_ArrayList.Count == 0)
 				{
@@ -123,10 +99,6 @@ namespace Core
 				m_ArrayList.RemoveAt(0);
 
 				return Obj;
-			}
-			finally
-			{
-				System.Threading.Monitor.Exit(cirit1);
 			}
 		}
 	}

@@ -46,7 +46,7 @@ namespace Imap {
 		protected bool multiline;
 		private int position;
 
-		public ImapCommand(bool isConnected, bool option) : base(isConnected, option) {
+		public ImapCommand(bool isConnected, bool parallel) : base(isConnected, parallel) {
 			streams = new List<MemoryStream>();
 		}
 

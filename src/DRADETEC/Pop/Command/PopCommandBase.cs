@@ -6,7 +6,7 @@ namespace DRADETEC.Pop.Command {
 		protected const string LineEnd = "\r\n";
 		protected const string MultilineTerminator = "\r\n.\r\n";
 
-		public PopCommandBase(bool isConnected, bool option) : base(isConnected, option) {
+		public PopCommandBase(bool isConnected, bool parallel) : base(isConnected, parallel) {
 		}
 
 		/// <summary>
